@@ -1,0 +1,207 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Runs in the editor so Update can preview the catalogue prefab here; in play mode it spawns the
+/// real collectable.
+/// </summary>
+[ExecuteInEditMode]
+public class CollectablePlacer : ItemPlacer {
+	
+	public string objectCategory;
+	public string objectType;
+
+	public string collectParticle; //JELLY, ENERGY, GEM
+
+	public bool collected;
+
+	GameObject hazardObject;
+	
+	void OnDrawGizmos()
+	{
+		// Renames the object after its type on every gizmo pass.
+		name = objectType;
+		
+		
+		//Draw the Ground Indicator Line
+		Color gizmoColor = new Color(1f, 0.5f, 0f);
+		if(Application.isPlaying)
+		{
+			gizmoColor.a = 0.2f;
+		}
+		else
+		{
+			gizmoColor.a = 0.01f;
+		}
+		
+		
+		Gizmos.color = gizmoColor;
+		
+		Vector3 pos = transform.position;
+		// The ground line starts 1 unit below the centre. It is drawn only when the downward ray
+		// hits something, and then at full alpha.
+		pos.y --;
+		
+		Vector3 selfPos = transform.position;
+		
+		RaycastHit hitInfo;
+		if(Physics.Raycast(transform.position, Vector3.down, out hitInfo))
+		{
+			gizmoColor.a = 1f;
+			Gizmos.color = gizmoColor;
+			
+			Gizmos.DrawLine(pos, hitInfo.point);
+		}
+		
+		
+		
+		gizmoColor.a = 0.4f;
+		Gizmos.color = gizmoColor;
+		
+		// Radius 1 matches the trigger collider added in Start.
+		Gizmos.DrawSphere(transform.position, 1);
+		
+		
+		
+		//Draw the actual prefab
+		GameObject prefab = CollectableManager.Instance.GetPrefab(objectCategory, objectType);		
+		DrawGizmos(prefab);
+	}
+	
+	
+	public void Redraw()
+	{
+		Update();
+	}
+	
+	
+	void Update()
+	{
+		if(!Application.isPlaying)
+		{
+			GameObject hazardPrefab = CollectableManager.Instance.GetPrefab(objectCategory, objectType);
+			
+			// The prefab's own transform is moved onto this placer so child filters report world
+			// poses here. It is restored at the end, so keep that restore last.
+			Vector3 originalPos = hazardPrefab.transform.position;
+			Quaternion originalRot = hazardPrefab.transform.rotation;
+			Vector3 originalScale = hazardPrefab.transform.localScale;		
+			
+			hazardPrefab.transform.position = transform.position;
+			hazardPrefab.transform.rotation = transform.rotation;
+			hazardPrefab.transform.localScale = transform.localScale;
+			
+			Matrix4x4 matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
+			
+			MeshFilter meshFilter = hazardPrefab.GetComponent<MeshFilter>();
+			MeshRenderer mr = hazardPrefab.GetComponent<MeshRenderer>();
+			
+			if(meshFilter != null)
+			{
+				int mc = meshFilter.sharedMesh.subMeshCount;
+				
+				// The root mesh uses its one material for every submesh.
+				for(int m = 0; m < mc; m++)
+				{
+					
+					// With no Camera on this object the camera argument is null, and the mesh
+					// shows in every camera.
+					Graphics.DrawMesh(meshFilter.sharedMesh, matrix, mr.sharedMaterial, 0, GetComponent<Camera>(), m);
+				}
+			}
+			
+			MeshFilter[] childFilters = hazardPrefab.GetComponentsInChildren<MeshFilter>();
+			
+			for(int i = 0; i < childFilters.Length; i++)
+			{
+				if(childFilters[i] != meshFilter)
+				{
+					int mc = childFilters[i].sharedMesh.subMeshCount;
+					
+					for(int m = 0; m < mc; m++)
+					{
+						
+						matrix = Matrix4x4.TRS(childFilters[i].transform.position, childFilters[i].transform.rotation, childFilters[i].transform.lossyScale);
+						
+						MeshRenderer mRenderer = childFilters[i].GetComponent<MeshRenderer>();
+						
+						// Needs at least one shared material per submesh index.
+						Graphics.DrawMesh(childFilters[i].sharedMesh, matrix, mRenderer.sharedMaterials[m], 0, GetComponent<Camera>(), m);
+					}
+				}
+			}
+			
+			hazardPrefab.transform.position = originalPos;
+			hazardPrefab.transform.rotation = originalRot;
+			hazardPrefab.transform.localScale = originalScale;		
+		}
+		
+	}
+
+	public void CleanUp()
+	{
+		if(hazardObject != null)
+		{
+			CollectableManager.Instance.RecycleInstance(hazardObject, objectCategory, objectType);
+		}
+	}
+
+	void Start()
+	{
+		if(Application.isPlaying)
+		{
+			// Collectables exist only in single player once the level's first trophy is won.
+			// Otherwise nothing is spawned, counted or given a collider.
+			if(GameValues.singlePlayer && GameValues.levelDetails.CompletedTrophy1())
+			{
+				GameValues.TotalCollectables++;
+				gameObject.layer = 20;
+				//Create the Jelly
+				hazardObject = CollectableManager.Instance.GetInstance(objectCategory, objectType);
+				hazardObject.transform.parent = transform; //Parent without keeping world space
+				hazardObject.transform.localPosition = Vector3.zero;
+				hazardObject.transform.localRotation = Quaternion.Euler (0, 0, 0);
+				hazardObject.transform.localScale = Vector3.one;
+				
+				
+				//Add a Sphere Collider
+				SphereCollider sphereCollid = gameObject.AddComponent<SphereCollider>();
+				sphereCollid.radius = 1;
+				sphereCollid.isTrigger = true;
+			}
+
+		}
+	}
+
+	#region Collision
+
+	public void OnTriggerEnter(Collider c)
+	{
+		if(c.gameObject.layer == 8 || c.gameObject.layer == 9) //athlete/dumby
+		{
+
+			// The flag counts each pickup once, even when several trigger calls arrive.
+			if(!collected)
+			{
+				collected = true;
+
+				Debug.Log("Collected", gameObject);
+
+				GameValues.CollectedColectables++;
+
+				// Registered so a reset can bring it back; nothing here clears the flag.
+				GameValues.ResetableCollectables.Add(this);
+
+				GameObject collectParticleInstance = ParticleManager.Instance.GetParticle("Particles/" + collectParticle);
+				if(collectParticleInstance != null)
+				{
+					collectParticleInstance.transform.position = transform.position;
+				}
+
+				gameObject.SetActive(false);
+			}
+		}
+	}
+
+	#endregion
+}
