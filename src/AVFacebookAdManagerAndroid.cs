@@ -1,5 +1,5 @@
 using UnityEngine;
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 public class AVFacebookAdManagerAndroid : AVFacebookAdManager {
 	/// <summary>

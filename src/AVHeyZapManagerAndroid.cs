@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using AVAndroidInterface;
+using static AVAndroidInterface;
 
 public class AVHeyZapManagerAndroid : AVHeyZapManager {
 	public override void OnStart ()

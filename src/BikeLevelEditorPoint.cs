@@ -448,6 +448,8 @@ public class BikeLevelEditorPoint : MonoBehaviour
             uv[i * 2 + 1] = new Vector3(startDistance + distance, points[i].x);
         }
 
+        // A curved mesh built here before has triangles that index past these vertices.
+        mesh.Clear();
         mesh.vertices = vertices;
         mesh.triangles = triangles;
         mesh.uv = uv;

@@ -130,9 +130,9 @@ public class CompleteLevelSingle : MonoBehaviour
 
     IEnumerator ShowMonies(LevelDetails levelDetails, Motorcycle_Controller bike, int medals)
     {
-        yield return new WaitForSeconds(0.7f);
-
         bool firstFinish = !levelDetails.CompletedTrophy1();
+
+        yield return new WaitForSeconds(0.7f);
 
         bool noFaults = bike.faults == 0;
 

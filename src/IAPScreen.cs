@@ -2,6 +2,11 @@ public class IAPScreen : Menu
 {
   public UnityEngine.UI.Text[] costs;
 
+  public override void MyStart()
+  {
+    PluginInterface.UnityAdsInstance.OnVideoWatched += OnVideoWatched;
+  }
+
   /// <summary>
   /// Only video type 1 pays out, at 200 coins.
   /// </summary>
@@ -15,7 +20,7 @@ public class IAPScreen : Menu
   }
 
   /// <summary>
-  /// Each button maps to a fixed index into PluginInterface.products, from 0 to 3.
+  /// Each button maps to a fixed index into PluginInterface.products, from 0 to 4.
   /// </summary>
   public void RequestPurchase1()
   {
@@ -39,6 +44,7 @@ public class IAPScreen : Menu
 
   public void RequestPurchase5()
   {
+    PluginInterface.BillingInstance.RequestPurchase(PluginInterface.products[4]);
   }
 
   public void Close()
@@ -48,5 +54,7 @@ public class IAPScreen : Menu
 
   public void WatchVideo()
   {
+    PluginInterface.UnityAdsInstance.whichVideoType = 1;
+    PluginInterface.UnityAdsInstance.ShowRewardedVideo();
   }
 }

@@ -63,5 +63,7 @@ public class LevelReward : MonoBehaviour
 
     public void DoubleClick()
     {
+        PluginInterface.UnityAdsInstance.whichVideoType = 2;
+        PluginInterface.UnityAdsInstance.ShowRewardedVideo();
     }
 }

@@ -1,0 +1,25 @@
+using UnityEngine;
+using PlayerSetup;
+
+/// <summary>
+/// A bike as the race sees it: its controller, its front wheel (the race position), the bodies a
+/// network copy follows, its name label and, in multiplayer, its player's LobbyInfo.
+/// </summary>
+public class BikeSync : Photon.MonoBehaviour {
+	public Motorcycle_Controller bike;
+	public Transform frontWheel;
+	public Rigidbody[] bodiesToSync;
+	public PlayerNameReveal playerNameReveal;
+	public LobbyInfo lobbyInfo;
+	public bool finished;
+
+	/// <summary>
+	/// Paints the frame and the wheels.
+	/// </summary>
+	public void SetMaterials (Frame frame, Wheel wheel) {
+		BikeRespawner parts = this.bike.bikeRespawner;
+		parts.body.GetComponent<Renderer> ().material = frame.shader;
+		parts.frontWheel.GetComponent<Renderer> ().material = wheel.shader;
+		parts.rearWheel.GetComponent<Renderer> ().material = wheel.shader;
+	}
+}

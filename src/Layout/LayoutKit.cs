@@ -1,0 +1,58 @@
+using System;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// What the scene layouts build from: named objects with their components, and buttons wired
+/// as the inspector wires them, by persistent listeners that follow a clone.
+/// </summary>
+public static class LayoutKit {
+	public static GameObject Child(Transform parent, string name, params Type[] components){
+		GameObject g = new GameObject (name, components);
+		g.transform.SetParent (parent, false);
+		return g;
+	}
+
+	public static T Add<T>(Transform parent, string name) where T : Component {
+		return Child (parent, name, typeof(T)).GetComponent<T> ();
+	}
+
+	public static Text Text(Transform parent, string name, string text = ""){
+		Text t = Add<Text> (parent, name);
+		t.text = text;
+		return t;
+	}
+
+	public static Image Image(Transform parent, string name){
+		return Add<Image> (parent, name);
+	}
+
+	public static Button Button(Transform parent, string name, UnityAction call){
+		Button b = Add<Button> (parent, name);
+		UnityEventTools.AddVoidPersistentListener (b.onClick, call);
+		return b;
+	}
+
+	public static Button Button(Transform parent, string name, UnityAction<bool> call, bool argument){
+		Button b = Add<Button> (parent, name);
+		UnityEventTools.AddBoolPersistentListener (b.onClick, call, argument);
+		return b;
+	}
+
+	public static Slider Slider(Transform parent, string name, float min = 0){
+		Slider s = Add<Slider> (parent, name);
+		s.minValue = min;
+		return s;
+	}
+
+	/// <summary>
+	/// A holder that stays inactive, for templates the code instantiates: they are never live.
+	/// </summary>
+	public static Transform Templates(Transform parent){
+		GameObject g = Child (parent, "Templates");
+		g.SetActive (false);
+		return g.transform;
+	}
+}

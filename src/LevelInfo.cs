@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The state of the race being played: the countdown, the race clock and the set of levels. One
+/// lives at a time, made by the game controller.
+/// </summary>
+public class LevelInfo : MonoBehaviour {
+	public enum GameState {
+		COUNTDOWN,
+		INGAME,
+		END_LEVEL,
+		END_GAME
+	}
+
+	public const float COUNTDOWN_TIME = 3f;
+
+	public static LevelInfo Instance;
+
+	public LevelDetails[] levels;
+	/// <summary>
+	/// Counted from 1, so the last level of a set is levels.Length.
+	/// </summary>
+	public int currentLevel = 1;
+	public GameState gameState;
+	/// <summary>
+	/// Seconds left of a multiplayer wait; nothing runs it in single player.
+	/// </summary>
+	public float timeLeft;
+
+	private float countDown;
+	private float timeUsed;
+
+	void Awake () {
+		Instance = this;
+	}
+
+	public static void ClearInstance () {
+		if (Instance != null) {
+			Destroy (Instance.gameObject);
+		}
+		Instance = null;
+	}
+
+	public void SetLevels (params LevelDetails[] levels) {
+		this.levels = levels;
+		Reset ();
+	}
+
+	/// <summary>
+	/// True from the start on, also once the level has ended: the finished bike stops on its own.
+	/// </summary>
+	public bool CanRace () {
+		return this.gameState != GameState.COUNTDOWN;
+	}
+
+	public float GetCountDownTime () {
+		return this.countDown;
+	}
+
+	/// <summary>
+	/// The race clock: 0 until the start, stopped once the level ends.
+	/// </summary>
+	public float GetTimeUsed () {
+		return this.timeUsed;
+	}
+
+	public string GetTime () {
+		return GameValues.GetTimeText (this.timeUsed);
+	}
+
+	public float GetTimeLeft () {
+		return this.timeLeft;
+	}
+
+	public bool HasSomeoneFinished () {
+		return !GameValues.singlePlayer && Array.Exists (FindObjectsOfType<BikeSync> (), b => b.finished);
+	}
+
+	public bool IsLastLevelInMulti () {
+		return !GameValues.singlePlayer && this.currentLevel >= this.levels.Length;
+	}
+
+	/// <summary>
+	/// Starts the level again from the countdown.
+	/// </summary>
+	public void Reset () {
+		this.gameState = GameState.COUNTDOWN;
+		this.countDown = COUNTDOWN_TIME;
+		this.timeUsed = 0;
+	}
+
+	/// <summary>
+	/// Runs on scaled time, so a pause or a tutorial hint holds both the countdown and the clock.
+	/// </summary>
+	public void MyUpdate () {
+		if (this.gameState == GameState.COUNTDOWN) {
+			this.countDown -= Time.deltaTime;
+			if (this.countDown <= 0) {
+				this.countDown = 0;
+				this.gameState = GameState.INGAME;
+			}
+		} else if (this.gameState == GameState.INGAME) {
+			this.timeUsed += Time.deltaTime;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShopWheelRenderer : MonoBehaviour {
+	public void SetMaterial (Material material) {
+		GetComponent<Renderer> ().material = material;
+	}
+}

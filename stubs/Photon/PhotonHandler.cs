@@ -1,0 +1,9 @@
+// Stand-in for Photon PUN 1: the hidden object whose Update delivers the server's answers and the
+// callbacks, one frame or more after the call.
+using UnityEngine;
+
+internal class PhotonHandler : MonoBehaviour {
+	void Update () {
+		PhotonNetwork.Dispatch ();
+	}
+}

@@ -1,0 +1,21 @@
+// Stand-in for Photon PUN 1: PhotonView, the network identity of a spawned object.
+using UnityEngine;
+
+public class PhotonView : MonoBehaviour {
+	public int viewID;
+	public int ownerId;
+
+	/// <summary>
+	/// Null for a view no player owns, or when the owner is not in the local player's room.
+	/// </summary>
+	public PhotonPlayer owner {
+		get { return PhotonNetwork.Find (this.ownerId); }
+	}
+
+	/// <summary>
+	/// The local player's view; a view without an owner here belongs to the master client.
+	/// </summary>
+	public bool isMine {
+		get { return this.ownerId == PhotonNetwork.player.ID || (this.owner == null && PhotonNetwork.isMasterClient); }
+	}
+}

@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine: 4x4 matrices as Unity's (m<row><column>).
+using System;
+
+namespace UnityEngine;
+
+[Serializable]
+public struct Matrix4x4 {
+	public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
+
+	public float this[int row, int column] {
+		get => this[row + column * 4];
+		set => this[row + column * 4] = value;
+	}
+
+	// Column-major index, as Unity's.
+	public float this[int index] {
+		get => index switch {
+			0 => m00, 1 => m10, 2 => m20, 3 => m30, 4 => m01, 5 => m11, 6 => m21, 7 => m31,
+			8 => m02, 9 => m12, 10 => m22, 11 => m32, 12 => m03, 13 => m13, 14 => m23, 15 => m33,
+			_ => throw new IndexOutOfRangeException("Invalid matrix index!")
+		};
+		set {
+			switch (index) {
+				case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
+				case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
+				case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
+				case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
+				default: throw new IndexOutOfRangeException("Invalid matrix index!");
+			}
+		}
+	}
+
+	public static Matrix4x4 zero => new Matrix4x4();
+	public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
+
+	public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
+		float x = q.x, y = q.y, z = q.z, w = q.w;
+		return new Matrix4x4 {
+			m00 = (1 - 2 * (y * y + z * z)) * s.x, m01 = 2 * (x * y - w * z) * s.y, m02 = 2 * (x * z + w * y) * s.z, m03 = pos.x,
+			m10 = 2 * (x * y + w * z) * s.x, m11 = (1 - 2 * (x * x + z * z)) * s.y, m12 = 2 * (y * z - w * x) * s.z, m13 = pos.y,
+			m20 = 2 * (x * z - w * y) * s.x, m21 = 2 * (y * z + w * x) * s.y, m22 = (1 - 2 * (x * x + y * y)) * s.z, m23 = pos.z,
+			m33 = 1
+		};
+	}
+
+	public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
+		Matrix4x4 r = new Matrix4x4();
+		for (int i = 0; i < 4; i++)
+			for (int j = 0; j < 4; j++)
+				r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
+		return r;
+	}
+
+	public Vector3 MultiplyPoint(Vector3 p) {
+		Vector3 v = MultiplyPoint3x4(p);
+		float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
+		return v * w;
+	}
+
+	public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
+		m00 * p.x + m01 * p.y + m02 * p.z + m03,
+		m10 * p.x + m11 * p.y + m12 * p.z + m13,
+		m20 * p.x + m21 * p.y + m22 * p.z + m23);
+
+	public Vector3 MultiplyVector(Vector3 v) => new Vector3(
+		m00 * v.x + m01 * v.y + m02 * v.z,
+		m10 * v.x + m11 * v.y + m12 * v.z,
+		m20 * v.x + m21 * v.y + m22 * v.z);
+
+	// Gauss-Jordan elimination; a singular matrix gives zero, as Unity's.
+	public Matrix4x4 inverse {
+		get {
+			double[,] a = new double[4, 8];
+			for (int i = 0; i < 4; i++) {
+				for (int j = 0; j < 4; j++) a[i, j] = this[i, j];
+				a[i, 4 + i] = 1;
+			}
+			for (int c = 0; c < 4; c++) {
+				int p = c;
+				for (int i = c + 1; i < 4; i++) if (Math.Abs(a[i, c]) > Math.Abs(a[p, c])) p = i;
+				if (Math.Abs(a[p, c]) < 1e-12) return zero;
+				for (int j = 0; j < 8; j++) (a[c, j], a[p, j]) = (a[p, j], a[c, j]);
+				double d = a[c, c];
+				for (int j = 0; j < 8; j++) a[c, j] /= d;
+				for (int i = 0; i < 4; i++) {
+					if (i == c || a[i, c] == 0) continue;
+					double f = a[i, c];
+					for (int j = 0; j < 8; j++) a[i, j] -= f * a[c, j];
+				}
+			}
+			Matrix4x4 r = new Matrix4x4();
+			for (int i = 0; i < 4; i++)
+				for (int j = 0; j < 4; j++) r[i, j] = (float)a[i, 4 + j];
+			return r;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine: random numbers.
+namespace UnityEngine;
+
+public static class Random {
+	static System.Random rng = new System.Random();
+
+	public static void InitState(int seed) {
+		rng = new System.Random(seed);
+	}
+
+	// 0 to 1, both included.
+	public static float value => rng.Next(16777217) / 16777216f;
+
+	public static float Range(float min, float max) => min + (max - min) * value;
+
+	// max is excluded; an empty range gives min.
+	public static int Range(int min, int max) => max > min ? min + rng.Next(max - min) : min;
+}

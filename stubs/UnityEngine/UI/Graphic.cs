@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine: UI graphics (text and images) as plain state; nothing is drawn.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.EventSystems {
+	public class UIBehaviour : MonoBehaviour {
+		public virtual bool IsActive() => isActiveAndEnabled;
+	}
+
+	// The pointer event a tap delivers; the host makes one for each tap.
+	public class PointerEventData { }
+}
+
+namespace UnityEngine.UI {
+	[RequireComponent(typeof(RectTransform))]
+	public class Graphic : UIBehaviour {
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+
+		public RectTransform rectTransform => transform as RectTransform;
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic {
+		public string text = "";
+	}
+
+	public class Image : MaskableGraphic {
+		public Sprite sprite;
+	}
+}

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class RaceTests {
+	static LevelDetails level => GameLevelData.packs [0].levels [0];
+
+	// The first level's track, made from the project's placers: start at 0, a gem at 10, a
+	// checkpoint at 20, a gem at 25, spikes at 30, the finish at 50.
+	static void MakeTrack () {
+		GameObject track = new GameObject ("Track");
+		track.SetActive (false);
+		Place<StartPlacer> (track, 0);
+		Place<CollectablePlacer> (track, 10).objectType = "Gem";
+		Place<Checkpoint> (track, 20).gameObject.AddComponent<CheckPointPlacer> ();
+		Place<CollectablePlacer> (track, 25).objectType = "Gem";
+		Place<HazardPlacer> (track, 30).objectType = "Spikes";
+		Place<Finish> (track, 50).gameObject.AddComponent<FinishPlacer> ();
+		foreach (CollectablePlacer c in track.GetComponentsInChildren<CollectablePlacer> (true)) {
+			c.objectCategory = "Gems";
+		}
+		track.GetComponentInChildren<HazardPlacer> (true).objectCategory = "Traps";
+		Resources.Register ("Levels/" + level.levelPrefabs [0], track);
+		track.SetActive (true);
+		Resources.Register ("Hazards/Traps/Spikes", new GameObject ("Spikes", typeof(Hazard)));
+	}
+
+	static T Place<T> (GameObject track, float x) where T : Component {
+		GameObject g = new GameObject (typeof(T).Name);
+		g.transform.SetParent (track.transform);
+		g.transform.position = new Vector3 (x, 0, 0);
+		return g.AddComponent<T> ();
+	}
+
+	// Clicks the level as the level card does, with the tutorials already seen.
+	static MenuManager Begin (bool trophy1 = false) {
+		MenuManager m = World.Boot ();
+		MakeTrack ();
+		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
+		if (trophy1) {
+			level.SetCompletedTrophy1 ();
+		}
+		GameValues.levelDetails = level;
+		m.gameScreen.PreLoadLevel ();
+		m.ShowGameScreen ();
+		return m;
+	}
+
+	static void RunUntil (Func<bool> done) {
+		for (int i = 0; i < 600 && !done (); i++) {
+			Engine.Frame ();
+		}
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	static BikeRespawner Parts (MenuManager m) {
+		return m.gameController.bike.GetComponent<BikeRespawner> ();
+	}
+
+	static Collider Hips (MenuManager m) {
+		return Parts (m).ragdoll.hips.GetComponent<Collider> ();
+	}
+
+	static void Flip (MenuManager m, float arm, float end) {
+		foreach (float z in new[] { arm, end }) {
+			Parts (m).body.rotation = Quaternion.Euler (0, 0, z);
+			Engine.Frame ();
+		}
+	}
+
+	[Fact]
+	public void Race () {
+		MenuManager m = Begin ();
+		var shown = new List<string> ();
+		var beeps = new List<string> ();
+		RunUntil (() => {
+			string text = m.gameScreen.countDownText.text, beep = AudioManager.Instance.effectsSource.clip?.name;
+			if (text != "" && (shown.Count == 0 || shown [shown.Count - 1] != text)) shown.Add (text);
+			if (beep != null && (beeps.Count == 0 || beeps [beeps.Count - 1] != beep)) beeps.Add (beep);
+			return LevelInfo.Instance.GetTimeUsed () > 0.5f;
+		});
+		Assert.Equal (new[] { "3", "2", "1", "Go" }, shown);
+		Assert.Equal (new[] { "countdown3", "countdown2", "countdown1", "countdownGo" }, beeps);
+		Assert.Equal (2, UnityEngine.Object.FindObjectsOfType<BikeSync> ().Length);
+		Assert.Equal ("00:00:50", m.gameScreen.timeText.text);
+
+		// A back flip, the checkpoint, another flip, then the spikes: one fault and the counters
+		// back to the checkpoint's.
+		Motorcycle_Controller bike = m.gameController.bike;
+		Flip (m, 200, 300);
+		Checkpoint checkpoint = UnityEngine.Object.FindObjectOfType<Checkpoint> ();
+		checkpoint.SendMessage ("OnTriggerEnter", Hips (m));
+		Assert.Equal (checkpoint.transform, Checkpoint.lastPoint);
+		Flip (m, 200, 300);
+		Assert.Equal (2, GameValues.BackFlips);
+		Parts (m).body.position = new Vector3 (30, 1, 0);
+		UnityEngine.Object.FindObjectOfType<Hazard> ().SendMessage ("OnCollisionEnter", new Collision (Parts (m).body.GetComponent<Collider> ()));
+		World.Run (0.1f);
+		Assert.True (bike.crashed);
+		Assert.Equal (1, bike.faults);
+		Assert.Equal (1, GameValues.BackFlips);
+
+		// Respawned at the checkpoint, then over the finish line.
+		World.Run (2f);
+		Assert.False (bike.crashed);
+		Assert.Equal (20, Parts (m).body.position.x, 3);
+		Parts (m).frontWheel.position = new Vector3 (50.5f, 0.4f, 0);
+		Engine.Frame ();
+		float time = LevelInfo.Instance.GetTimeUsed ();
+		Assert.Equal (time, bike.finishTime);
+		Assert.True (GameValues.HasWon);
+		World.Run (1f);
+		Assert.Equal (time, LevelInfo.Instance.GetTimeUsed ());
+		Assert.True (m.endLevelScreen.gameObject.activeSelf);
+		Assert.Equal (GameValues.GetTimeText (time), level.GetBestTimeText ());
+	}
+
+	// Throttle pressed that many seconds before the start: a charge between 10 and 90 (held about
+	// 0.05 to 0.45 s) gives a full boost on the first racing frame.
+	static float Launch (float before) {
+		MenuManager m = Begin ();
+		float boost = 0;
+		Motorcycle_Controller.BoostValueChanged += v => boost = Mathf.Max (boost, v);
+		RunUntil (() => LevelInfo.Instance.gameState == LevelInfo.GameState.COUNTDOWN && LevelInfo.Instance.GetCountDownTime () <= before);
+		m.gameScreen.ThrottleDown ();
+		World.Run (4f);
+		return boost;
+	}
+
+	[Fact]
+	public void LaunchWindow () {
+		Assert.Equal (1f, Launch (0.25f));
+		Assert.Equal (0f, Launch (1f));
+		Assert.Equal (0f, Launch (0.03f));
+	}
+
+	[Fact]
+	public void FlipsCountFromTheBodysRotation () {
+		MenuManager m = Begin ();
+		RunUntil (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
+		Flip (m, 300, 300);
+		Assert.Equal (0, GameValues.BackFlips);
+		Flip (m, 200, 300);
+		Flip (m, 200, 80);
+		Flip (m, 200, 250);
+		Assert.Equal (new[] { 1, 1 }, new[] { GameValues.BackFlips, GameValues.FrontFlips });
+		Flip (m, 300, 300);
+		Assert.Equal (2, GameValues.BackFlips);
+	}
+
+	[Fact]
+	public void CheckpointRollsBackCountersAndCollectables () {
+		MenuManager m = Begin (true);
+		RunUntil (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
+		Assert.Equal (2, GameValues.TotalCollectables);
+		CollectablePlacer[] gems = UnityEngine.Object.FindObjectsOfType<CollectablePlacer> ();
+		gems [0].OnTriggerEnter (Hips (m));
+		Flip (m, 200, 300);
+		UnityEngine.Object.FindObjectOfType<Checkpoint> ().SendMessage ("OnTriggerEnter", Hips (m));
+		gems [1].OnTriggerEnter (Hips (m));
+		Flip (m, 200, 80);
+		Assert.Equal (new[] { 2, 1, 1 }, new[] { GameValues.CollectedColectables, GameValues.BackFlips, GameValues.FrontFlips });
+		m.gameScreen.BailFromBike ();
+		World.Run (0.1f);
+		Assert.Equal (new[] { 1, 1, 0 }, new[] { GameValues.CollectedColectables, GameValues.BackFlips, GameValues.FrontFlips });
+		Assert.False (gems [0].gameObject.activeSelf);
+		Assert.True (gems [1].gameObject.activeSelf && !gems [1].collected);
+	}
+
+	[Fact]
+	public void CountdownAndClock () {
+		MenuManager m = Begin ();
+		RunUntil (() => LevelInfo.Instance.GetCountDownTime () < 2.5f);
+		Assert.False (LevelInfo.Instance.CanRace ());
+		Assert.Equal (0, LevelInfo.Instance.GetTimeUsed ());
+		RunUntil (() => LevelInfo.Instance.GetTimeUsed () >= 1f);
+
+		// Pause holds the clock; a retry counts down again from 3.
+		m.gameScreen.PausePressed ();
+		float time = LevelInfo.Instance.GetTimeUsed ();
+		World.Run (1f);
+		Assert.Equal (time, LevelInfo.Instance.GetTimeUsed ());
+		Time.timeScale = 1;
+		LevelInfo.Instance.Reset ();
+		Assert.Equal (new object[] { false, 3f, 0f }, new object[] { LevelInfo.Instance.CanRace (), LevelInfo.Instance.GetCountDownTime (), LevelInfo.Instance.GetTimeUsed () });
+	}
+}

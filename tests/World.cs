@@ -1,0 +1,73 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[CollectionDefinition("Game", DisableParallelization = true)]
+public class GameCollection { }
+
+/// <summary>
+/// A fresh world for each test: the engine, Photon and the plug-in layer start over, the game's
+/// static events lose the listeners of the last world, and its static run values go back to a
+/// new game's.
+/// </summary>
+public static class World {
+	public static void Reset () {
+		Engine.Reset ();
+		PhotonNetwork.Reset ();
+		PluginInterface.Reset ();
+		foreach (Type type in typeof(MenuManager).Assembly.GetTypes ()) {
+			foreach (FieldInfo field in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (typeof(Delegate).IsAssignableFrom (field.FieldType) && !field.IsLiteral && !field.IsInitOnly) {
+					field.SetValue (null, null);
+				}
+			}
+		}
+		GameValues.canWorldTouch = true;
+		GameValues.singlePlayer = true;
+		GameValues.inDailyChallenge = false;
+		GameValues.ghostFinished = false;
+		GameValues.HasWon = false;
+		GameValues.FirstOpen = false;
+		GameValues.levelDetails = null;
+		GameValues.MyPrize = 0;
+		GameValues.MyFinishPosition = 0;
+		GameValues.ResetableCollectables.Clear ();
+	}
+
+	/// <summary>
+	/// Starts the game as the start does and runs frames until both scenes are up.
+	/// </summary>
+	public static MenuManager Boot () {
+		Reset ();
+		Scenes.Register ();
+		SceneManager.LoadScene ("Interface");
+		for (int i = 0; i < 10 && (MenuManager.Instance == null || MenuManager.Instance.gameController == null); i++) {
+			Engine.Frame ();
+		}
+		Assert.NotNull (MenuManager.Instance.gameController);
+		return MenuManager.Instance;
+	}
+
+	/// <summary>
+	/// Runs frames for that many seconds and fails on any exception the game threw meanwhile.
+	/// </summary>
+	public static void Run (float seconds) {
+		Engine.Run (seconds);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// Clicks an active, interactable button by object name, as a finger on the phone would.
+	/// </summary>
+	public static void Click (string name) {
+		foreach (UnityEngine.UI.Button button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button> ()) {
+			if (button.name == name && button.IsActive () && button.IsInteractable ()) {
+				button.OnPointerClick (new UnityEngine.EventSystems.PointerEventData ());
+				return;
+			}
+		}
+		Assert.Fail ("No clickable button " + name);
+	}
+}
