@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using PlayerSetup;
 
@@ -12,6 +13,22 @@ public class BikeSync : Photon.MonoBehaviour {
 	public PlayerNameReveal playerNameReveal;
 	public LobbyInfo lobbyInfo;
 	public bool finished;
+
+	/// <summary>
+	/// A bike spawned for a room has an owner, whose LobbyInfo it takes. Another player's bike
+	/// follows its owner's game, so the local controller and physics leave it alone.
+	/// </summary>
+	void Awake () {
+		if (this.photonView.owner != null) {
+			this.lobbyInfo = Array.Find (FindObjectsOfType<LobbyInfo> (), l => l.photonView.ownerId == this.photonView.ownerId);
+			if (!this.photonView.isMine) {
+				this.bike.enabled = false;
+				foreach (Rigidbody r in this.bodiesToSync) {
+					r.isKinematic = true;
+				}
+			}
+		}
+	}
 
 	/// <summary>
 	/// Paints the frame and the wheels.

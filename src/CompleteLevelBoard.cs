@@ -116,7 +116,8 @@ public class CompleteLevelBoard : MonoBehaviour
   {
     LevelInfo.ClearInstance();
     MenuManager.Instance.gameController.DespawnBike();
-    MenuManager.Instance.ShowTitleScreen();
+    // The podium ends a multiplayer game: leaving the room brings the title screen.
+    NetworkManager.Instance.LeaveRoom();
   }
 
   public void RetryClick()

@@ -50,11 +50,12 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	// A bike at the track's start, in its lane.
+	// A bike at the track's start, in its lane; in multiplayer spawned for the room, as this player's.
 	private Motorcycle_Controller Spawn (float lane) {
 		StartPlacer start = this.track.GetComponentInChildren<StartPlacer> ();
 		Vector3 at = start != null ? start.transform.position : Vector3.zero;
-		GameObject b = Instantiate (this.bikePrefab, new Vector3 (at.x, at.y, lane), Quaternion.identity);
+		at.z = lane;
+		GameObject b = GameValues.singlePlayer ? Instantiate (this.bikePrefab, at, Quaternion.identity) : PhotonNetwork.Instantiate ("Bike", at, Quaternion.identity, 0);
 		Motorcycle_Controller m = b.GetComponent<Motorcycle_Controller> ();
 		m.follow = this.follow;
 		return m;
@@ -122,6 +123,11 @@ public class GameController : MonoBehaviour {
 		if (this.bike != null && !this.bike.IsFinished () && LevelInfo.Instance.CanRace () &&
 			(this.finish != null && this.bikeSync.frontWheel.position.x > this.finish.transform.position.x || GameValues.inDailyChallenge && this.bike.crashed)) {
 			EndRun ();
+		}
+		// Once a multiplayer level is over the board shows, also to a player who had not finished.
+		if (!GameValues.singlePlayer && this.board != null && LevelInfo.Instance.gameState != LevelInfo.GameState.INGAME) {
+			this.board.SetFinished (this.bike);
+			UpdateCamera ();
 		}
 	}
 

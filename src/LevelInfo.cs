@@ -14,6 +14,11 @@ public class LevelInfo : MonoBehaviour {
 	}
 
 	public const float COUNTDOWN_TIME = 3f;
+	/// <summary>
+	/// Each multiplayer wait: the lobby's countdown, the rest of the race once someone finished and
+	/// the end of a level, whose board scores in its last 8 seconds.
+	/// </summary>
+	public const float WAIT_TIME = 10f;
 
 	public static LevelInfo Instance;
 
@@ -87,14 +92,18 @@ public class LevelInfo : MonoBehaviour {
 	public void Reset () {
 		this.gameState = GameState.COUNTDOWN;
 		this.countDown = COUNTDOWN_TIME;
+		this.timeLeft = WAIT_TIME;
 		this.timeUsed = 0;
 	}
 
 	/// <summary>
 	/// Runs on scaled time, so a pause or a tutorial hint holds both the countdown and the clock.
+	/// In multiplayer its waits run instead: the lobby's, once every player is ready, starts the first
+	/// level; the race's, once someone has finished, ends the level (the last one ends the game); the
+	/// end of a level's starts the next.
 	/// </summary>
 	public void MyUpdate () {
-		if (this.gameState == GameState.COUNTDOWN) {
+		if (this.gameState == GameState.COUNTDOWN && GameValues.singlePlayer) {
 			this.countDown -= Time.deltaTime;
 			if (this.countDown <= 0) {
 				this.countDown = 0;
@@ -102,6 +111,23 @@ public class LevelInfo : MonoBehaviour {
 			}
 		} else if (this.gameState == GameState.INGAME) {
 			this.timeUsed += Time.deltaTime;
+		}
+		if (!GameValues.singlePlayer && (this.gameState == GameState.COUNTDOWN && Array.TrueForAll (FindObjectsOfType<LobbyInfo> (), l => l.isReady) ||
+			this.gameState == GameState.INGAME && HasSomeoneFinished () || this.gameState == GameState.END_LEVEL)) {
+			this.timeLeft -= Time.deltaTime;
+			if (this.timeLeft <= 0) {
+				this.timeLeft = WAIT_TIME;
+				if (this.gameState == GameState.INGAME) {
+					this.gameState = IsLastLevelInMulti () ? GameState.END_GAME : GameState.END_LEVEL;
+				} else {
+					if (this.gameState == GameState.END_LEVEL) {
+						this.currentLevel++;
+					}
+					GameValues.levelDetails = this.levels [this.currentLevel - 1];
+					this.gameState = GameState.INGAME;
+					this.timeUsed = 0;
+				}
+			}
 		}
 	}
 }

@@ -105,8 +105,8 @@ public class MenuManager : MonoBehaviour {
 
 	/// <summary>
 	/// Coin packs are consumable and add coins on each purchase. The no-ads product is
-	/// non-consumable and sets NoAds. The no-ads button is hidden here at setup and again on
-	/// purchase.
+	/// non-consumable, sets NoAds and hides the banner. The no-ads button is hidden here at
+	/// setup and again on purchase.
 	/// </summary>
 	void SetUpPurchases(){
 		this.titleScreen.noAds.SetActive (false);
@@ -131,6 +131,7 @@ public class MenuManager : MonoBehaviour {
 			SaveData.NoAds = true;
 			AudioManager.Instance.PlaySound (AudioManager.Instance.purchase);
 			this.titleScreen.noAds.SetActive(false);
+			PluginInterface.AdmobInstance.HideBanner ();
 		} });
 		PluginInterface.products = prod;
 	}

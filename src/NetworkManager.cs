@@ -102,8 +102,10 @@ public class NetworkManager : Photon.PunBehaviour {
 
 	public override void OnLeftRoom(){
 		ClearLobbyInfo ();
+		// Goes at the end of the frame, with the room's objects, so a bike that still rides this
+		// frame finds it; destroyed, it reads as null.
 		if (LevelInfo.Instance != null) {
-			LevelInfo.ClearInstance ();
+			Destroy (LevelInfo.Instance.gameObject);
 		}
 		MenuManager.Instance.ShowTitleScreen ();
 	}

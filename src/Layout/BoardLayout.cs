@@ -25,6 +25,10 @@ public static class BoardLayout {
 		board.dailyFinished = Daily (canvas, board);
 		board.podium = Podium (t, board);
 		Resources.Register ("completelevelboard", g);
+		// The armour art, whose animator the podium gives the rider's animations.
+		GameObject armour = new GameObject ("Armour", typeof(Animator));
+		Resources.Register ("Armours/Armour1", armour);
+		Resources.Register ("Armours/Armour2", armour);
 	}
 
 	static Transform Point(Transform parent, string name, Vector3 position){

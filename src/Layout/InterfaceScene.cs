@@ -154,7 +154,7 @@ public static class InterfaceScene {
 		Button (multi.transform, "Ready", end.ReadyBtnClick);
 		Button (multi.transform, "Leave", end.BackBtnClick);
 
-		m.tempEndLevelScreen = Page<Menu> (ui, "TempEndLevelScreen", Vector3.zero, 0, false, false, false, false);
+		m.tempEndLevelScreen = Page<TempEndLevelScreen> (ui, "TempEndLevelScreen", Vector3.zero, 0, false, false, false, false);
 		m.completeScreen = Page<Menu> (ui, "CompleteScreen", Vector3.zero, 0, false, false, false, false);
 		m.endDailyScreen = Page<EndDailyScreen> (ui, "EndDailyScreen", Vector3.zero, 0, false, false, false, false);
 		m.endDailyScreen.gameObject.SetActive (false);

@@ -116,9 +116,10 @@ public static class Engine {
 			if (mb.started && Running(mb)) Call(mb, message);
 	}
 
+	// Printed once per kind and place, as the console collapses repeats; every one is kept.
 	internal static void Report(Exception ex) {
 		Exceptions.Add(ex);
-		Debug.LogException(ex);
+		if (Exceptions.FindIndex(e => e.GetType() == ex.GetType() && e.StackTrace == ex.StackTrace) == Exceptions.Count - 1) Debug.LogException(ex);
 	}
 
 	// A lifecycle message; in edit mode only [ExecuteInEditMode] classes get them, never FixedUpdate.
