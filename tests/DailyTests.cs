@@ -9,7 +9,7 @@ public class DailyTests {
 	// race tutorials seen.
 	static MenuManager Open () {
 		MenuManager m = World.Boot ();
-		FinishTests.MakeTrack (GameLevelData.dailyLevel.levelPrefabs [0]);
+		World.MakeTrack (GameLevelData.dailyLevel.levelPrefabs [0]);
 		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
 		foreach (string button in new[] { "TapToStart", "Daily" }) {
 			World.Click (button);

@@ -7,34 +7,7 @@ using Xunit;
 public class FinishTests {
 	static LevelDetails level => GameLevelData.packs [0].levels [0];
 
-	// A track made from the placers, the start at 0 and the finish at 50, held as that level's.
-	internal static void MakeTrack (string name) {
-		GameObject track = new GameObject ("Track");
-		track.SetActive (false);
-		foreach (Type t in new[] { typeof(StartPlacer), typeof(FinishPlacer) }) {
-			GameObject g = new GameObject (t.Name);
-			g.transform.SetParent (track.transform);
-			g.transform.position = new Vector3 (t == typeof(StartPlacer) ? 0 : 50, 0, 0);
-			g.AddComponent (t);
-		}
-		track.GetComponentInChildren<FinishPlacer> (true).gameObject.AddComponent<Finish> ();
-		Resources.Register ("Levels/" + name, track);
-		track.SetActive (true);
-	}
-
-	// The first level started as its card starts it, the race tutorials already seen.
-	static MenuManager Begin (bool trophy1 = false) {
-		MenuManager m = World.Boot ();
-		MakeTrack (level.levelPrefabs [0]);
-		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
-		if (trophy1) {
-			level.SetCompletedTrophy1 ();
-		}
-		GameValues.levelDetails = level;
-		m.gameScreen.PreLoadLevel ();
-		m.ShowGameScreen ();
-		return m;
-	}
+	static MenuManager Begin (bool trophy1 = false) => World.Begin (level, trophy1);
 
 	// Races that long, with back flips at the end, then crosses the line.
 	internal static CompleteLevelBoard Cross (MenuManager m, float seconds, int flips = 0) {

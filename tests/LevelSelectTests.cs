@@ -64,7 +64,7 @@ public class LevelSelectTests {
 		Assert.False (m.gameScreen.gameObject.activeSelf);
 
 		// The centred unlocked level starts from the card's button.
-		FinishTests.MakeTrack (pack1.levels [2].levelPrefabs [0]);
+		World.MakeTrack (pack1.levels [2].levelPrefabs [0]);
 		ClickLevel (card, 2);
 		World.Click ("Pack1Play");
 		World.Run (1f);

@@ -36,7 +36,7 @@ public class MultiplayerTests {
 		}
 		Until (() => Showing (m, m.lobbyScreen) && LevelInfo.Instance != null);
 		foreach (LevelDetails level in LevelInfo.Instance.levels) {
-			FinishTests.MakeTrack (level.levelPrefabs [0]);
+			World.MakeTrack (level.levelPrefabs [0]);
 		}
 	}
 

@@ -7,45 +7,21 @@ using Xunit;
 public class RaceTests {
 	static LevelDetails level => GameLevelData.packs [0].levels [0];
 
-	// The first level's track, made from the project's placers: start at 0, a gem at 10, a
-	// checkpoint at 20, a gem at 25, spikes at 30, the finish at 50.
-	static void MakeTrack () {
-		GameObject track = new GameObject ("Track");
-		track.SetActive (false);
-		Place<StartPlacer> (track, 0);
-		Place<CollectablePlacer> (track, 10).objectType = "Gem";
-		Place<Checkpoint> (track, 20).gameObject.AddComponent<CheckPointPlacer> ();
-		Place<CollectablePlacer> (track, 25).objectType = "Gem";
-		Place<HazardPlacer> (track, 30).objectType = "Spikes";
-		Place<Finish> (track, 50).gameObject.AddComponent<FinishPlacer> ();
-		foreach (CollectablePlacer c in track.GetComponentsInChildren<CollectablePlacer> (true)) {
-			c.objectCategory = "Gems";
-		}
-		track.GetComponentInChildren<HazardPlacer> (true).objectCategory = "Traps";
-		Resources.Register ("Levels/" + level.levelPrefabs [0], track);
-		track.SetActive (true);
-		Resources.Register ("Hazards/Traps/Spikes", new GameObject ("Spikes", typeof(Hazard)));
-	}
-
-	static T Place<T> (GameObject track, float x) where T : Component {
-		GameObject g = new GameObject (typeof(T).Name);
-		g.transform.SetParent (track.transform);
-		g.transform.position = new Vector3 (x, 0, 0);
-		return g.AddComponent<T> ();
-	}
-
-	// Clicks the level as the level card does, with the tutorials already seen.
+	// The first level's track: start at 0, a gem at 10, a checkpoint at 20, a gem at 25, spikes at
+	// 30, the finish at 50; the level started as its card starts it.
 	static MenuManager Begin (bool trophy1 = false) {
-		MenuManager m = World.Boot ();
-		MakeTrack ();
-		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
-		if (trophy1) {
-			level.SetCompletedTrophy1 ();
-		}
-		GameValues.levelDetails = level;
-		m.gameScreen.PreLoadLevel ();
-		m.ShowGameScreen ();
-		return m;
+		return World.Begin (level, trophy1, track => {
+			Resources.Register ("Hazards/Traps/Spikes", new GameObject ("Spikes", typeof(Hazard)));
+			foreach (float x in new[] { 10f, 25f }) {
+				CollectablePlacer gem = World.Place<CollectablePlacer> (track, x);
+				gem.objectCategory = "Gems";
+				gem.objectType = "Gem";
+			}
+			World.Place<Checkpoint> (track, 20).gameObject.AddComponent<CheckPointPlacer> ();
+			HazardPlacer spikes = World.Place<HazardPlacer> (track, 30);
+			spikes.objectCategory = "Traps";
+			spikes.objectType = "Spikes";
+		});
 	}
 
 	static void RunUntil (Func<bool> done) {

@@ -50,7 +50,7 @@ public class ShopTests {
 	public void ContinueAfterTheFifthLevelAsksForARatingAndNoAdsSkipsTheInterstitial () {
 		MenuManager m = World.Boot ();
 		LevelDetails level = GameValues.levelDetails = GameLevelData.packs [0].levels [4];
-		FinishTests.MakeTrack (level.levelPrefabs [0]);
+		World.MakeTrack (level.levelPrefabs [0]);
 		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = SaveData.NoAds = true;
 		m.gameScreen.PreLoadLevel ();
 		m.ShowGameScreen ();

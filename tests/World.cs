@@ -59,6 +59,45 @@ public static class World {
 	}
 
 	/// <summary>
+	/// A track made from the placers, the start at 0 and the finish at 50, with what dress adds,
+	/// held as that level's track.
+	/// </summary>
+	public static void MakeTrack (string name, Action<GameObject> dress = null) {
+		GameObject track = new GameObject ("Track");
+		track.SetActive (false);
+		Place<StartPlacer> (track, 0);
+		Place<Finish> (track, 50).gameObject.AddComponent<FinishPlacer> ();
+		if (dress != null) {
+			dress (track);
+		}
+		Resources.Register ("Levels/" + name, track);
+		track.SetActive (true);
+	}
+
+	public static T Place<T> (GameObject track, float x) where T : Component {
+		GameObject g = new GameObject (typeof(T).Name);
+		g.transform.SetParent (track.transform);
+		g.transform.position = new Vector3 (x, 0, 0);
+		return g.AddComponent<T> ();
+	}
+
+	/// <summary>
+	/// Boots and starts the level on its track as its card does, the race tutorials already seen.
+	/// </summary>
+	public static MenuManager Begin (LevelDetails level, bool trophy1 = false, Action<GameObject> dress = null) {
+		MenuManager m = Boot ();
+		MakeTrack (level.levelPrefabs [0], dress);
+		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
+		if (trophy1) {
+			level.SetCompletedTrophy1 ();
+		}
+		GameValues.levelDetails = level;
+		m.gameScreen.PreLoadLevel ();
+		m.ShowGameScreen ();
+		return m;
+	}
+
+	/// <summary>
 	/// Clicks an active, interactable button by object name, as a finger on the phone would.
 	/// </summary>
 	public static void Click (string name) {
