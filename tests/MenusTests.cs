@@ -123,6 +123,20 @@ public class MenusTests {
 	}
 
 	[Fact]
+	public void LoaderGoesToTheMenusOnEscape () {
+		World.Reset ();
+		Scenes.Register ();
+		UnityEngine.SceneManagement.SceneManager.LoadScene ("Loader");
+		World.Run (0.5f);
+		Assert.NotNull (UnityEngine.Object.FindObjectOfType<LoadGame> ());
+		Assert.True (MenuManager.Instance == null);
+		Input.PressKey (KeyCode.Escape);
+		World.Run (0.5f);
+		Assert.Null (UnityEngine.Object.FindObjectOfType<LoadGame> ());
+		Assert.NotNull (MenuManager.Instance.gameController);
+	}
+
+	[Fact]
 	public void SaveDataStartsNewAndKeepsWhatIsSet () {
 		World.Reset ();
 		Assert.Equal (0, SaveData.Money + SaveData.Medals);
