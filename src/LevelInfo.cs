@@ -28,12 +28,9 @@ public class LevelInfo : MonoBehaviour {
 	/// </summary>
 	public int currentLevel = 1;
 	public GameState gameState;
-	/// <summary>
-	/// Seconds left of a multiplayer wait; nothing runs it in single player.
-	/// </summary>
-	public float timeLeft;
-
 	private float countDown;
+	// Seconds left of a multiplayer wait; nothing runs it in single player.
+	private float timeLeft;
 	private float timeUsed;
 
 	void Awake () {

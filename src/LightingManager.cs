@@ -18,14 +18,11 @@ public class LightingManager : MonoBehaviour {
 
 	public GameObject[] zoneLights;
 
-	public LevelDetails.Area currentZone;
-
 	void Awake () {
 		mInstance = this;
 	}
 
 	public void SetZone (LevelDetails.Area area) {
-		this.currentZone = area;
 		for (int i = 0; i < this.zoneLights.Length; i++) {
 			this.zoneLights [i].SetActive (i == (int)area);
 		}

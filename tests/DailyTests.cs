@@ -8,22 +8,18 @@ public class DailyTests {
 	// The daily screen, reached from the title by its button, with the daily track made and the
 	// race tutorials seen.
 	static MenuManager Open () {
-		MenuManager m = World.Boot ();
+		MenuManager m = World.Title ();
 		World.MakeTrack (GameLevelData.dailyLevel.levelPrefabs [0]);
 		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = true;
-		foreach (string button in new[] { "TapToStart", "Daily" }) {
-			World.Click (button);
-			World.Run (1.5f);
-		}
+		World.Click ("Daily");
+		World.Run (1.5f);
 		return m;
 	}
 
 	// Plays the daily: out to x, back to half of it, then a bail ends the one try.
 	static CompleteLevelDaily Ride (MenuManager m, float x) {
 		World.Click ("PlayDaily");
-		while (LevelInfo.Instance == null || !LevelInfo.Instance.CanRace ()) {
-			Engine.Frame ();
-		}
+		World.Until (() => LevelInfo.Instance != null && LevelInfo.Instance.CanRace ());
 		GameScreen g = m.gameScreen;
 		Assert.Equal (new[] { true, false, false }, new[] { g.dailyProgress.gameObject.activeSelf, g.levelProgressBar.gameObject.activeSelf, g.pauseBtn.activeSelf });
 		Transform wheel = m.gameController.bikeSync.frontWheel;

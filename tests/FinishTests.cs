@@ -9,21 +9,6 @@ public class FinishTests {
 
 	static MenuManager Begin (bool trophy1 = false) => World.Begin (level, trophy1);
 
-	// Races that long, with back flips at the end, then crosses the line.
-	internal static CompleteLevelBoard Cross (MenuManager m, float seconds, int flips = 0) {
-		while (LevelInfo.Instance.GetTimeUsed () < seconds) {
-			Engine.Frame ();
-		}
-		BikeRespawner parts = m.gameController.bike.GetComponent<BikeRespawner> ();
-		for (int i = 0; i < flips * 2; i++) {
-			parts.body.rotation = Quaternion.Euler (0, 0, i % 2 == 0 ? 200 : 300);
-			Engine.Frame ();
-		}
-		parts.frontWheel.position = new Vector3 (50.5f, 0.4f, 0);
-		World.Run (0.1f);
-		return UnityEngine.Object.FindObjectOfType<CompleteLevelBoard> ();
-	}
-
 	// Until the Continue and Retry buttons show: the titles of the rows that came in each frame.
 	static List<string> Rows (CompleteLevelSingle s) {
 		var rows = new List<string> ();
@@ -46,7 +31,7 @@ public class FinishTests {
 	[Fact]
 	public void FinishALevel () {
 		MenuManager m = Begin ();
-		CompleteLevelBoard board = Cross (m, 1f);
+		CompleteLevelBoard board = World.Cross (m, 1f);
 		CompleteLevelSingle s = board.singleFinished;
 		string time = GameValues.GetTimeText (m.gameController.bike.finishTime);
 		Assert.True (s.gameObject.activeSelf && !board.noneFinished.activeSelf);
@@ -89,7 +74,7 @@ public class FinishTests {
 	public void RepeatFinishesPayTheirTrophiesOnce () {
 		MenuManager m = Begin (true);
 		level.SetBestTime (0.5f);
-		CompleteLevelSingle s = Cross (m, 1f, 2).singleFinished;
+		CompleteLevelSingle s = World.Cross (m, 1f, 2).singleFinished;
 		Assert.Equal (new object[] { "00:00:50", Color.red }, new object[] { level.GetBestTimeText (), s.levelTime.color });
 		World.Run (2f);
 		Assert.Equal (new object[] { "PR: 00:00:50", Color.white }, new object[] { s.levelTime.text, s.levelTime.color });
@@ -107,7 +92,7 @@ public class FinishTests {
 		World.Click ("Retry");
 		World.Run (1f);
 		GameValues.ghostFinished = true;
-		s = Cross (m, 1f).singleFinished;
+		s = World.Cross (m, 1f).singleFinished;
 		Rows (s);
 		Assert.Equal (new[] { 0.3f, 0.3f }, new[] { s.trophy2.color.a, s.trophy3.color.a });
 		Assert.Equal (3, SaveData.Medals);
@@ -120,7 +105,7 @@ public class FinishTests {
 		Func<int> ads = () => PluginInterface.Asked.FindAll (a => a == "Interstitial requested").Count;
 		foreach ((float seconds, bool noAds, int shown) in new[] { (1f, false, 0), (31f, false, 1), (31f, true, 1) }) {
 			SaveData.NoAds = noAds;
-			Rows (Cross (m, seconds).singleFinished);
+			Rows (World.Cross (m, seconds).singleFinished);
 			World.Click ("Retry");
 			World.Run (1f);
 			Assert.Equal (shown, ads ());

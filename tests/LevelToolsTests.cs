@@ -87,6 +87,38 @@ public class LevelToolsTests {
 	}
 
 	[Fact]
+	public void CurvedSegmentsBendThroughTheirNeighboursAndSampleByQuality () {
+		World.Reset ();
+		Application.isPlaying = false;
+		BikeLevelEditor editor = NewTrack ();
+		editor.startPoint.childPoint.AddChild ();
+		editor.startPoint.childPoint.childPoint.AddChild ();
+		List<BikeLevelEditorPoint> p = Chain (editor);
+		p[1].transform.localPosition = new Vector3 (10, 5, 0);
+		p[2].transform.localPosition = new Vector3 (20, 5, 0);
+		Engine.Frame ();
+
+		// Blends the curve from p0 through p1 with the curve from p1 through p3: a hump.
+		p[1].lineType = BikeLevelEditorPoint.LineType.CURVE;
+		Near (new Vector3 (10, 5, 0), p[1].GetLinePoint (0));
+		Near (new Vector3 (15, 5.625f, 0), p[1].GetLinePoint (0.5f));
+		Near (new Vector3 (20, 5, 0), p[1].GetLinePoint (1));
+		// Length 10: 3, 5 and 10 steps, each a row of six profile vertices.
+		foreach ((BikeLevelEditorPoint.LineQuality quality, int steps) in new[] { (BikeLevelEditorPoint.LineQuality.LOW, 3), (BikeLevelEditorPoint.LineQuality.MEDIUM, 5), (BikeLevelEditorPoint.LineQuality.HIGH, 10) }) {
+			p[1].lineQuality = quality;
+			Assert.Equal (6 * (steps + 1), Segment (p[1]).vertexCount);
+			Assert.Equal (30 * steps, Segment (p[1]).triangles.Length);
+		}
+		Near (new Vector3 (5, 0.625f, 13.5f), Segment (p[1]).vertices[5 * 6 + 2]);
+		Near (new Vector3 (10, 0, 13.5f), Segment (p[1]).vertices[10 * 6 + 2]);
+
+		// With no point beyond its end a segment cannot curve, and turns straight for good.
+		p[2].lineType = BikeLevelEditorPoint.LineType.CURVE;
+		Assert.Equal (BikeLevelEditorPoint.LineType.STRAIGHT, p[2].lineType);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
 	public void RampPreviewsInEditModeAndBuildsMeshAndColliderInPlay () {
 		World.Reset ();
 		Application.isPlaying = false;
@@ -105,6 +137,35 @@ public class LevelToolsTests {
 		Assert.Equal (11 * 3 + 1, mesh.vertexCount);
 		Assert.Same (mesh, ramp.GetComponent<MeshCollider> ().sharedMesh);
 		Assert.Equal ("Ground", ramp.tag);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	[Fact]
+	public void RampMeshSizesAndIndicesForEachType () {
+		World.Reset ();
+		// Three keys with flat tangents: straight segments, so three points.
+		var cases = new (RampPlacer.RampType type, int vertices, int indices, int at, int[] triangle)[] {
+			// the side face fans about a hub midway between the ends
+			(RampPlacer.RampType.BASIC, 10, 21, 12, new[] { 6, 7, 9 }),
+			// ... about the last point's side vertex
+			(RampPlacer.RampType.BASIC_RIGHT, 9, 18, 12, new[] { 6, 7, 8 }),
+			// the side face after the top and bottom strips
+			(RampPlacer.RampType.BRIDGE, 18, 36, 24, new[] { 12, 15, 13 }),
+			// a row of ten profile vertices per point, then the first end cap's fan
+			(RampPlacer.RampType.CLIFF, 54, 360, 240, new[] { 30, 31, 41 }),
+		};
+		foreach (var c in cases) {
+			RampPlacer ramp = NewRamp (new AnimationCurve (new Keyframe (0, 0), new Keyframe (2, 1), new Keyframe (4, 0)), c.type);
+			Mesh mesh = ramp.GetComponent<MeshFilter> ().sharedMesh;
+			int[] triangles = mesh.triangles;
+			Assert.Equal (c.vertices, mesh.vertexCount);
+			Assert.Equal (c.indices, triangles.Length);
+			Assert.Equal (c.triangle, triangles.Skip (c.at).Take (3));
+			Assert.All (triangles, i => Assert.InRange (i, 0, c.vertices - 1));
+			if (c.type == RampPlacer.RampType.BASIC) {
+				Near (new Vector3 (2, 0, -10), mesh.vertices[9]);
+			}
+		}
 		Assert.Empty (Engine.Exceptions);
 	}
 
@@ -191,67 +252,6 @@ public class LevelToolsTests {
 		HazardPlacer second = Place ("Spikes");
 		Assert.Same (second.transform, hazard.transform.parent);
 		Assert.True (hazard.activeSelf);
-		Assert.Empty (Engine.Exceptions);
-	}
-
-	[Fact]
-	public void RampMeshSizesAndIndicesForEachType () {
-		World.Reset ();
-		// Three keys with flat tangents: straight segments, so three points.
-		var cases = new (RampPlacer.RampType type, int vertices, int indices, int at, int[] triangle)[] {
-			// the side face fans about a hub midway between the ends
-			(RampPlacer.RampType.BASIC, 10, 21, 12, new[] { 6, 7, 9 }),
-			// ... about the last point's side vertex
-			(RampPlacer.RampType.BASIC_RIGHT, 9, 18, 12, new[] { 6, 7, 8 }),
-			// the side face after the top and bottom strips
-			(RampPlacer.RampType.BRIDGE, 18, 36, 24, new[] { 12, 15, 13 }),
-			// a row of ten profile vertices per point, then the first end cap's fan
-			(RampPlacer.RampType.CLIFF, 54, 360, 240, new[] { 30, 31, 41 }),
-		};
-		foreach (var c in cases) {
-			RampPlacer ramp = NewRamp (new AnimationCurve (new Keyframe (0, 0), new Keyframe (2, 1), new Keyframe (4, 0)), c.type);
-			Mesh mesh = ramp.GetComponent<MeshFilter> ().sharedMesh;
-			int[] triangles = mesh.triangles;
-			Assert.Equal (c.vertices, mesh.vertexCount);
-			Assert.Equal (c.indices, triangles.Length);
-			Assert.Equal (c.triangle, triangles.Skip (c.at).Take (3));
-			Assert.All (triangles, i => Assert.InRange (i, 0, c.vertices - 1));
-			if (c.type == RampPlacer.RampType.BASIC) {
-				Near (new Vector3 (2, 0, -10), mesh.vertices[9]);
-			}
-		}
-		Assert.Empty (Engine.Exceptions);
-	}
-
-	[Fact]
-	public void CurvedSegmentsBendThroughTheirNeighboursAndSampleByQuality () {
-		World.Reset ();
-		Application.isPlaying = false;
-		BikeLevelEditor editor = NewTrack ();
-		editor.startPoint.childPoint.AddChild ();
-		editor.startPoint.childPoint.childPoint.AddChild ();
-		List<BikeLevelEditorPoint> p = Chain (editor);
-		p[1].transform.localPosition = new Vector3 (10, 5, 0);
-		p[2].transform.localPosition = new Vector3 (20, 5, 0);
-		Engine.Frame ();
-
-		// Blends the curve from p0 through p1 with the curve from p1 through p3: a hump.
-		p[1].lineType = BikeLevelEditorPoint.LineType.CURVE;
-		Near (new Vector3 (10, 5, 0), p[1].GetLinePoint (0));
-		Near (new Vector3 (15, 5.625f, 0), p[1].GetLinePoint (0.5f));
-		Near (new Vector3 (20, 5, 0), p[1].GetLinePoint (1));
-		// Length 10: 3, 5 and 10 steps, each a row of six profile vertices.
-		foreach ((BikeLevelEditorPoint.LineQuality quality, int steps) in new[] { (BikeLevelEditorPoint.LineQuality.LOW, 3), (BikeLevelEditorPoint.LineQuality.MEDIUM, 5), (BikeLevelEditorPoint.LineQuality.HIGH, 10) }) {
-			p[1].lineQuality = quality;
-			Assert.Equal (6 * (steps + 1), Segment (p[1]).vertexCount);
-			Assert.Equal (30 * steps, Segment (p[1]).triangles.Length);
-		}
-		Near (new Vector3 (5, 0.625f, 13.5f), Segment (p[1]).vertices[5 * 6 + 2]);
-		Near (new Vector3 (10, 0, 13.5f), Segment (p[1]).vertices[10 * 6 + 2]);
-
-		// With no point beyond its end a segment cannot curve, and turns straight for good.
-		p[2].lineType = BikeLevelEditorPoint.LineType.CURVE;
-		Assert.Equal (BikeLevelEditorPoint.LineType.STRAIGHT, p[2].lineType);
 		Assert.Empty (Engine.Exceptions);
 	}
 

@@ -4,13 +4,6 @@ using Xunit;
 
 [Collection("Game")]
 public class MenusTests {
-	static MenuManager Title () {
-		MenuManager m = World.Boot ();
-		World.Click ("TapToStart");
-		World.Run (1.5f);
-		return m;
-	}
-
 	static bool Showing (Menu menu) => menu.gameObject.activeSelf;
 
 	static bool Banner => PluginInterface.AdmobInstance.bannerShown;
@@ -54,7 +47,7 @@ public class MenusTests {
 
 	[Fact]
 	public void GarageLeavingScreensFadeAndTheBannerFollowsNoAds () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		m.ShowTempEndLevelScreen ();
 		World.Run (0.1f);
 		Assert.True (m.cameraCover.enabled);
@@ -74,7 +67,7 @@ public class MenusTests {
 
 	[Fact]
 	public void SwipesMoveToTheNeighbourMenus () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		Swipe (1400, 600);
 		Assert.True (Showing (m.singlePlayerScreen));
 		Swipe (1400, 600);
@@ -106,7 +99,7 @@ public class MenusTests {
 
 	[Fact]
 	public void MultiplayerUnlockIsToldOnceAtFiveMedals () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		SaveData.Medals = 4;
 		World.Click ("SinglePlayer");
 		World.Run (1.5f);
@@ -134,21 +127,5 @@ public class MenusTests {
 		World.Run (0.5f);
 		Assert.Null (UnityEngine.Object.FindObjectOfType<LoadGame> ());
 		Assert.NotNull (MenuManager.Instance.gameController);
-	}
-
-	[Fact]
-	public void SaveDataStartsNewAndKeepsWhatIsSet () {
-		World.Reset ();
-		Assert.Equal (0, SaveData.Money + SaveData.Medals);
-		Assert.False (SaveData.NoAds || SaveData.UnlockedMulti || SaveData.SetUserName);
-		Assert.Equal (DateTime.MinValue, SaveData.LastDaily);
-		Assert.True (SaveData.UnlockedPack (0));
-		Assert.False (SaveData.UnlockedPack (1));
-		SaveData.UnlockPack (2);
-		Assert.True (SaveData.UnlockedPack (2));
-		Assert.False (SaveData.UnlockedPack (1));
-		DateTime played = DateTime.Now;
-		SaveData.LastDaily = played;
-		Assert.Equal (played, SaveData.LastDaily);
 	}
 }

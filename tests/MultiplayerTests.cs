@@ -8,21 +8,6 @@ using Object = UnityEngine.Object;
 
 [Collection("Game")]
 public class MultiplayerTests {
-	static MenuManager Title () {
-		MenuManager m = World.Boot ();
-		World.Click ("TapToStart");
-		World.Run (1.5f);
-		return m;
-	}
-
-	static void Until (Func<bool> done) {
-		for (int i = 0; i < 3000 && !done (); i++) {
-			Engine.Frame ();
-		}
-		Assert.True (done ());
-		Assert.Empty (Engine.Exceptions);
-	}
-
 	static bool Showing (MenuManager m, Menu menu) => menu.gameObject.activeSelf && !m.IsTransitioning ();
 
 	// Quick play from the title, the user name given if asked, on to the lobby with the set's
@@ -34,7 +19,7 @@ public class MultiplayerTests {
 			Assert.Equal ("Set Username", AVTextInputBox.Open [0].title);
 			AVTextInputBox.Answer (AVTextInputBoxResponse.OK, "Rider");
 		}
-		Until (() => Showing (m, m.lobbyScreen) && LevelInfo.Instance != null);
+		World.Until (() => Showing (m, m.lobbyScreen) && LevelInfo.Instance != null);
 		foreach (LevelDetails level in LevelInfo.Instance.levels) {
 			World.MakeTrack (level.levelPrefabs [0]);
 		}
@@ -55,11 +40,11 @@ public class MultiplayerTests {
 	// A level's start: the others' games swap their bikes for new ones, in the lanes behind, and
 	// ride them out: Ann to 20, Bob to 30, Cid to 0.5.
 	static BikeSync[] Level (MenuManager m, LobbyInfo[] others) {
-		Until (() => LevelInfo.Instance.gameState == LevelInfo.GameState.INGAME);
+		World.Until (() => LevelInfo.Instance.gameState == LevelInfo.GameState.INGAME);
 		foreach (BikeSync b in Object.FindObjectsOfType<BikeSync> ().Where (b => !b.photonView.isMine)) {
 			Object.Destroy (b.gameObject);
 		}
-		Until (() => Showing (m, m.gameScreen));
+		World.Until (() => Showing (m, m.gameScreen));
 		return others.Select ((o, i) => {
 			BikeSync b = PhotonNetwork.InstantiateFor (o.photonView.owner, "Bike", new Vector3 (0, 0, i + 1), Quaternion.identity).GetComponent<BikeSync> ();
 			b.frontWheel.position = new Vector3 (new[] { 20, 30, 0.5f } [i], 0.4f, i + 1);
@@ -84,7 +69,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void QuickPlayRound () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		Lobby (m);
 		Assert.StartsWith ("PUBLIC", PhotonNetwork.room.name);
 		LobbyScreen lobby = m.lobbyScreen;
@@ -113,16 +98,16 @@ public class MultiplayerTests {
 		Finish (bikes [0], 12);
 		World.Run (1f);
 		Assert.Equal ("8s left", m.gameScreen.timeWarningText.text);
-		CompleteLevelBoard board = FinishTests.Cross (m, 2f);
+		CompleteLevelBoard board = World.Cross (m, 2f);
 		Assert.True (Showing (m, m.tempEndLevelScreen));
 		Assert.Equal ("Level 1 / 3", board.multiFinished.title.text);
 		Assert.Equal (new[] { "Ann", "Rider", "Bob", "Cid" }, Rows (board, r => r.playerName));
-		Until (() => Showing (m, m.endLevelScreen));
+		World.Until (() => Showing (m, m.endLevelScreen));
 		World.Run (1f);
 		Assert.Equal ("DNF", Rows (board, r => r.playerTime) [3]);
 		// Places score 10/8/6/4 less the faults, at most the place's points; the rows take the
 		// standings, a tie shown as "-".
-		Until (() => LevelInfo.Instance.GetTimeLeft () < 0.5f);
+		World.Until (() => LevelInfo.Instance.GetTimeLeft () < 0.5f);
 		Assert.Equal (new[] { "1", "2", "-", "-" }, Rows (board, r => r.position));
 		Assert.Equal (new[] { "1", "Rider", "+8", "-0", "8" }, Row (board.multiFinished.resultSlots [0]));
 		Assert.Equal (new[] { "-", "Ann", "+10", "-10", "0" }, Row (board.multiFinished.resultSlots [3]));
@@ -130,15 +115,15 @@ public class MultiplayerTests {
 		// Level 2: this player does not finish and sees the board when the time is up.
 		bikes = Level (m, others);
 		Finish (bikes [0], 5);
-		Until (() => Showing (m, m.endLevelScreen));
+		World.Until (() => Showing (m, m.endLevelScreen));
 		Assert.True (Object.FindObjectOfType<CompleteLevelBoard> ().multiFinished.gameObject.activeSelf);
 
 		// Level 3, the last: this player, Ann and Bob finish in that order; then the game ends.
 		bikes = Level (m, others);
-		board = FinishTests.Cross (m, 1f);
+		board = World.Cross (m, 1f);
 		Finish (bikes [0], 0);
 		Finish (bikes [1], 0);
-		Until (() => board.multiFinished.continueBtn.activeSelf);
+		World.Until (() => board.multiFinished.continueBtn.activeSelf);
 		Assert.Equal (LevelInfo.GameState.END_GAME, LevelInfo.Instance.gameState);
 		Assert.Equal (new[] { 18, 13, 6, 0 }, others.Prepend (NetworkManager.Instance.lobbyInfo).Select (o => o.points));
 		Assert.Equal (new[] { "500", "400", "300", "200" }, Rows (board, r => r.prizeMoney));
@@ -150,14 +135,14 @@ public class MultiplayerTests {
 		Assert.Equal (new object[] { true, "1st", "500" }, new object[] { panel.gameObject.activeSelf, panel.positionText.text, panel.prizeText.text });
 
 		World.Click ("Leave");
-		Until (() => Showing (m, m.titleScreen));
+		World.Until (() => Showing (m, m.titleScreen));
 		Assert.Null (PhotonNetwork.room);
 		Assert.True (LevelInfo.Instance == null);
 	}
 
 	[Fact]
 	public void ConnectingGivesUpAfterTenFailedJoinsOrFifteenSeconds () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		// Connected, but no room can be asked for: a try a second, and the eleventh gives up.
 		World.Click ("Multiplayer");
 		World.Click ("QuickPlay");
@@ -190,10 +175,10 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void BackInTheLobbyOrPausingTheRaceLeavesTheRoom () {
-		MenuManager m = Title ();
+		MenuManager m = World.Title ();
 		Lobby (m);
 		World.Click ("Back");
-		Until (() => Showing (m, m.titleScreen));
+		World.Until (() => Showing (m, m.titleScreen));
 		Assert.Null (PhotonNetwork.room);
 
 		// Quick play joins a public room another player opened; ready alone, the race starts.
@@ -201,11 +186,11 @@ public class MultiplayerTests {
 		Lobby (m);
 		Assert.Equal (new object[] { "PUBLICzoe", 2 }, new object[] { PhotonNetwork.room.name, PhotonNetwork.room.playerCount });
 		World.Click ("Ready");
-		Until (() => Showing (m, m.gameScreen));
+		World.Until (() => Showing (m, m.gameScreen));
 		World.Run (0.3f);
 		Assert.Equal ("1/1", m.gameScreen.multiPositionText.text);
 		Engine.Pause (true);
-		Until (() => Showing (m, m.titleScreen));
+		World.Until (() => Showing (m, m.titleScreen));
 		Assert.Equal ("Room left", AVMsgBox.Open.Single ().title);
 		Assert.Null (PhotonNetwork.room);
 	}

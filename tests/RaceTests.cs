@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -24,13 +23,6 @@ public class RaceTests {
 		});
 	}
 
-	static void RunUntil (Func<bool> done) {
-		for (int i = 0; i < 600 && !done (); i++) {
-			Engine.Frame ();
-		}
-		Assert.Empty (Engine.Exceptions);
-	}
-
 	static BikeRespawner Parts (MenuManager m) {
 		return m.gameController.bike.GetComponent<BikeRespawner> ();
 	}
@@ -51,7 +43,7 @@ public class RaceTests {
 		MenuManager m = Begin ();
 		var shown = new List<string> ();
 		var beeps = new List<string> ();
-		RunUntil (() => {
+		World.Until (() => {
 			string text = m.gameScreen.countDownText.text, beep = AudioManager.Instance.effectsSource.clip?.name;
 			if (text != "" && (shown.Count == 0 || shown [shown.Count - 1] != text)) shown.Add (text);
 			if (beep != null && (beeps.Count == 0 || beeps [beeps.Count - 1] != beep)) beeps.Add (beep);
@@ -99,7 +91,7 @@ public class RaceTests {
 		MenuManager m = Begin ();
 		float boost = 0;
 		Motorcycle_Controller.BoostValueChanged += v => boost = Mathf.Max (boost, v);
-		RunUntil (() => LevelInfo.Instance.gameState == LevelInfo.GameState.COUNTDOWN && LevelInfo.Instance.GetCountDownTime () <= before);
+		World.Until (() => LevelInfo.Instance.gameState == LevelInfo.GameState.COUNTDOWN && LevelInfo.Instance.GetCountDownTime () <= before);
 		m.gameScreen.ThrottleDown ();
 		World.Run (4f);
 		return boost;
@@ -115,7 +107,7 @@ public class RaceTests {
 	[Fact]
 	public void FlipsCountFromTheBodysRotation () {
 		MenuManager m = Begin ();
-		RunUntil (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
+		World.Until (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
 		Flip (m, 300, 300);
 		Assert.Equal (0, GameValues.BackFlips);
 		Flip (m, 200, 300);
@@ -129,7 +121,7 @@ public class RaceTests {
 	[Fact]
 	public void CheckpointRollsBackCountersAndCollectables () {
 		MenuManager m = Begin (true);
-		RunUntil (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
+		World.Until (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
 		Assert.Equal (2, GameValues.TotalCollectables);
 		CollectablePlacer[] gems = UnityEngine.Object.FindObjectsOfType<CollectablePlacer> ();
 		gems [0].OnTriggerEnter (Hips (m));
@@ -148,10 +140,10 @@ public class RaceTests {
 	[Fact]
 	public void CountdownAndClock () {
 		MenuManager m = Begin ();
-		RunUntil (() => LevelInfo.Instance.GetCountDownTime () < 2.5f);
+		World.Until (() => LevelInfo.Instance.GetCountDownTime () < 2.5f);
 		Assert.False (LevelInfo.Instance.CanRace ());
 		Assert.Equal (0, LevelInfo.Instance.GetTimeUsed ());
-		RunUntil (() => LevelInfo.Instance.GetTimeUsed () >= 1f);
+		World.Until (() => LevelInfo.Instance.GetTimeUsed () >= 1f);
 
 		// Pause holds the clock; a retry counts down again from 3.
 		m.gameScreen.PausePressed ();

@@ -8,9 +8,7 @@ public class ShopTests {
 
 	[Fact]
 	public void CoinPacksNoAdsAndTheVideoThroughTheShop () {
-		MenuManager m = World.Boot ();
-		World.Click ("TapToStart");
-		World.Run (1.5f);
+		MenuManager m = World.Title ();
 		World.Click ("Shop");
 		Assert.True (m.purchaseScreen.gameObject.activeSelf && Banner);
 		string[] skus = { "trialscoin1", "trialscoin2", "trialscoin3", "trialscoin4", "trialsnoads" };
@@ -48,16 +46,10 @@ public class ShopTests {
 
 	[Fact]
 	public void ContinueAfterTheFifthLevelAsksForARatingAndNoAdsSkipsTheInterstitial () {
-		MenuManager m = World.Boot ();
-		LevelDetails level = GameValues.levelDetails = GameLevelData.packs [0].levels [4];
-		World.MakeTrack (level.levelPrefabs [0]);
-		SaveData.ThrottleTutorial = SaveData.RotateTutorial = SaveData.CheckpointTutorial = SaveData.AvoidTutorial = SaveData.NoAds = true;
-		m.gameScreen.PreLoadLevel ();
-		m.ShowGameScreen ();
-		CompleteLevelBoard board = FinishTests.Cross (m, 1f);
-		for (int i = 0; i < 900 && !board.singleFinished.buttons [0].activeSelf; i++) {
-			Engine.Frame ();
-		}
+		MenuManager m = World.Begin (GameLevelData.packs [0].levels [4]);
+		SaveData.NoAds = true;
+		CompleteLevelBoard board = World.Cross (m, 1f);
+		World.Until (() => board.singleFinished.buttons [0].activeSelf);
 		World.Click ("Continue");
 		World.Run (3f);
 		Assert.DoesNotContain ("Interstitial requested", PluginInterface.Asked);

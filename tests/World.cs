@@ -51,10 +51,31 @@ public static class World {
 	}
 
 	/// <summary>
+	/// Boots and taps through the outside screen to the title.
+	/// </summary>
+	public static MenuManager Title () {
+		MenuManager m = Boot ();
+		Click ("TapToStart");
+		Run (1.5f);
+		return m;
+	}
+
+	/// <summary>
 	/// Runs frames for that many seconds and fails on any exception the game threw meanwhile.
 	/// </summary>
 	public static void Run (float seconds) {
 		Engine.Run (seconds);
+		Assert.Empty (Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// Runs frames until done holds, and fails if it never does or the game threw.
+	/// </summary>
+	public static void Until (Func<bool> done) {
+		for (int i = 0; i < 3000 && !done (); i++) {
+			Engine.Frame ();
+		}
+		Assert.True (done ());
 		Assert.Empty (Engine.Exceptions);
 	}
 
@@ -95,6 +116,21 @@ public static class World {
 		m.gameScreen.PreLoadLevel ();
 		m.ShowGameScreen ();
 		return m;
+	}
+
+	/// <summary>
+	/// Races that long, with back flips at the end, then crosses the line.
+	/// </summary>
+	public static CompleteLevelBoard Cross (MenuManager m, float seconds, int flips = 0) {
+		Until (() => LevelInfo.Instance.GetTimeUsed () >= seconds);
+		BikeRespawner parts = m.gameController.bike.GetComponent<BikeRespawner> ();
+		for (int i = 0; i < flips * 2; i++) {
+			parts.body.rotation = Quaternion.Euler (0, 0, i % 2 == 0 ? 200 : 300);
+			Engine.Frame ();
+		}
+		parts.frontWheel.position = new Vector3 (50.5f, 0.4f, 0);
+		Run (0.1f);
+		return UnityEngine.Object.FindObjectOfType<CompleteLevelBoard> ();
 	}
 
 	/// <summary>

@@ -16,8 +16,7 @@ public static class BoardLayout {
 		CompleteLevelBoard board = g.AddComponent<CompleteLevelBoard> ();
 		board.cameraTarget = Point (t, "CameraTarget", new Vector3 (0, 3, -10));
 		board.lookTarget = Point (t, "LookTarget", new Vector3 (0, 3, 0));
-		Transform canvas = Child (t, "Canvas", typeof(RectTransform), typeof(Canvas)).transform;
-		canvas.localPosition = new Vector3 (0, 3, 0);
+		Transform canvas = Point (t, "Canvas", new Vector3 (0, 3, 0), typeof(RectTransform), typeof(Canvas));
 		board.noneFinished = Child (canvas, "Waiting", typeof(RectTransform));
 		board.timeText = Text (board.noneFinished.transform, "Time");
 		board.singleFinished = Single (canvas, board);
@@ -31,14 +30,8 @@ public static class BoardLayout {
 		Resources.Register ("Armours/Armour2", armour);
 	}
 
-	static Transform Point(Transform parent, string name, Vector3 position){
-		Transform p = Child (parent, name).transform;
-		p.localPosition = position;
-		return p;
-	}
-
 	static RectTransform Rect(Transform parent, string name, float width, float height, float y = 0){
-		RectTransform r = (RectTransform)Child (parent, name, typeof(RectTransform)).transform;
+		RectTransform r = Add<RectTransform> (parent, name);
 		r.sizeDelta = new Vector2 (width, height);
 		r.anchoredPosition = new Vector2 (0, y);
 		return r;

@@ -54,8 +54,8 @@ public static class GameSceneLayout {
 		sync.bodiesToSync = new Rigidbody[] { parts.body, parts.frontWheel, parts.rearWheel };
 		sync.playerNameReveal = Add<PlayerNameReveal> (t, "NameReveal");
 		sync.playerNameReveal.transform.localPosition = new Vector3 (0, 3, 0);
-		sync.playerNameReveal.canvas = (RectTransform)Child (sync.playerNameReveal.transform, "Canvas", typeof(RectTransform)).transform;
-		sync.playerNameReveal.mask = (RectTransform)Child (sync.playerNameReveal.canvas, "Mask", typeof(RectTransform)).transform;
+		sync.playerNameReveal.canvas = Add<RectTransform> (sync.playerNameReveal.transform, "Canvas");
+		sync.playerNameReveal.mask = Add<RectTransform> (sync.playerNameReveal.canvas, "Mask");
 		sync.playerNameReveal.nameText = Text (sync.playerNameReveal.mask, "Name");
 
 		GhostPlayer ghost = g.AddComponent<GhostPlayer> ();
@@ -73,8 +73,7 @@ public static class GameSceneLayout {
 	}
 
 	static Rigidbody Part (Transform parent, string name, Vector3 position, params System.Type[] components) {
-		GameObject p = Child (parent, name, components);
-		p.transform.localPosition = position;
+		GameObject p = Point (parent, name, position, components).gameObject;
 		p.layer = 8;
 		p.AddComponent<MeshRenderer> ();
 		return p.AddComponent<Rigidbody> ();

@@ -23,7 +23,7 @@ public static class InterfaceScene {
 		m.camera3D = Add<Camera> (m.camera3DHolder, "Camera3D");
 		m.menuCamera = Add<Camera> (r, "MenuCamera");
 		m.cameraCover = m.menuCamera.gameObject.AddComponent<SimpleBlit> ();
-		m.cameraCover.TransitionMaterial = m.fadeMaterial = Resources.Load<Material> ("Materials/Transition");
+		m.fadeMaterial = Resources.Load<Material> ("Materials/Transition");
 		m.fadeCurve = AnimationCurve.EaseInOut (0, 0, 1, 1);
 		m.garage3D = Child (r, "Garage");
 		m.touchHandler = Child (r, "TouchHandler", typeof(InputManager));
@@ -39,8 +39,7 @@ public static class InterfaceScene {
 		lights.zoneLights = Array.ConvertAll (new[] { "MenuLight", "ForestLight", "DesertLight", "WinterLight" }, n => Child (lights.transform, n));
 
 		Menu outside = m.outsideScreen = Page<Menu> (ui, "OutsideScreen", new Vector3 (0, 3, -25), 0, false, false, false);
-		outside.cameraSettings.transitionMidPoint = Child (r, "MidPoint").transform;
-		outside.cameraSettings.transitionMidPoint.localPosition = new Vector3 (0, 4, -12);
+		outside.cameraSettings.transitionMidPoint = Point (r, "MidPoint", new Vector3 (0, 4, -12));
 		Button (outside.transform, "TapToStart", m.ShowTitleScreen);
 
 		LobbyPanel lobbyPanel = Add<LobbyPanel> (ui, "LobbyPanel");

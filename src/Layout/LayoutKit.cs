@@ -15,6 +15,12 @@ public static class LayoutKit {
 		return g;
 	}
 
+	public static Transform Point(Transform parent, string name, Vector3 position, params Type[] components){
+		Transform p = Child (parent, name, components).transform;
+		p.localPosition = position;
+		return p;
+	}
+
 	public static T Add<T>(Transform parent, string name) where T : Component {
 		return Child (parent, name, typeof(T)).GetComponent<T> ();
 	}

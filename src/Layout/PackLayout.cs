@@ -50,7 +50,7 @@ public static class PackLayout {
 		unlocked.scrollRect = Add<ScrollRect> (s, "Levels");
 		unlocked.scrollRect.vertical = false;
 		unlocked.scrollRect.GetComponent<RectTransform> ().sizeDelta = new Vector2 (1200f, 400f);
-		unlocked.scrollRect.content = unlocked.scrollHolder = Child (unlocked.scrollRect.transform, "Holder", typeof(RectTransform)).GetComponent<RectTransform> ();
+		unlocked.scrollRect.content = unlocked.scrollHolder = Add<RectTransform> (unlocked.scrollRect.transform, "Holder");
 
 		LockedPostCard locked = card.lockedPostcard = Add<LockedPostCard> (t, "Locked");
 		locked.medalsNeededText = Text (locked.transform, "MedalsNeeded");

@@ -2,7 +2,6 @@
 using UnityEngine;
 
 public class PhotonView : MonoBehaviour {
-	public int viewID;
 	public int ownerId;
 
 	/// <summary>

@@ -31,11 +31,5 @@ namespace Photon {
 
 		public virtual void OnPhotonCreateRoomFailed (object[] codeAndMsg) {
 		}
-
-		public virtual void OnPhotonPlayerConnected (PhotonPlayer newPlayer) {
-		}
-
-		public virtual void OnPhotonPlayerDisconnected (PhotonPlayer otherPlayer) {
-		}
 	}
 }

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 
 public class Room {
 	public readonly string name;
-	/// <summary>
-	/// 0 means no limit, as in PUN.
-	/// </summary>
-	public int maxPlayers;
+	// 0 means no limit, as in PUN.
+	internal readonly int maxPlayers;
 	internal readonly bool visible;
 	internal readonly List<PhotonPlayer> players = new List<PhotonPlayer> ();
 	// Remote players' instantiations, spawned again for a player who joins.

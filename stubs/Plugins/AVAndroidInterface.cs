@@ -17,7 +17,7 @@ public static class AVAndroidInterface {
 	}
 
 	public static class HeyZap {
-		public static string publisherId;
+		internal static string publisherId;
 
 		public static void SetUp(string publisherId) {
 			HeyZap.publisherId = publisherId;
@@ -54,10 +54,7 @@ public static class AVAndroidInterface {
 	}
 
 	public static class FacebookAds {
-		public static string placementId;
-
 		public static void SetUp(string placementId) {
-			FacebookAds.placementId = placementId;
 			PluginInterface.Ask("Facebook ads set up: " + placementId);
 		}
 

@@ -14,11 +14,10 @@ public class AVTextInputBox {
 
 	public string title;
 	public string defaultText;
-	public AVTextInputBoxType type;
 	public Action<AVTextInputBoxResponse, string> callback;
 
 	public static void Show(string title, string defaultText, AVTextInputBoxType type, Action<AVTextInputBoxResponse, string> callback, int maxLength = -1) {
-		Open.Add(new AVTextInputBox { title = title, defaultText = defaultText, type = type, callback = callback });
+		Open.Add(new AVTextInputBox { title = title, defaultText = defaultText, callback = callback });
 		PluginInterface.Ask("Dialog: " + title + ": " + defaultText);
 	}
 

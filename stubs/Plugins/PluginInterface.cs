@@ -71,15 +71,12 @@ public static class PluginInterface {
 		AVAchievementManager.m_Instance = null;
 		AVAndroidInterface.HeyZap.publisherId = null;
 		AVAndroidInterface.AdColony.zones = null;
-		AVAndroidInterface.FacebookAds.placementId = null;
 	}
 
 	public class AdMob {
 		public bool bannerShown;
-		/// <summary>
-		/// The platform's interstitial manager, started with the ads.
-		/// </summary>
-		public AVFacebookAdManager facebookAds;
+		// The platform's interstitial manager, started with the ads.
+		AVFacebookAdManager facebookAds;
 
 		public void Create() {
 			this.facebookAds = Application.platform == RuntimePlatform.Android ? new AVFacebookAdManagerAndroid() : new AVFacebookAdManagerEditor();
@@ -114,7 +111,7 @@ public static class PluginInterface {
 		/// </summary>
 		public AVHeyZapManager heyZap;
 		public AVAdColonyManager adColony;
-		public string pendingZone;
+		string pendingZone;
 
 		public void Create() {
 			if (Application.platform == RuntimePlatform.Android) {
@@ -164,7 +161,7 @@ public static class PluginInterface {
 	/// Answers unpaid: a purchase asked for completes only when the host says the store took it.
 	/// </summary>
 	public class Billing {
-		public readonly List<AVIAP> pending = new List<AVIAP>();
+		readonly List<AVIAP> pending = new List<AVIAP>();
 
 		static string Sku(AVIAP product) {
 			return Application.platform == RuntimePlatform.IPhonePlayer ? product.iOSSKU : product.androidSKU;

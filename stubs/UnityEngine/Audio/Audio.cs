@@ -9,13 +9,6 @@ public class AudioSource : Behaviour {
 	public float pitch = 1;
 	public bool loop;
 	public bool mute;
-	public bool playOnAwake = true;
 
-	// From Play until Stop or Pause. A source with no clip, or disabled, does not play.
-	public bool isPlaying { get; private set; }
-
-	public void Play() => isPlaying = clip != null && isActiveAndEnabled;
-	public void Stop() => isPlaying = false;
-	public void Pause() => isPlaying = false;
-	public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
+	public void Play() { }
 }

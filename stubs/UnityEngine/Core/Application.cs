@@ -4,24 +4,17 @@ using System.Collections.Generic;
 namespace UnityEngine;
 
 public enum RuntimePlatform {
-	OSXEditor = 0,
-	WindowsEditor = 7,
 	IPhonePlayer = 8,
-	Android = 11,
-	LinuxEditor = 16
+	Android = 11
 }
 
 public enum ScreenOrientation {
-	Portrait = 1,
-	PortraitUpsideDown = 2,
 	LandscapeLeft = 3,
-	LandscapeRight = 4,
-	AutoRotation = 5
+	LandscapeRight = 4
 }
 
 public static class SleepTimeout {
 	public const int NeverSleep = -1;
-	public const int SystemSetting = -2;
 }
 
 public static class Application {
@@ -31,9 +24,7 @@ public static class Application {
 	// False is edit mode: only [ExecuteInEditMode] behaviours get their messages.
 	public static bool isPlaying { get; set; }
 	public static RuntimePlatform platform { get; set; }
-	public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
 	public static int targetFrameRate { get; set; }
-	public static string version => "1.0";
 
 	public static void OpenURL(string url) => OpenedURLs.Add(url);
 
@@ -45,28 +36,12 @@ public static class Application {
 		OpenedURLs.Clear();
 		isPlaying = true;
 		platform = RuntimePlatform.Android;
-		targetFrameRate = -1;
 	}
 }
 
 public static class Screen {
-	public static int width { get; private set; }
-	public static int height { get; private set; }
-	public static ScreenOrientation orientation { get; set; }
+	public static int width { get; } = 1920;
+	public static int height { get; } = 1080;
+	public static ScreenOrientation orientation { get; } = ScreenOrientation.LandscapeLeft;
 	public static int sleepTimeout { get; set; }
-
-	public static void SetResolution(int width, int height, bool fullscreen) {
-		Screen.width = width;
-		Screen.height = height;
-	}
-
-	static Screen() {
-		Reset();
-	}
-
-	internal static void Reset() {
-		SetResolution(1920, 1080, true);
-		orientation = ScreenOrientation.LandscapeLeft;
-		sleepTimeout = SleepTimeout.SystemSetting;
-	}
 }

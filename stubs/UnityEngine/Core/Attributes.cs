@@ -9,35 +9,12 @@ public abstract class PropertyAttribute : Attribute {
 
 [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
 public class HeaderAttribute : PropertyAttribute {
-	public readonly string header;
-	public HeaderAttribute(string header) {
-		this.header = header;
-	}
+	public HeaderAttribute(string header) { }
 }
 
 [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 public sealed class RangeAttribute : PropertyAttribute {
-	public readonly float min, max;
-	public RangeAttribute(float min, float max) {
-		this.min = min; this.max = max;
-	}
-}
-
-[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-public class TooltipAttribute : PropertyAttribute {
-	public readonly string tooltip;
-	public TooltipAttribute(string tooltip) {
-		this.tooltip = tooltip;
-	}
-}
-
-[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-public class SpaceAttribute : PropertyAttribute {
-	public readonly float height;
-	public SpaceAttribute() : this(8f) { }
-	public SpaceAttribute(float height) {
-		this.height = height;
-	}
+	public RangeAttribute(float min, float max) { }
 }
 
 [AttributeUsage(AttributeTargets.Field)]

@@ -13,8 +13,6 @@ public class Component : Object {
 	public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
 	public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-	public Component GetComponent(System.Type type) => m_GameObject.GetComponent(type);
-	public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 	public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 	public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 	public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
@@ -41,29 +39,18 @@ public class MonoBehaviour : Behaviour {
 	internal bool awoken, onEnabled, started;
 	internal readonly List<Coroutine> routines = new List<Coroutine>();
 
-	public static void print(object message) => Debug.Log(message);
-
 	// Runs at once up to the first yield; an inactive object logs an error and gets null, as in Unity.
 	public Coroutine StartCoroutine(IEnumerator routine) {
 		if (!m_GameObject.activeInHierarchy) {
 			Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 			return null;
 		}
-		var c = new Coroutine { owner = this, routine = routine };
+		var c = new Coroutine { owner = this };
 		c.stack.Push(routine);
 		routines.Add(c);
 		Engine.coroutines.Add(c);
 		Engine.Step(c);
 		return c;
-	}
-
-	public void StopCoroutine(Coroutine routine) {
-		if (routine is not null && routine.owner == this) routine.Stop();
-	}
-
-	public void StopCoroutine(IEnumerator routine) {
-		foreach (Coroutine c in routines.ToArray())
-			if (c.routine == routine) c.Stop();
 	}
 
 	public void StopAllCoroutines() {

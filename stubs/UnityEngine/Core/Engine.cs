@@ -15,9 +15,9 @@ public static class Engine {
 	internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 	internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 	static readonly List<(Object obj, double time)> destroys = new List<(Object, double)>();
-	static readonly Dictionary<(Type, string), (MethodInfo, int)> methods = new Dictionary<(Type, string), (MethodInfo, int)>();
-	const int Outside = 0, Fixed = 1, AfterUpdate = 2, EndOfFrame = 3;
-	internal static int phase, fixedSteps;
+	static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+	const int Outside = 0, AfterUpdate = 1, EndOfFrame = 2;
+	static int phase;
 	static double fixedTime;
 
 	// Host's: a fresh world. Objects of the last one count as destroyed.
@@ -32,20 +32,17 @@ public static class Engine {
 		coroutines.Clear();
 		destroys.Clear();
 		Exceptions.Clear();
-		phase = fixedSteps = 0;
+		phase = 0;
 		fixedTime = 0;
 		Object.lastId = 0;
 		Time.Reset();
 		Input.Reset();
-		Screen.Reset();
 		Application.Reset();
 		PlayerPrefs.DeleteAll();
 		Resources.Reset();
 		SceneManager.Reset();
 		Gizmos.Clear();
 		Graphics.Clear();
-		Physics.Clear();
-		Social.Clear();
 	}
 
 	// Host's: one frame of Unity's player loop. Start runs before a script's first FixedUpdate and
@@ -60,12 +57,10 @@ public static class Engine {
 		StartNew();
 		if (Application.isPlaying) {
 			fixedTime += Time.delta;
-			while (Time.fixedDelta > 0 && fixedTime >= Time.fixedDelta - 1e-6) {
+			while (fixedTime >= Time.fixedDelta - 1e-6) {
 				fixedTime -= Time.fixedDelta;
 				Time.inFixedStep = true;
 				Each("FixedUpdate");
-				fixedSteps++;
-				Pump(Fixed);
 				Time.inFixedStep = false;
 			}
 		}
@@ -131,19 +126,18 @@ public static class Engine {
 	// Finds the method by name on the class or its bases, any access; an IEnumerator it returns runs as a coroutine.
 	internal static void Invoke(MonoBehaviour mb, string name, object arg) {
 		Type type = mb.GetType();
-		if (!methods.TryGetValue((type, name), out var found)) {
-			for (Type t = type; found.Item1 is null && t != typeof(MonoBehaviour); t = t.BaseType)
+		if (!methods.TryGetValue((type, name), out MethodInfo m)) {
+			for (Type t = type; m is null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (candidate.Name == name && candidate.GetParameters().Length <= 1) {
-						found = (candidate, candidate.GetParameters().Length);
+						m = candidate;
 						break;
 					}
-			methods[(type, name)] = found;
+			methods[(type, name)] = m;
 		}
-		(MethodInfo m, int count) = found;
 		if (m is null) return;
 		try {
-			object result = m.Invoke(mb, count == 0 ? null : new[] { arg });
+			object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
 			if (result is IEnumerator routine) mb.StartCoroutine(routine);
 		} catch (TargetInvocationException ex) {
 			Report(ex.InnerException);
@@ -159,10 +153,7 @@ public static class Engine {
 		GameObject go = mb.gameObject;
 		if (go.scene is null || go.deferred) return;
 		if (!go.activeInHierarchy) {
-			if (mb.onEnabled) {
-				mb.onEnabled = false;
-				Call(mb, "OnDisable");
-			}
+			Disable(mb);
 			mb.StopAllCoroutines();
 			return;
 		}
@@ -176,17 +167,18 @@ public static class Engine {
 		Call(mb, mb.onEnabled ? "OnEnable" : "OnDisable");
 	}
 
-	// Each script of the subtree, parents first; for each, Awake then OnEnable.
-	internal static void RefreshTree(GameObject go) {
-		var list = new List<Component>();
-		Gather(go, list);
-		foreach (Component c in list) Refresh(c);
+	static void Disable(MonoBehaviour mb) {
+		if (!mb.onEnabled) return;
+		mb.onEnabled = false;
+		Call(mb, "OnDisable");
 	}
 
-	static void Gather(GameObject go, List<Component> list) {
-		foreach (Component c in go.components)
-			if (c is MonoBehaviour) list.Add(c);
-		foreach (Transform child in go.transform.children) Gather(child.gameObject, list);
+	// Each script of the subtree, parents first; for each, Awake then OnEnable.
+	internal static void RefreshTree(GameObject go) {
+		var tree = new List<GameObject>();
+		Tree(go, tree);
+		foreach (GameObject g in tree)
+			foreach (Component c in g.components.ToArray()) Refresh(c);
 	}
 
 	static void Tree(GameObject go, List<GameObject> list) {
@@ -215,10 +207,7 @@ public static class Engine {
 			Tree(go, tree);
 			foreach (GameObject g in tree)
 				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour mb && mb.onEnabled && !mb.destroyed) {
-						mb.onEnabled = false;
-						Call(mb, "OnDisable");
-					}
+					if (c is MonoBehaviour mb && !mb.destroyed) Disable(mb);
 			foreach (GameObject g in tree)
 				foreach (Component c in g.components.ToArray())
 					if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
@@ -233,10 +222,7 @@ public static class Engine {
 			Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
 		} else if (obj is Component c) {
 			if (c is MonoBehaviour mb) {
-				if (mb.onEnabled) {
-					mb.onEnabled = false;
-					Call(mb, "OnDisable");
-				}
+				Disable(mb);
 				if (mb.awoken) Call(mb, "OnDestroy");
 			}
 			c.gameObject.components.Remove(c);
@@ -282,7 +268,6 @@ public static class Engine {
 			c.wait = y;
 			c.frame = Time.frames;
 			c.phase = phase;
-			c.fixedStep = fixedSteps;
 			if (y is WaitForSeconds w) c.until = Time.now + w.seconds;
 			return;
 		}
@@ -298,8 +283,7 @@ public static class Engine {
 			bool later = Time.frames > c.frame;
 			bool resume = c.wait switch {
 				WaitForEndOfFrame => p == EndOfFrame && (later || c.phase != EndOfFrame),
-				WaitForFixedUpdate => p == Fixed && fixedSteps > c.fixedStep,
-				Coroutine other => other.done && p != Fixed,
+				Coroutine other => other.done,
 				WaitForSeconds => p == AfterUpdate && later && Time.now >= c.until,
 				_ => p == AfterUpdate && later
 			};

@@ -149,20 +149,4 @@ public sealed class GameObject : Object {
 		foreach (Component c in components.ToArray())
 			if (c is MonoBehaviour mb && !mb.destroyed) Engine.Invoke(mb, methodName, value);
 	}
-
-	// An active object in the loaded scenes by name, or by a path of names ("a/b").
-	public static GameObject Find(string name) {
-		string[] path = name.TrimStart('/').Split('/');
-		foreach (GameObject go in Engine.objects) {
-			if (go.scene is null || !go.activeInHierarchy) continue;
-			Transform t = go.m_Transform;
-			int i = path.Length - 1;
-			while (i >= 0 && t is not null && t.gameObject.name == path[i]) {
-				t = t.m_Parent;
-				i--;
-			}
-			if (i < 0) return go;
-		}
-		return null;
-	}
 }

@@ -13,7 +13,7 @@ static class Cloner {
 	// The root of a cloned tree gets the original's world pose (or the one given), then the parent.
 	internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation) {
 		if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-		if (original is not GameObject && original is not Component) return CopyAsset(original);
+		if (original is not GameObject && original is not Component) return original.CloneAsset();
 		GameObject source = original is Component c ? c.gameObject : (GameObject)original;
 		var map = new Dictionary<Object, Object>();
 		GameObject root = CloneTree(source, null, map);
@@ -31,17 +31,6 @@ static class Cloner {
 		return map[original];
 	}
 
-	// A copy constructor where the type has one (Material), else a field by field copy.
-	static Object CopyAsset(Object original) {
-		Type type = original.GetType();
-		if (type.GetConstructor(new[] { type }) is ConstructorInfo copy) {
-			var o = (Object)copy.Invoke(new object[] { original });
-			o.name = original.name + "(Clone)";
-			return o;
-		}
-		return original.CloneAsset();
-	}
-
 	// New objects and components, no messages yet; each transform keeps its local values.
 	static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map) {
 		Transform st = source.transform;
@@ -52,12 +41,7 @@ static class Cloner {
 		t.m_LocalPosition = st.m_LocalPosition;
 		t.m_LocalRotation = st.m_LocalRotation;
 		t.m_LocalScale = st.m_LocalScale;
-		if (st is RectTransform sr && t is RectTransform r) {
-			r.sizeDelta = sr.sizeDelta;
-			r.anchorMin = sr.anchorMin;
-			r.anchorMax = sr.anchorMax;
-			r.pivot = sr.pivot;
-		}
+		if (st is RectTransform sr && t is RectTransform r) r.sizeDelta = sr.sizeDelta;
 		if (parent is not null) {
 			t.m_Parent = parent;
 			parent.children.Add(t);

@@ -17,8 +17,8 @@ public class Object {
 		}
 	}
 
-	public int GetInstanceID() => id;
-
+	// What Instantiate does to an asset (a mesh): a field by field copy. The arrays it shares are
+	// replaced on change, never changed in place.
 	internal Object CloneAsset() {
 		Object copy = (Object)MemberwiseClone();
 		copy.id = ++lastId;
@@ -30,21 +30,14 @@ public class Object {
 	static bool IsNull(Object o) => o is null || o.destroyed;
 	public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
 	public static bool operator !=(Object a, Object b) => !(a == b);
-	public static implicit operator bool(Object o) => !IsNull(o);
 	public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
 	public override int GetHashCode() => id;
 	public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
 	public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, null, null);
-	public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, null, null);
-	public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, true, position, rotation);
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, true, position, rotation);
 	public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-	public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-	public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
+	public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Instantiate(original, null, true, position, rotation);
 
 	// At the end of the frame (or t seconds of scaled time later).
 	public static void Destroy(Object obj, float t = 0f) => Engine.QueueDestroy(obj, t);
@@ -79,10 +72,8 @@ public class Object {
 		return typed;
 	}
 
-	public static Object FindObjectOfType(Type type) {
-		Object[] found = FindObjectsOfType(type);
-		return found.Length > 0 ? found[0] : null;
+	public static T FindObjectOfType<T>() where T : Object {
+		Object[] found = FindObjectsOfType(typeof(T));
+		return found.Length > 0 ? (T)found[0] : null;
 	}
-
-	public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 }

@@ -33,7 +33,6 @@ public struct Quaternion {
 			}
 			return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
 		}
-		set => this = Euler(value);
 	}
 
 	static float Degrees(float rad) {
@@ -48,7 +47,6 @@ public struct Quaternion {
 		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
 	}
 
-	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 	public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
 		Vector3 f = forward.normalized;
 		if (f == Vector3.zero) return identity;
@@ -78,29 +76,11 @@ public struct Quaternion {
 
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-	public static float Angle(Quaternion a, Quaternion b) {
-		float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-		return dot > 1f - 1e-6f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-	}
-
 	// Normalised linear interpolation along the shorter way.
 	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
 		t = Mathf.Clamp01(t);
 		float sign = Dot(a, b) < 0 ? -1f : 1f, u = 1 - t;
 		return Normalize(new Quaternion(a.x * u + b.x * t * sign, a.y * u + b.y * t * sign, a.z * u + b.z * t * sign, a.w * u + b.w * t * sign));
-	}
-
-	public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-		t = Mathf.Clamp01(t);
-		float dot = Dot(a, b);
-		if (dot < 0) {
-			b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			dot = -dot;
-		}
-		if (dot > 0.9995f) return Lerp(a, b, t);
-		double theta = Math.Acos(dot), sin = Math.Sin(theta);
-		float wa = (float)(Math.Sin((1 - t) * theta) / sin), wb = (float)(Math.Sin(t * theta) / sin);
-		return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 	}
 
 	static Quaternion Normalize(Quaternion q) {
@@ -119,11 +99,4 @@ public struct Quaternion {
 		Vector3 t = 2f * Vector3.Cross(u, v);
 		return v + q.w * t + Vector3.Cross(u, t);
 	}
-
-	public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - 1e-6f;
-	public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-	public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-	public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-	public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1}, {w:F1})");
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine;
 
@@ -10,29 +9,22 @@ public static class Resources {
 	static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 	static readonly Dictionary<string, Object> made = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
-	// Host's: where the data files are; by default the Resources folder beside the engine's assembly.
-	public static string Folder;
-
-	static Resources() {
-		Reset();
-	}
+	// Where the data files are: the Resources folder beside the engine's assembly.
+	static readonly string Folder = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
 
 	internal static void Reset() {
 		registered.Clear();
 		made.Clear();
-		Folder = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
 	}
 
 	// Host's: what Load gives for that path. A game object becomes an asset: in no scene, no messages.
 	public static void Register(string path, Object asset) {
-		if (asset is GameObject go) {
-			go.SetScene(null);
-			MakeAsset(go);
-		}
+		if (asset is GameObject go) MakeAsset(go);
 		registered[path] = asset;
 	}
 
 	static void MakeAsset(GameObject go) {
+		go.scene = null;
 		go.deferred = false;
 		foreach (Transform child in go.transform.children) MakeAsset(child.gameObject);
 	}
@@ -51,15 +43,14 @@ public static class Resources {
 		}
 		if (type.IsAssignableFrom(typeof(TextAsset)) && ReadFile(path) is TextAsset text) return text;
 		if (type == typeof(Object)) type = typeof(GameObject);
-		if (type == typeof(TextAsset) || type.IsAbstract || typeof(Component).IsAssignableFrom(type) || !typeof(Object).IsAssignableFrom(type)) return null;
+		if (type.IsAbstract || typeof(Component).IsAssignableFrom(type) || !typeof(Object).IsAssignableFrom(type)) return null;
 		if (type != typeof(GameObject) && type.GetConstructor(Type.EmptyTypes) is null) return null;
 		string key = type.FullName + ":" + path;
 		if (!made.TryGetValue(key, out Object placeholder)) {
 			string name = Path.GetFileName(path);
 			if (type == typeof(GameObject)) {
 				var go = new GameObject(name);
-				go.SetScene(null);
-				go.deferred = false;
+				MakeAsset(go);
 				placeholder = go;
 			} else {
 				placeholder = (Object)Activator.CreateInstance(type);
@@ -77,7 +68,7 @@ public static class Resources {
 		if (!Directory.Exists(dir)) return null;
 		foreach (string file in Directory.GetFiles(dir)) {
 			if (!string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase)) continue;
-			var text = new TextAsset(File.ReadAllText(file), File.ReadAllBytes(file)) { name = name };
+			var text = new TextAsset(File.ReadAllText(file)) { name = name };
 			made["file:" + path] = text;
 			return text;
 		}
@@ -86,16 +77,9 @@ public static class Resources {
 }
 
 public class TextAsset : Object {
-	readonly string m_Text;
-	readonly byte[] m_Bytes;
-
-	public TextAsset(string text) : this(text, Encoding.UTF8.GetBytes(text)) { }
-	internal TextAsset(string text, byte[] bytes) {
-		m_Text = text;
-		m_Bytes = bytes;
+	internal TextAsset(string text) {
+		this.text = text;
 	}
 
-	public string text => m_Text;
-	public byte[] bytes => m_Bytes;
-	public override string ToString() => text;
+	public string text { get; }
 }

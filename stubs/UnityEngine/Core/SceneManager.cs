@@ -9,36 +9,21 @@ public enum LoadSceneMode {
 	Additive
 }
 
+// A loaded scene: what its objects point at.
 sealed class SceneData {
-	internal readonly string name;
-	internal bool loaded = true;
-	internal SceneData(string name) {
-		this.name = name;
-	}
-}
-
-public struct Scene {
-	internal readonly SceneData data;
-	internal Scene(SceneData data) {
-		this.data = data;
-	}
-	public string name => data?.name;
-	public bool isLoaded => data is not null && data.loaded;
 }
 
 public static class SceneManager {
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 	static readonly List<(string name, LoadSceneMode mode)> pending = new List<(string, LoadSceneMode)>();
 	static readonly List<SceneData> loaded = new List<SceneData>();
-	internal static readonly SceneData dontDestroy = new SceneData("DontDestroyOnLoad");
+	internal static readonly SceneData dontDestroy = new SceneData();
 	// New objects go to the scene being built, else to the active one.
 	internal static SceneData active, building;
 
 	static SceneManager() {
 		Reset();
 	}
-
-	public static Scene GetActiveScene() => new Scene(active);
 
 	// Done at the start of the next frame, as a load in Unity completes on a later frame.
 	public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) {
@@ -56,7 +41,7 @@ public static class SceneManager {
 		builders.Clear();
 		pending.Clear();
 		loaded.Clear();
-		active = new SceneData("");
+		active = new SceneData();
 		loaded.Add(active);
 		building = null;
 	}
@@ -73,10 +58,9 @@ public static class SceneManager {
 		if (mode == LoadSceneMode.Single) {
 			foreach (GameObject go in Engine.objects.ToArray())
 				if (!go.destroyed && go.transform.m_Parent is null && loaded.Contains(go.scene)) Engine.DestroyNow(go);
-			foreach (SceneData s in loaded) s.loaded = false;
 			loaded.Clear();
 		}
-		var scene = new SceneData(name);
+		var scene = new SceneData();
 		loaded.Add(scene);
 		if (mode == LoadSceneMode.Single) active = scene;
 		building = scene;

@@ -2,19 +2,18 @@
 namespace UnityEngine;
 
 public static class Time {
+	internal const float fixedDelta = 0.02f;
 	internal static double now, unscaledNow;
-	internal static float delta, unscaledDelta, scale, fixedDelta;
+	internal static float delta, unscaledDelta;
 	internal static int frames;
 	internal static bool inFixedStep;
 
 	// Inside FixedUpdate deltaTime is the fixed step, as in Unity.
 	public static float deltaTime => inFixedStep ? fixedDelta : delta;
-	public static float fixedDeltaTime { get => fixedDelta; set => fixedDelta = value; }
+	public static float fixedDeltaTime => fixedDelta;
 	public static float unscaledDeltaTime => unscaledDelta;
-	public static float timeScale { get => scale; set => scale = value; }
-	public static float time => (float)now;
+	public static float timeScale { get; set; }
 	public static float unscaledTime => (float)unscaledNow;
-	public static int frameCount => frames;
 
 	static Time() {
 		Reset();
@@ -23,8 +22,7 @@ public static class Time {
 	internal static void Reset() {
 		now = unscaledNow = 0;
 		delta = unscaledDelta = 0;
-		scale = 1f;
-		fixedDelta = 0.02f;
+		timeScale = 1f;
 		frames = 0;
 		inFixedStep = false;
 	}
@@ -32,7 +30,7 @@ public static class Time {
 	internal static void Advance(float dt) {
 		frames++;
 		unscaledDelta = dt;
-		delta = dt * scale;
+		delta = dt * timeScale;
 		unscaledNow += dt;
 		now += delta;
 	}

@@ -16,7 +16,6 @@ public class Transform : Component, IEnumerable {
 	public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 	public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 	public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-	public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
 	public Matrix4x4 localToWorldMatrix {
 		get {
@@ -34,23 +33,17 @@ public class Transform : Component, IEnumerable {
 		get => m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
 		set => m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
 	}
-	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 	public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-	public Vector3 right => rotation * Vector3.right;
 	public Vector3 up => rotation * Vector3.up;
-	public Vector3 forward => rotation * Vector3.forward;
 
 	public Vector3 TransformPoint(Vector3 position) => localToWorldMatrix.MultiplyPoint3x4(position);
 	public Vector3 InverseTransformPoint(Vector3 position) => worldToLocalMatrix.MultiplyPoint3x4(position);
 	public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-	public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
 	// Along the object's own axes, as Unity's default Space.Self.
 	public void Translate(Vector3 translation) => position += TransformDirection(translation);
 	public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-	public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
-	public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 	public void LookAt(Transform target) => LookAt(target.position);
 	public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
 
@@ -84,7 +77,6 @@ public class Transform : Component, IEnumerable {
 		}
 	}
 
-	public Transform root => m_Parent is null ? this : m_Parent.root;
 	public int childCount => children.Count;
 	public Transform GetChild(int index) => children[index];
 	public bool IsChildOf(Transform parent) {
@@ -93,25 +85,7 @@ public class Transform : Component, IEnumerable {
 		return false;
 	}
 
-	// A direct child by name, or a path of names ("a/b").
-	public Transform Find(string n) {
-		Transform t = this;
-		foreach (string part in n.Split('/')) {
-			Transform next = null;
-			foreach (Transform child in t.children) {
-				if (child.name == part) {
-					next = child;
-					break;
-				}
-			}
-			if (next is null) return null;
-			t = next;
-		}
-		return t;
-	}
-
 	// Roots have no sibling order here.
-	public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.children.IndexOf(this);
 	public void SetSiblingIndex(int index) {
 		if (m_Parent is null) return;
 		List<Transform> list = m_Parent.children;
@@ -133,8 +107,5 @@ public sealed class RectTransform : Transform {
 	public Vector3 anchoredPosition3D { get => m_LocalPosition; set => m_LocalPosition = value; }
 	// Unity's default size for a new RectTransform.
 	public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-	public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-	public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-	public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-	public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+	public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
 }

@@ -11,58 +11,16 @@ public struct Vector2 {
 		this.x = x; this.y = y;
 	}
 
-	public float this[int index] {
-		get => index == 0 ? x : index == 1 ? y : throw new IndexOutOfRangeException("Invalid Vector2 index!");
-		set { if (index == 0) x = value; else if (index == 1) y = value; else throw new IndexOutOfRangeException("Invalid Vector2 index!"); }
-	}
-
-	public static Vector2 zero => new Vector2(0, 0);
-	public static Vector2 one => new Vector2(1, 1);
-	public static Vector2 up => new Vector2(0, 1);
-	public static Vector2 down => new Vector2(0, -1);
-	public static Vector2 left => new Vector2(-1, 0);
-	public static Vector2 right => new Vector2(1, 0);
-
-	public float sqrMagnitude => x * x + y * y;
-	public float magnitude => Mathf.Sqrt(sqrMagnitude);
-	public Vector2 normalized {
-		get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-	}
-	public void Normalize() => this = normalized;
-
-	public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 	public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-	public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-	public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) {
-		Vector2 d = target - current;
-		float m = d.magnitude;
-		return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-	}
-	public static Vector2 ClampMagnitude(Vector2 vector, float maxLength) =>
-		vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
-	public static float Angle(Vector2 from, Vector2 to) {
-		float d = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-		return d < 1e-15f ? 0f : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-	}
 
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 	public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-	public static Vector2 operator *(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-	public static Vector2 operator /(Vector2 a, Vector2 b) => new Vector2(a.x / b.x, a.y / b.y);
 	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 	public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-	public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-	public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944e-11f;
-	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-	public override bool Equals(object other) => other is Vector2 v && x == v.x && y == v.y;
-	public override int GetHashCode() => HashCode.Combine(x, y);
-	public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1})");
 }
 
 [Serializable]
@@ -74,19 +32,10 @@ public struct Vector3 {
 	}
 	public Vector3(float x, float y) : this(x, y, 0) { }
 
-	public float this[int index] {
-		get => index == 0 ? x : index == 1 ? y : index == 2 ? z : throw new IndexOutOfRangeException("Invalid Vector3 index!");
-		set {
-			if (index == 0) x = value; else if (index == 1) y = value; else if (index == 2) z = value;
-			else throw new IndexOutOfRangeException("Invalid Vector3 index!");
-		}
-	}
-
 	public static Vector3 zero => new Vector3(0, 0, 0);
 	public static Vector3 one => new Vector3(1, 1, 1);
 	public static Vector3 up => new Vector3(0, 1, 0);
 	public static Vector3 down => new Vector3(0, -1, 0);
-	public static Vector3 left => new Vector3(-1, 0, 0);
 	public static Vector3 right => new Vector3(1, 0, 0);
 	public static Vector3 forward => new Vector3(0, 0, 1);
 	public static Vector3 back => new Vector3(0, 0, -1);
@@ -96,9 +45,7 @@ public struct Vector3 {
 	public Vector3 normalized {
 		get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
 	}
-	public void Normalize() => this = normalized;
 
-	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
@@ -106,17 +53,6 @@ public struct Vector3 {
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 	public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
 	public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
-	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
-		Vector3 d = target - current;
-		float m = d.magnitude;
-		return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-	}
-	public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) =>
-		vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
-	public static float Angle(Vector3 from, Vector3 to) {
-		float d = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-		return d < 1e-15f ? 0f : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-	}
 
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -139,48 +75,4 @@ public struct Vector4 {
 	public Vector4(float x, float y, float z, float w) {
 		this.x = x; this.y = y; this.z = z; this.w = w;
 	}
-	public Vector4(float x, float y, float z) : this(x, y, z, 0) { }
-
-	public float this[int index] {
-		get => index switch { 0 => x, 1 => y, 2 => z, 3 => w, _ => throw new IndexOutOfRangeException("Invalid Vector4 index!") };
-		set {
-			switch (index) {
-				case 0: x = value; break;
-				case 1: y = value; break;
-				case 2: z = value; break;
-				case 3: w = value; break;
-				default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-			}
-		}
-	}
-
-	public static Vector4 zero => new Vector4(0, 0, 0, 0);
-	public static Vector4 one => new Vector4(1, 1, 1, 1);
-
-	public float sqrMagnitude => Dot(this, this);
-	public float magnitude => Mathf.Sqrt(sqrMagnitude);
-	public Vector4 normalized {
-		get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-	}
-
-	public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-	public static Vector4 Lerp(Vector4 a, Vector4 b, float t) {
-		t = Mathf.Clamp01(t);
-		return a + (b - a) * t;
-	}
-
-	public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
-	public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-	public static Vector4 operator -(Vector4 a) => new Vector4(-a.x, -a.y, -a.z, -a.w);
-	public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-	public static Vector4 operator *(float d, Vector4 a) => a * d;
-	public static Vector4 operator /(Vector4 a, float d) => new Vector4(a.x / d, a.y / d, a.z / d, a.w / d);
-	public static bool operator ==(Vector4 a, Vector4 b) => (a - b).sqrMagnitude < 9.99999944e-11f;
-	public static bool operator !=(Vector4 a, Vector4 b) => !(a == b);
-	public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0);
-	public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
-
-	public override bool Equals(object other) => other is Vector4 v && x == v.x && y == v.y && z == v.z && w == v.w;
-	public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-	public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1}, {w:F1})");
 }

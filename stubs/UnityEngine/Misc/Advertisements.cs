@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the ads package's result of a shown video.
+// Stand-in for the Unity engine: the ads package's namespace, which a script's using line names.
 namespace UnityEngine.Advertisements;
 
-public enum ShowResult { Failed, Skipped, Finished }
+public enum ShowResult { }

@@ -82,13 +82,6 @@ public class AnimationCurve {
 		return (2 * t3 - 3 * t2 + 1) * l.value + (t3 - 2 * t2 + t) * m1 + (t3 - t2) * m2 + (-2 * t3 + 3 * t2) * r.value;
 	}
 
-	public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-		float m = (valueEnd - valueStart) / (timeEnd - timeStart);
-		return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, m), new Keyframe(timeEnd, valueEnd, m, 0));
-	}
-
 	public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
 		new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-
-	public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => EaseInOut(timeStart, value, timeEnd, value);
 }

@@ -1,12 +1,8 @@
-// Stand-in for the Unity engine: rectangles, bounding boxes and rays.
+// Stand-in for the Unity engine: rectangles (their size) and bounding boxes.
 namespace UnityEngine;
 
 public struct Rect {
-	public float x, y, width, height;
-
-	public Rect(float x, float y, float width, float height) {
-		this.x = x; this.y = y; this.width = width; this.height = height;
-	}
+	public float width, height;
 
 	public Vector2 size => new Vector2(width, height);
 }
@@ -19,7 +15,6 @@ public struct Bounds {
 		this.extents = size * 0.5f;
 	}
 
-	public Vector3 size => extents * 2;
 	public Vector3 min => center - extents;
 	public Vector3 max => center + extents;
 
@@ -30,14 +25,5 @@ public struct Bounds {
 
 	public void Encapsulate(Vector3 point) {
 		SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-	}
-}
-
-public struct Ray {
-	public Vector3 origin, direction;
-
-	public Ray(Vector3 origin, Vector3 direction) {
-		this.origin = origin;
-		this.direction = direction.normalized;
 	}
 }

@@ -2,11 +2,7 @@
 namespace UnityEngine;
 
 public static class Random {
-	static System.Random rng = new System.Random();
-
-	public static void InitState(int seed) {
-		rng = new System.Random(seed);
-	}
+	static readonly System.Random rng = new System.Random();
 
 	// 0 to 1, both included.
 	public static float value => rng.Next(16777217) / 16777216f;

@@ -6,9 +6,7 @@ public class PhysicMaterial : Object { }
 public class Collider : Component {
 	public bool enabled = true;
 	public bool isTrigger;
-	public PhysicMaterial sharedMaterial;
-
-	public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
+	public PhysicMaterial material;
 
 	// The rigidbody on this object or the nearest parent.
 	public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
@@ -20,11 +18,9 @@ public class BoxCollider : Collider {
 }
 
 public class SphereCollider : Collider {
-	public Vector3 center;
 	public float radius = 0.5f;
 }
 
 public class MeshCollider : Collider {
 	public Mesh sharedMesh;
-	public bool convex;
 }

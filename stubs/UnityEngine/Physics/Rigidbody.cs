@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: rigidbodies keep what is set and added; nothing moves by itself.
 namespace UnityEngine;
 
-public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+public enum ForceMode { Force = 0, Impulse = 1 }
 
 public class Rigidbody : Component {
 	public Vector3 velocity;
@@ -24,20 +24,13 @@ public class Rigidbody : Component {
 	public Vector3 position { get => transform.position; set => transform.position = value; }
 	public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
-	// The change of velocity one physics step of this force gives: Force and Acceleration act for
-	// a fixed step, Impulse and VelocityChange at once; Force and Impulse are divided by the mass.
-	// Torque uses the mass for the inertia.
-	Vector3 Change(Vector3 v, ForceMode mode) {
-		if (mode == ForceMode.Force || mode == ForceMode.Acceleration) v *= Time.fixedDeltaTime;
-		if (mode == ForceMode.Force || mode == ForceMode.Impulse) v /= mass;
-		return v;
-	}
+	// The change of velocity one physics step of this force gives: a Force acts for a fixed step, an
+	// Impulse at once; both are divided by the mass. Torque uses the mass for the inertia.
+	Vector3 Change(Vector3 v, ForceMode mode) => (mode == ForceMode.Force ? v * Time.fixedDeltaTime : v) / mass;
 
 	public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
 		if (!isKinematic) velocity += Change(force, mode);
 	}
-
-	public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
 
 	public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) {
 		if (!isKinematic && !freezeRotation) angularVelocity += Change(torque, mode);

@@ -3,27 +3,13 @@ namespace UnityEngine;
 
 public class Camera : Behaviour {
 	public float fieldOfView = 60;
-	public float nearClipPlane = 0.3f;
-	public float farClipPlane = 1000;
-	public bool orthographic;
-	public float orthographicSize = 5;
 
 	public float aspect => (float)Screen.width / Screen.height;
-
-	// The first enabled camera on an active object tagged MainCamera.
-	public static Camera main {
-		get {
-			foreach (Camera c in FindObjectsOfType<Camera>()) {
-				if (c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
-			}
-			return null;
-		}
-	}
 
 	// x and y from 0 to 1 across the view, z the distance in front of the camera.
 	public Vector3 WorldToViewportPoint(Vector3 position) {
 		Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-		float h = orthographic ? orthographicSize : p.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+		float h = p.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 		return new Vector3(p.x / (h * aspect) * 0.5f + 0.5f, p.y / h * 0.5f + 0.5f, p.z);
 	}
 }
@@ -36,5 +22,4 @@ public class CanvasGroup : Behaviour {
 	public float alpha = 1;
 	public bool interactable = true;
 	public bool blocksRaycasts = true;
-	public bool ignoreParentGroups;
 }

@@ -18,7 +18,5 @@ public class RuntimeAnimatorController : Object { }
 public class Animator : Behaviour {
 	public RuntimeAnimatorController runtimeAnimatorController;
 
-	public string playedState { get; private set; }   // host's: the last state given to Play
-
-	public void Play(string stateName) => playedState = stateName;
+	public void Play(string stateName) { }
 }

@@ -19,8 +19,8 @@ public static class Gizmos {
 	public static Color color = Color.white;
 	public static Matrix4x4 matrix = Matrix4x4.identity;
 
-	// Host's: forgets what was drawn and resets colour and matrix.
-	public static void Clear() {
+	// Forgets what was drawn and resets colour and matrix.
+	internal static void Clear() {
 		Drawn.Clear();
 		color = Color.white;
 		matrix = Matrix4x4.identity;
@@ -40,17 +40,13 @@ public static class Graphics {
 		public Mesh mesh;
 		public Matrix4x4 matrix;
 		public Material material;
-		public int layer;
-		public Camera camera;
-		public int submesh;
 	}
 
 	public static readonly List<Drawing> Drawn = new List<Drawing>();   // host's
 
-	// Host's: forgets what was drawn.
-	public static void Clear() => Drawn.Clear();
+	internal static void Clear() => Drawn.Clear();
 
 	public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera = null, int submeshIndex = 0) {
-		Drawn.Add(new Drawing { mesh = mesh, matrix = matrix, material = material, layer = layer, camera = camera, submesh = submeshIndex });
+		Drawn.Add(new Drawing { mesh = mesh, matrix = matrix, material = material });
 	}
 }

@@ -22,7 +22,6 @@ public class MeshFilter : Component {
 }
 
 public class Renderer : Component {
-	public bool enabled = true;
 	[SerializeField] Material[] m_Materials = new Material[0];
 	readonly HashSet<Material> own = new HashSet<Material>();
 
@@ -51,14 +50,7 @@ public class Renderer : Component {
 		set => sharedMaterials = value;
 	}
 
-	public Material material {
-		get {
-			if (m_Materials.Length == 0) return null;
-			sharedMaterial = Own(m_Materials[0]);
-			return m_Materials[0];
-		}
-		set => sharedMaterial = value;
-	}
+	public Material material { set => sharedMaterial = value; }
 
 	Material Own(Material m) {
 		if (m == null || own.Contains(m)) return m;
@@ -70,6 +62,4 @@ public class Renderer : Component {
 
 public class MeshRenderer : Renderer { }
 
-public class SkinnedMeshRenderer : Renderer {
-	public Mesh sharedMesh;
-}
+public class SkinnedMeshRenderer : Renderer { }

@@ -30,8 +30,6 @@ public abstract class UnityEventBase {
 	internal void AddPersistent(Delegate call, bool hasBool, bool argument) =>
 		m_PersistentCalls.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name, hasBool = hasBool, boolArgument = argument });
 
-	public int GetPersistentEventCount() => m_PersistentCalls.Count;
-
 	// Persistent listeners run first, as in Unity.
 	protected void InvokePersistent() {
 		foreach (PersistentCall call in m_PersistentCalls.ToArray()) call.Invoke();
@@ -43,8 +41,6 @@ public class UnityEvent : UnityEventBase {
 	List<UnityAction> calls;
 
 	public void AddListener(UnityAction call) => (calls ??= new List<UnityAction>()).Add(call);
-	public void RemoveListener(UnityAction call) => calls?.Remove(call);
-	public void RemoveAllListeners() => calls?.Clear();
 
 	// Listeners added or removed during the call take effect from the next one.
 	public void Invoke() {
@@ -54,17 +50,8 @@ public class UnityEvent : UnityEventBase {
 	}
 }
 
+// Only persistent listeners: nothing adds others.
 [Serializable]
 public class UnityEvent<T0> : UnityEventBase {
-	List<UnityAction<T0>> calls;
-
-	public void AddListener(UnityAction<T0> call) => (calls ??= new List<UnityAction<T0>>()).Add(call);
-	public void RemoveListener(UnityAction<T0> call) => calls?.Remove(call);
-	public void RemoveAllListeners() => calls?.Clear();
-
-	public void Invoke(T0 arg0) {
-		InvokePersistent();
-		if (calls == null) return;
-		foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
-	}
+	public void Invoke(T0 arg0) => InvokePersistent();
 }

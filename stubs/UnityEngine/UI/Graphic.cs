@@ -14,18 +14,15 @@ namespace UnityEngine.UI {
 	[RequireComponent(typeof(RectTransform))]
 	public class Graphic : UIBehaviour {
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 
 		public RectTransform rectTransform => transform as RectTransform;
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic {
+	public class Text : Graphic {
 		public string text = "";
 	}
 
-	public class Image : MaskableGraphic {
+	public class Image : Graphic {
 		public Sprite sprite;
 	}
 }

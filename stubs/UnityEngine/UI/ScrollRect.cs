@@ -9,14 +9,12 @@ namespace UnityEngine.UI;
 [RequireComponent(typeof(RectTransform))]
 public class ScrollRect : UIBehaviour {
 	public RectTransform content;
-	public RectTransform viewport;
 	public bool horizontal = true;
 	public bool vertical = true;
-	public bool inertia = true;
 	public float decelerationRate = 0.135f;
 	public Vector2 velocity;
 
-	RectTransform view => viewport != null ? viewport : transform as RectTransform;
+	RectTransform view => transform as RectTransform;
 	float hiddenWidth => Math.Max(0, content.rect.width - view.rect.width);
 	float hiddenHeight => Math.Max(0, content.rect.height - view.rect.height);
 
@@ -26,21 +24,16 @@ public class ScrollRect : UIBehaviour {
 		set => content.anchoredPosition = new Vector2(-value * hiddenWidth, content.anchoredPosition.y);
 	}
 
-	// 1 at the top, 0 at the bottom; 0 when the content is not taller than the view.
+	// 1 at the top, 0 at the bottom.
 	public float verticalNormalizedPosition {
-		get => hiddenHeight > 0 ? 1 - content.anchoredPosition.y / hiddenHeight : 0;
 		set => content.anchoredPosition = new Vector2(content.anchoredPosition.x, (1 - value) * hiddenHeight);
 	}
 
 	// As Unity's: velocity (units per unscaled second) decays by decelerationRate per second, stops
-	// below 1, and moves the content within its range; with no inertia it is dropped.
+	// below 1, and moves the content within its range.
 	protected virtual void LateUpdate() {
 		if (content == null) return;
 		float dt = Time.unscaledDeltaTime;
-		if (!inertia) {
-			velocity = Vector2.zero;
-			return;
-		}
 		velocity *= Mathf.Pow(decelerationRate, dt);
 		if (Math.Abs(velocity.x) < 1) velocity.x = 0;
 		if (Math.Abs(velocity.y) < 1) velocity.y = 0;

@@ -8,16 +8,12 @@ namespace UnityEngine.UI;
 public class Selectable : UIBehaviour {
 	public bool interactable = true;
 
-	// Also false when an enabled CanvasGroup on this object or a parent is not interactable; a
-	// group that ignores parent groups ends the search.
+	// Also false when an enabled CanvasGroup on this object or a parent is not interactable.
 	public virtual bool IsInteractable() {
 		if (!interactable) return false;
-		for (Transform t = transform; t != null; t = t.parent) {
-			foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>()) {
+		for (Transform t = transform; t != null; t = t.parent)
+			foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
 				if (g.enabled && !g.interactable) return false;
-				if (g.ignoreParentGroups) return true;
-			}
-		}
 		return true;
 	}
 }
@@ -42,8 +38,7 @@ public class Slider : Selectable {
 
 	[SerializeField] float m_MinValue = 0, m_MaxValue = 1, m_Value;
 
-	public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
-	public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
+	public float minValue { set { m_MinValue = value; Set(m_Value); } }
 
 	// Kept between minValue and maxValue; a change raises onValueChanged.
 	public float value { get => m_Value; set => Set(value); }
