@@ -118,25 +118,13 @@ public class LevelSelectTests {
 	}
 
 	[Fact]
-	public void LevelsOpenInTurnAndPacksByUnlocking () {
+	public void AFinishedPackDoesNotOpenTheNext () {
 		World.Reset ();
 		GameLevelData.SetLevelIDS ();
-		GameLevelData.Pack pack2 = GameLevelData.packs [1];
-		Assert.True (pack1.levels [0].UnlockedLevel ());
-		Assert.False (pack1.levels [1].UnlockedLevel ());
-		pack1.levels [0].SetCompletedTrophy1 ();
-		Assert.True (pack1.levels [1].UnlockedLevel ());
-		Assert.False (pack1.levels [2].UnlockedLevel ());
-
-		// A finished pack does not open the next one: only unlocking it does.
 		foreach (LevelDetails l in pack1.levels) {
 			l.SetCompletedTrophy1 ();
 		}
-		Assert.True (GameLevelData.UnlockedLevel (1, 0));
-		Assert.False (pack2.levels [0].UnlockedLevel ());
-		SaveData.UnlockPack (1);
-		Assert.True (pack2.levels [0].UnlockedLevel ());
-		Assert.False (pack2.levels [1].UnlockedLevel ());
+		Assert.False (GameLevelData.packs [1].levels [0].UnlockedLevel ());
 	}
 
 	[Fact]

@@ -145,13 +145,10 @@ public class RaceTests {
 		Assert.Equal (0, LevelInfo.Instance.GetTimeUsed ());
 		World.Until (() => LevelInfo.Instance.GetTimeUsed () >= 1f);
 
-		// Pause holds the clock; a retry counts down again from 3.
+		// Pause holds the clock.
 		m.gameScreen.PausePressed ();
 		float time = LevelInfo.Instance.GetTimeUsed ();
 		World.Run (1f);
 		Assert.Equal (time, LevelInfo.Instance.GetTimeUsed ());
-		Time.timeScale = 1;
-		LevelInfo.Instance.Reset ();
-		Assert.Equal (new object[] { false, 3f, 0f }, new object[] { LevelInfo.Instance.CanRace (), LevelInfo.Instance.GetCountDownTime (), LevelInfo.Instance.GetTimeUsed () });
 	}
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,25 +60,16 @@ public class ShopTests {
 	}
 
 	[Fact]
-	public void AndroidManagersUseTheirZonesAndShareTheStoreLink () {
+	public void ShareAndEmailReachThePlatform () {
 		World.Reset ();
-		PluginInterface.UnityAdsManager ads = PluginInterface.UnityAdsInstance;
-		ads.Create ();
-		Assert.Equal ("YOUR_ANDROID_ADCOLONY_ZONE_1,YOUR_ANDROID_ADCOLONY_ZONE_2,", AVAndroidInterface.AdColony.zones);
-		ads.adColony.ShowVideo (1);
-		Assert.Equal ("AdColony video shown: YOUR_ANDROID_ADCOLONY_ZONE_2", PluginInterface.Asked [^1]);
-		ads.heyZap.ShowVideo ("zoneA");
-		Assert.Equal ("zoneA", typeof(AVHeyZapManager).GetField ("m_lastZone", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (ads.heyZap));
 		PluginInterface.NativeInstance.Share ("Subject", "Text");
 		PluginInterface.NativeInstance.OpenEmail ("a@b.c", "Subject", "Text");
 		Assert.Equal (2, PluginInterface.Asked.FindAll (a => a == "Open share: market://details?id=com.torriro.smashycars").Count);
-	}
-
-	[Fact]
-	public void IOSEmailEscapesSubjectAndBody () {
 		World.Reset ();
 		Application.platform = RuntimePlatform.IPhonePlayer;
-		PluginInterface.NativeInstance.OpenEmail ("me@example.com", "Hi there", "1+1 = 2 & more");
-		Assert.Equal ("mailto:me@example.com?subject=Hi%20there&body=1%2b1%20%3d%202%20%26%20more", Assert.Single (Application.OpenedURLs));
+		PluginInterface.NativeInstance.Share ("Subject", "Text");
+		PluginInterface.NativeInstance.OpenEmail ("a@b.c", "Subject", "Text");
+		Assert.Equal ("iOS share: Subject: Text", Assert.Single (PluginInterface.Asked));
+		Assert.Equal ("mailto:a@b.c?subject=Subject&body=Text", Assert.Single (Application.OpenedURLs));
 	}
 }

@@ -37,7 +37,7 @@ public static class AVAndroidInterface {
 		/// <summary>
 		/// The zones as passed to SetUp, each followed by a comma.
 		/// </summary>
-		public static string zones;
+		internal static string zones;
 
 		public static void SetUp(string appKey, string zones) {
 			AdColony.zones = zones;

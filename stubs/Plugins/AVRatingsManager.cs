@@ -2,9 +2,9 @@
 using System;
 
 /// <summary>
-/// The plain manager, for platforms with no store of their own. OnStart runs when it is created.
+/// The base of the platform's ratings manager. OnStart runs when it is created.
 /// </summary>
-public class AVRatingsManager {
+public abstract class AVRatingsManager {
 	/// <summary>
 	/// The reminder scheduled with the platform; null when none.
 	/// </summary>
@@ -21,29 +21,19 @@ public class AVRatingsManager {
 		PluginInterface.Ask("Rate requested");
 	}
 
-	public virtual void OpenEmail(string sendTo, string subject, string contents) {
-		PluginInterface.Ask("E-mail requested: " + sendTo + ": " + subject + ": " + contents);
-	}
+	public abstract void OpenEmail(string sendTo, string subject, string contents);
 
-	public virtual string GetVersion() {
-		return PluginInterface.Version;
-	}
+	public abstract string GetVersion();
 
 	public virtual void OpenStoreToOurGames() {
 		PluginInterface.Ask("Store opened to our games");
 	}
 
-	public virtual void Share(string subject, string contents) {
-		PluginInterface.Ask("Share requested: " + subject + ": " + contents);
-	}
+	public abstract void Share(string subject, string contents);
 
-	public virtual void ShareImageTwitter(string subject, string file) {
-		PluginInterface.Ask("Twitter image share requested: " + subject + ": " + file);
-	}
+	public abstract void ShareImageTwitter(string subject, string file);
 
-	public virtual void ShareImageFacebook(string subject, string file) {
-		PluginInterface.Ask("Facebook image share requested: " + subject + ": " + file);
-	}
+	public abstract void ShareImageFacebook(string subject, string file);
 
 	public void SetNotification(DateTime time, string title, string message) {
 		this.notification = (time, title, message);

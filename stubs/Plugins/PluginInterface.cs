@@ -47,11 +47,7 @@ public static class PluginInterface {
 	/// <summary>
 	/// The platform's own ratings manager.
 	/// </summary>
-	public static AVRatingsManager NativeInstance => m_Native ??= Application.platform switch {
-		RuntimePlatform.Android => new AVRatingsManagerAndroid(),
-		RuntimePlatform.IPhonePlayer => new AVRatingsManagerIOS(),
-		_ => new AVRatingsManager()
-	};
+	public static AVRatingsManager NativeInstance => m_Native ??= Application.platform == RuntimePlatform.IPhonePlayer ? new AVRatingsManagerIOS() : new AVRatingsManagerAndroid();
 
 	/// <summary>
 	/// The host's: forgets every instance, product, dialog and record, as on a fresh start.
@@ -106,11 +102,9 @@ public static class PluginInterface {
 	public class UnityAdsManager {
 		public int whichVideoType;
 		public event Action<string> OnVideoWatched;
-		/// <summary>
-		/// Android's video managers, started with the ads; none elsewhere.
-		/// </summary>
-		public AVHeyZapManager heyZap;
-		public AVAdColonyManager adColony;
+		// Android's video managers, started with the ads; none elsewhere.
+		AVHeyZapManager heyZap;
+		AVAdColonyManager adColony;
 		string pendingZone;
 
 		public void Create() {
