@@ -16,6 +16,19 @@ public class SinglePlayerScreen : Menu {
 		PostCard.cardRemoved += () => {
 			this.shownCard = null;
 		};
+		foreach (PostCard card in this.postcards) {
+			HideScroll (card);
+		}
+	}
+
+	/// <summary>
+	/// An unlocked card's level scroll rests hidden, as its fade-out leaves it; switching the screen
+	/// off cuts that fade short. A locked card keeps its scroll up for Unlock to set up.
+	/// </summary>
+	private static void HideScroll(PostCard card){
+		if (card.unlockedPostcard.gameObject.activeSelf) {
+			card.unlockedPostcard.scrollgroup.gameObject.SetActive (false);
+		}
 	}
 
 	/// <summary>
@@ -50,6 +63,7 @@ public class SinglePlayerScreen : Menu {
 		if (this.shownCard != null) {
 			this.shownCard.ResetPosition ();
 			this.shownCard.unlockedPostcard.SetCardInactiveNow ();
+			HideScroll (this.shownCard);
 			this.shownCard = null;
 		}
 	}

@@ -16,7 +16,7 @@ using Debug = UnityEngine.Debug;
 
 Engine.Reset ();
 Scenes.Register ();
-SceneManager.LoadScene ("Interface");
+SceneManager.LoadScene (args.Length > 0 ? args [0] : "Interface");
 
 var lines = new BlockingCollection<string> ();
 new Thread (() => {

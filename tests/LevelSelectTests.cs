@@ -29,6 +29,7 @@ public class LevelSelectTests {
 	public void Browse () {
 		MenuManager m = Enter ();
 		PostCard card = m.singlePlayerScreen.postcards [0];
+		Assert.Empty (UnityEngine.Object.FindObjectsOfType<LevelButton> ());
 		World.Click ("Pack1");
 		World.Run (1f);
 		LevelDisplay d = card.unlockedPostcard.levelDisplay;

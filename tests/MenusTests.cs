@@ -104,15 +104,27 @@ public class MenusTests {
 		World.Click ("SinglePlayer");
 		World.Run (1.5f);
 		Assert.Empty (AVMsgBox.Open);
+		m.ShowTitleScreen ();
+		World.Run (1.5f);
+		Assert.False (m.titleScreen.multiplayer.IsInteractable ());
 		SaveData.Medals = 5;
 		for (int i = 0; i < 2; i++) {
-			m.ShowTitleScreen ();
-			World.Run (1.5f);
 			World.Click ("SinglePlayer");
+			World.Run (1.5f);
+			m.ShowTitleScreen ();
 			World.Run (1.5f);
 		}
 		Assert.Equal ("Multiplayer Unlocked", Assert.Single (AVMsgBox.Open).title);
-		Assert.True (SaveData.UnlockedMulti);
+
+		// The panel opens, and the garage takes no touches under it until it closes.
+		World.Click ("Multiplayer");
+		UnityEngine.Object.FindObjectOfType<WorldButton> ().SendMessage ("OnMouseUpAsButton");
+		World.Run (1.5f);
+		Assert.True (Showing (m.titleScreen));
+		World.Click ("Close");
+		UnityEngine.Object.FindObjectOfType<WorldButton> ().SendMessage ("OnMouseUpAsButton");
+		World.Run (1.5f);
+		Assert.True (Showing (m.dailyTaskScreen));
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void QuickPlayRound () {
-		MenuManager m = World.Title ();
+		MenuManager m = World.Title (true);
 		Lobby (m);
 		Assert.StartsWith ("PUBLIC", PhotonNetwork.room.name);
 		LobbyScreen lobby = m.lobbyScreen;
@@ -142,7 +142,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void ConnectingGivesUpAfterTenFailedJoinsOrFifteenSeconds () {
-		MenuManager m = World.Title ();
+		MenuManager m = World.Title (true);
 		// Connected, but no room can be asked for: a try a second, and the eleventh gives up.
 		World.Click ("Multiplayer");
 		World.Click ("QuickPlay");
@@ -175,7 +175,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void BackInTheLobbyOrPausingTheRaceLeavesTheRoom () {
-		MenuManager m = World.Title ();
+		MenuManager m = World.Title (true);
 		Lobby (m);
 		World.Click ("Back");
 		World.Until (() => Showing (m, m.titleScreen));

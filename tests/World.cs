@@ -51,10 +51,11 @@ public static class World {
 	}
 
 	/// <summary>
-	/// Boots and taps through the outside screen to the title.
+	/// Boots and taps through the outside screen to the title, multiplayer unlocked when asked.
 	/// </summary>
-	public static MenuManager Title () {
+	public static MenuManager Title (bool unlockedMulti = false) {
 		MenuManager m = Boot ();
+		SaveData.UnlockedMulti = unlockedMulti;
 		Click ("TapToStart");
 		Run (1.5f);
 		return m;

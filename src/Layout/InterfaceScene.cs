@@ -67,7 +67,8 @@ public static class InterfaceScene {
 		TitleScreen title = m.titleScreen = Page<TitleScreen> (ui, "TitleScreen", new Vector3 (0, 1.6f, -6), 0, false, true, true);
 		Transform t = title.transform;
 		Button (t, "SinglePlayer", m.ShowSinglePlayerScreen, false);
-		Button (t, "Multiplayer", lobbyPanel.gameObject.SetActive, true);
+		title.lobbyPanel = lobbyPanel;
+		title.multiplayer = Button (t, "Multiplayer", title.ShowLobbyPanel);
 		Button (t, "Daily", m.ShowDailyTaskScreen);
 		Button (t, "Settings", m.ShowSettingsScreen);
 		Button (t, "Garage", m.ShowCharacterSetup);
