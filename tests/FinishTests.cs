@@ -100,6 +100,36 @@ public class FinishTests {
 	}
 
 	[Fact]
+	public void AJumpOverAGapWinsTheAirTimeTrophy () {
+		// The second level's bonus: 1.8 s of air in one jump. Ground from -5 to 10 and from 20 to 60.
+		LevelDetails jump = GameLevelData.packs [0].levels [1];
+		MenuManager m = World.Begin (jump, true, track => {
+			foreach ((float from, float to) in new[] { (-5f, 10f), (20f, 60f) }) {
+				BoxCollider ground = World.Place<BoxCollider> (track, (from + to) / 2);
+				ground.size = new Vector3 (to - from, 1, 4);
+				ground.center = new Vector3 (0, -0.5f, 0);
+				ground.tag = "Ground";
+			}
+		});
+		World.Until (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
+		Assert.Equal (0, GameValues.CurrentAirTime);
+
+		// Over the gap for 2 s, kept as the longest jump on landing.
+		Transform bike = m.gameController.bike.transform;
+		bike.position = new Vector3 (15, 0, 0);
+		World.Run (2f);
+		Assert.Equal (0, GameValues.MaxAirTime);
+		bike.position = new Vector3 (25, 0, 0);
+		Engine.Frame ();
+		Assert.Equal (2f, GameValues.MaxAirTime, 3);
+		Assert.Equal (0, GameValues.CurrentAirTime);
+		CompleteLevelSingle s = World.Cross (m, 1f).singleFinished;
+		Rows (s);
+		Assert.True (jump.CompletedTrophy2 ());
+		Assert.Equal (1f, s.trophy2.color.a);
+	}
+
+	[Fact]
 	public void RetryRestartsTheLevelWithAnInterstitialAfterLongRuns () {
 		MenuManager m = Begin ();
 		Func<int> ads = () => PluginInterface.Asked.FindAll (a => a == "Interstitial requested").Count;
