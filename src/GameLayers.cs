@@ -5,5 +5,5 @@ public static class GameLayers {
 	/// <summary>
 	/// The Default layer, where the tracks' ground lies.
 	/// </summary>
-	public const int GroundMask = 1 << 0;
+	public const int GroundMask = 1 << 0 | 1 << 10;
 }

@@ -101,15 +101,15 @@ public class FinishTests {
 
 	[Fact]
 	public void AJumpOverAGapWinsTheAirTimeTrophy () {
-		// The second level's bonus: 1.8 s of air in one jump. Ground from -5 to 10 and from 20 to 60.
+		// The second level's bonus: 1.8 s of air in one jump. Ground from -5 to 10, then a flat ramp
+		// from 20 to 60.
 		LevelDetails jump = GameLevelData.packs [0].levels [1];
 		MenuManager m = World.Begin (jump, true, track => {
-			foreach ((float from, float to) in new[] { (-5f, 10f), (20f, 60f) }) {
-				BoxCollider ground = World.Place<BoxCollider> (track, (from + to) / 2);
-				ground.size = new Vector3 (to - from, 1, 4);
-				ground.center = new Vector3 (0, -0.5f, 0);
-				ground.tag = "Ground";
-			}
+			BoxCollider ground = World.Place<BoxCollider> (track, 2.5f);
+			ground.size = new Vector3 (15, 1, 4);
+			ground.center = new Vector3 (0, -0.5f, 0);
+			ground.tag = "Ground";
+			World.Place<RampPlacer> (track, 20).curve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (40, 0));
 		});
 		World.Until (() => LevelInfo.Instance.GetTimeUsed () > 0.1f);
 		Assert.Equal (0, GameValues.CurrentAirTime);
