@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -137,18 +138,23 @@ public class RaceTests {
 		Assert.True (gems [1].gameObject.activeSelf && !gems [1].collected);
 	}
 
+	// The clock held while paused, by the Pause button or by the app leaving and coming back, until
+	// Resume.
 	[Fact]
-	public void CountdownAndClock () {
+	public void CountdownAndClockHeldByPauseUntilResume () {
 		MenuManager m = Begin ();
 		World.Until (() => LevelInfo.Instance.GetCountDownTime () < 2.5f);
 		Assert.False (LevelInfo.Instance.CanRace ());
 		Assert.Equal (0, LevelInfo.Instance.GetTimeUsed ());
 		World.Until (() => LevelInfo.Instance.GetTimeUsed () >= 1f);
-
-		// Pause holds the clock.
-		m.gameScreen.PausePressed ();
-		float time = LevelInfo.Instance.GetTimeUsed ();
-		World.Run (1f);
-		Assert.Equal (time, LevelInfo.Instance.GetTimeUsed ());
+		foreach (Action pause in new Action[] { () => World.Click ("Pause"), () => { Engine.Pause (true); Engine.Pause (false); } }) {
+			pause ();
+			float time = LevelInfo.Instance.GetTimeUsed ();
+			World.Run (1f);
+			Assert.Equal (time, LevelInfo.Instance.GetTimeUsed ());
+			World.Click ("Resume");
+			World.Run (0.5f);
+			Assert.Equal (time + 0.5f, LevelInfo.Instance.GetTimeUsed (), 2);
+		}
 	}
 }

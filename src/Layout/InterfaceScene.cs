@@ -121,6 +121,8 @@ public static class InterfaceScene {
 		game.leanSlider = Slider (g, "Lean", -1);
 		UnityEventTools.AddVoidPersistentListener (game.leanSlider.onValueChanged, game.LeanChanged);
 		game.pauseBtn = Button (g, "Pause", game.PausePressed).gameObject;
+		PausePanel pause = Add<PausePanel> (g, "PausePanel");
+		Button (pause.transform, "Resume", pause.Resume);
 		Button (g, "Bail", game.BailFromBike);
 		game.boostBar = Slider (g, "Boost");
 		game.boostSource = game.gameObject.AddComponent<AudioSource> ();
