@@ -590,8 +590,9 @@ public class GameScreen : Menu
 
   public void LeanChanged()
   {
-    // The slider writes lean directly, bypassing the easing in MyUpdate.
+    // The slider writes lean directly, and as the easing's target, so a held slider keeps it.
     mLeanValue = leanSlider.value;
+    mLeanTargetValue = mLeanValue;
   }
 
   public void LeanPressed()

@@ -69,6 +69,25 @@ void Apply (string[] words) {
 			Console.WriteLine ("Nothing clickable named " + arg);
 		}
 		break;
+	case "press":
+	case "release":
+		string[] held = arg.Split (' ');
+		EventTrigger control = UnityEngine.Object.FindObjectsOfType<EventTrigger> ().FirstOrDefault (c => c.name == held [0] && c.isActiveAndEnabled);
+		if (control == null) {
+			Console.WriteLine ("No control named " + held [0]);
+		} else if (words [0] == "release") {
+			control.OnPointerUp (new PointerEventData ());
+		} else {
+			if (held.Length > 1) {
+				control.GetComponent<Slider> ().value = float.Parse (held [1], CultureInfo.InvariantCulture);
+			}
+			control.OnPointerDown (new PointerEventData ());
+		}
+		break;
+	case "tilt":
+		float[] tilt = arg.Split (' ').Select (v => float.Parse (v, CultureInfo.InvariantCulture)).ToArray ();
+		Input.acceleration = new Vector3 (tilt [0], tilt [1], tilt [2]);
+		break;
 	case "key":
 		Input.PressKey (Enum.Parse<KeyCode> (arg, true));
 		break;

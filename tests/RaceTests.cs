@@ -55,6 +55,34 @@ public class RaceTests {
 		Assert.Equal (2, UnityEngine.Object.FindObjectsOfType<BikeSync> ().Length);
 		Assert.Equal ("00:00:50", m.gameScreen.timeText.text);
 
+		// The held controls: the throttle drives the rear wheel until let go, the brake locks the
+		// spinning wheels, Left and Right lean all the way and a held Lean keeps its value.
+		Rigidbody rear = Parts (m).rearWheel;
+		World.Press ("Throttle", true);
+		World.Run (0.5f);
+		World.Press ("Throttle", false);
+		Engine.Frame ();
+		float spin = rear.angularVelocity.z;
+		World.Run (0.2f);
+		Assert.True (spin < -20 && rear.angularVelocity.z == spin);
+		World.Press ("Brake", true);
+		World.Run (0.1f);
+		Assert.Equal (5e+07f, rear.angularDrag);
+		World.Press ("Brake", false);
+		foreach ((string name, float lean) in new[] { ("Left", -1f), ("Right", 1f) }) {
+			World.Press (name, true);
+			World.Run (0.3f);
+			Assert.Equal (lean, m.gameScreen.GetLeanValue ());
+			World.Press (name, false);
+		}
+		m.gameScreen.leanSlider.value = 0.8f;
+		World.Press ("Lean", true);
+		World.Run (0.5f);
+		Assert.Equal (new[] { 0.8f, 0.8f }, new[] { m.gameScreen.leanSlider.value, m.gameScreen.GetLeanValue () });
+		World.Press ("Lean", false);
+		World.Run (0.2f);
+		Assert.Equal (0, m.gameScreen.GetLeanValue (), 3);
+
 		// A back flip, the checkpoint, another flip, then the spikes: one fault and the counters
 		// back to the checkpoint's.
 		Motorcycle_Controller bike = m.gameController.bike;
@@ -93,7 +121,7 @@ public class RaceTests {
 		float boost = 0;
 		Motorcycle_Controller.BoostValueChanged += v => boost = Mathf.Max (boost, v);
 		World.Until (() => LevelInfo.Instance.gameState == LevelInfo.GameState.COUNTDOWN && LevelInfo.Instance.GetCountDownTime () <= before);
-		m.gameScreen.ThrottleDown ();
+		World.Press ("Throttle", true);
 		World.Run (4f);
 		return boost;
 	}

@@ -135,6 +135,19 @@ public static class World {
 	}
 
 	/// <summary>
+	/// Holds (down) or lets go of an active control by object name, as a finger on the phone would.
+	/// </summary>
+	public static void Press (string name, bool down) {
+		var control = Array.Find (UnityEngine.Object.FindObjectsOfType<UnityEngine.EventSystems.EventTrigger> (), t => t.name == name);
+		Assert.NotNull (control);
+		if (down) {
+			control.OnPointerDown (new UnityEngine.EventSystems.PointerEventData ());
+		} else {
+			control.OnPointerUp (new UnityEngine.EventSystems.PointerEventData ());
+		}
+	}
+
+	/// <summary>
 	/// Clicks an active, interactable button by object name, as a finger on the phone would.
 	/// </summary>
 	public static void Click (string name) {

@@ -120,6 +120,11 @@ public static class InterfaceScene {
 		game.countDownText = Text (g, "CountDown");
 		game.leanSlider = Slider (g, "Lean", -1);
 		UnityEventTools.AddVoidPersistentListener (game.leanSlider.onValueChanged, game.LeanChanged);
+		Hold (game.leanSlider.gameObject, game.LeanPressed, game.LeanReleased);
+		Hold (Child (g, "Throttle"), game.ThrottleDown, game.ThrottleUp);
+		Hold (Child (g, "Brake"), game.BrakeDown, game.BrakeUp);
+		Hold (Child (g, "Left"), game.LeftDown, game.LeftUp);
+		Hold (Child (g, "Right"), game.RightDown, game.RightUp);
 		game.pauseBtn = Button (g, "Pause", game.PausePressed).gameObject;
 		PausePanel pause = Add<PausePanel> (g, "PausePanel");
 		Button (pause.transform, "Resume", pause.Resume);

@@ -2,11 +2,12 @@ using System;
 using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the scene layouts build from: named objects with their components, and buttons wired
-/// as the inspector wires them, by persistent listeners that follow a clone.
+/// What the scene layouts build from: named objects with their components, and buttons and held
+/// controls wired as the inspector wires them, by persistent listeners that follow a clone.
 /// </summary>
 public static class LayoutKit {
 	public static GameObject Child(Transform parent, string name, params Type[] components){
@@ -45,6 +46,18 @@ public static class LayoutKit {
 		Button b = Add<Button> (parent, name);
 		UnityEventTools.AddBoolPersistentListener (b.onClick, call, argument);
 		return b;
+	}
+
+	/// <summary>
+	/// A control held down: its EventTrigger calls down on pointer down and up on pointer up.
+	/// </summary>
+	public static void Hold(GameObject control, UnityAction down, UnityAction up){
+		EventTrigger trigger = control.AddComponent<EventTrigger> ();
+		foreach ((EventTriggerType id, UnityAction call) in new[] { (EventTriggerType.PointerDown, down), (EventTriggerType.PointerUp, up) }) {
+			EventTrigger.Entry entry = new EventTrigger.Entry { eventID = id };
+			UnityEventTools.AddVoidPersistentListener (entry.callback, call);
+			trigger.triggers.Add (entry);
+		}
 	}
 
 	public static Slider Slider(Transform parent, string name, float min = 0){

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: keys and touches, set by the host; the accelerometer at rest.
+// Stand-in for the Unity engine: keys, touches and the accelerometer, set by the host.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -22,7 +22,8 @@ public static class Input {
 	static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 	static Touch[] current = new Touch[0];
 
-	public static Vector3 acceleration { get; }
+	// Host's to set: the phone's tilt; at rest until then.
+	public static Vector3 acceleration { get; set; }
 	public static bool multiTouchEnabled { get; set; }
 	public static Touch[] touches => (Touch[])current.Clone();
 
@@ -44,5 +45,6 @@ public static class Input {
 		pressed.Clear();
 		down.Clear();
 		current = new Touch[0];
+		acceleration = Vector3.zero;
 	}
 }

@@ -6,8 +6,8 @@ namespace UnityEngine.EventSystems {
 		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
-	// The pointer event a tap delivers; the host makes one for each tap.
-	public class PointerEventData { }
+	// The pointer event a tap, a press or a release delivers; the host makes one for each.
+	public class PointerEventData : BaseEventData { }
 }
 
 namespace UnityEngine.UI {
