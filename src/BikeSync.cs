@@ -31,6 +31,30 @@ public class BikeSync : Photon.MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The owner's game sends where the bodies are and how the run ended; a copy puts its kinematic
+	/// bodies there and takes the finish time, the faults and whether it finished.
+	/// </summary>
+	void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info) {
+		if (stream.isWriting) {
+			foreach (Rigidbody r in this.bodiesToSync) {
+				stream.SendNext (r.position);
+				stream.SendNext (r.rotation);
+			}
+			stream.SendNext (this.bike.finishTime);
+			stream.SendNext (this.bike.faults);
+			stream.SendNext (this.finished);
+		} else {
+			foreach (Rigidbody r in this.bodiesToSync) {
+				r.position = (Vector3)stream.ReceiveNext ();
+				r.rotation = (Quaternion)stream.ReceiveNext ();
+			}
+			this.bike.finishTime = (float)stream.ReceiveNext ();
+			this.bike.faults = (int)stream.ReceiveNext ();
+			this.finished = (bool)stream.ReceiveNext ();
+		}
+	}
+
+	/// <summary>
 	/// Paints the frame and the wheels.
 	/// </summary>
 	public void SetMaterials (Frame frame, Wheel wheel) {

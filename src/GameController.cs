@@ -61,9 +61,16 @@ public class GameController : MonoBehaviour {
 		return m;
 	}
 
+	/// <summary>
+	/// A bike spawned for a room goes for the others too.
+	/// </summary>
 	public void DespawnBike () {
 		if (this.bike != null) {
-			Destroy (this.bike.gameObject);
+			if (this.bikeSync.photonView.owner != null) {
+				PhotonNetwork.Destroy (this.bike.gameObject);
+			} else {
+				Destroy (this.bike.gameObject);
+			}
 		}
 	}
 
@@ -121,7 +128,7 @@ public class GameController : MonoBehaviour {
 		// The run ends when the front wheel passes the finish; a daily run has one try, so its
 		// first crash ends it too.
 		if (this.bike != null && !this.bike.IsFinished () && LevelInfo.Instance.CanRace () &&
-			(this.finish != null && this.bikeSync.frontWheel.position.x > this.finish.transform.position.x || GameValues.inDailyChallenge && this.bike.crashed)) {
+			(this.finish != null && this.bikeSync.frontWheel.position.x > this.finish.transform.position.x || GameValues.singlePlayer && GameValues.inDailyChallenge && this.bike.crashed)) {
 			EndRun ();
 		}
 		// Once a multiplayer level is over the board shows, also to a player who had not finished.
@@ -137,7 +144,7 @@ public class GameController : MonoBehaviour {
 		// The third trophy: the player finished before the ghost.
 		GameValues.HasWon = !GameValues.ghostFinished;
 		UpdateCamera ();
-		if (GameValues.inDailyChallenge) {
+		if (GameValues.singlePlayer && GameValues.inDailyChallenge) {
 			GameScreen gameScreen = MenuManager.Instance.gameScreen;
 			MenuManager.Instance.ShowDailyCompleteScreen ();
 			this.board.SetFinished (this.bike, gameScreen.GetDailyDistance (), gameScreen.GetLevelDistance ());

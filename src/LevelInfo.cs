@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The state of the race being played: the countdown, the race clock and the set of levels. One
-/// lives at a time, made by the game controller.
+/// lives at a time, made by the game controller; in a room, by the master client for the room.
 /// </summary>
-public class LevelInfo : MonoBehaviour {
+public class LevelInfo : Photon.MonoBehaviour {
 	public enum GameState {
 		COUNTDOWN,
 		INGAME,
@@ -100,6 +100,10 @@ public class LevelInfo : MonoBehaviour {
 	/// end of a level's starts the next.
 	/// </summary>
 	public void MyUpdate () {
+		// Another player's copy follows the master client's in OnPhotonSerializeView.
+		if (this.photonView != null && !this.photonView.isMine) {
+			return;
+		}
 		if (this.gameState == GameState.COUNTDOWN && GameValues.singlePlayer) {
 			this.countDown -= Time.deltaTime;
 			if (this.countDown <= 0) {
@@ -124,6 +128,36 @@ public class LevelInfo : MonoBehaviour {
 					this.gameState = GameState.INGAME;
 					this.timeUsed = 0;
 				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// The master client's sends the levels (as pack and level indices), the current level, the
+	/// game state, the wait and the clock; the others' copies take them, and the level to ride once
+	/// it is on.
+	/// </summary>
+	void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info) {
+		if (stream.isWriting) {
+			stream.SendNext (Array.ConvertAll (this.levels, l => l.GetPack ()));
+			stream.SendNext (Array.ConvertAll (this.levels, l => l.GetLevel ()));
+			stream.SendNext (this.currentLevel);
+			stream.SendNext ((int)this.gameState);
+			stream.SendNext (this.timeLeft);
+			stream.SendNext (this.timeUsed);
+		} else {
+			int[] packs = (int[])stream.ReceiveNext ();
+			int[] levels = (int[])stream.ReceiveNext ();
+			this.levels = new LevelDetails[packs.Length];
+			for (int i = 0; i < packs.Length; i++) {
+				this.levels [i] = GameLevelData.packs [packs [i]].levels [levels [i]];
+			}
+			this.currentLevel = (int)stream.ReceiveNext ();
+			this.gameState = (GameState)stream.ReceiveNext ();
+			this.timeLeft = (float)stream.ReceiveNext ();
+			this.timeUsed = (float)stream.ReceiveNext ();
+			if (this.gameState == GameState.INGAME) {
+				GameValues.levelDetails = this.levels [this.currentLevel - 1];
 			}
 		}
 	}

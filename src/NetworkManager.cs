@@ -112,17 +112,17 @@ public class NetworkManager : Photon.PunBehaviour {
 
 	/// <summary>
 	/// Called every frame by the lobby, game and end screens, in single player too. In a room
-	/// without a LevelInfo it makes one with a new set of levels picked at random.
+	/// without a LevelInfo the master client makes one for the room, with a new set of levels
+	/// picked at random; the others get its copy.
 	/// </summary>
 	public void MyUpdate(){
-		if (PhotonNetwork.room != null && LevelInfo.Instance == null) {
+		if (PhotonNetwork.room != null && LevelInfo.Instance == null && PhotonNetwork.isMasterClient) {
 			LevelDetails[] levels = new LevelDetails[LEVELS_PER_GAME];
 			for (int i = 0; i < levels.Length; i++) {
 				GameLevelData.Pack pack = GameLevelData.packs [Random.Range (0, GameLevelData.packs.Length)];
 				levels [i] = pack.levels [Random.Range (0, pack.levels.Length)];
 			}
-			MenuManager.Instance.gameController.CreateLevelInfo ();
-			LevelInfo.Instance.SetLevels (levels);
+			PhotonNetwork.InstantiateSceneObject ("LevelInfo", Vector3.zero, Quaternion.identity, 0, null).GetComponent<LevelInfo> ().SetLevels (levels);
 		}
 	}
 }

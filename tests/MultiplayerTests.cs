@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,8 +9,8 @@ using Object = UnityEngine.Object;
 public class MultiplayerTests {
 	static bool Showing (MenuManager m, Menu menu) => menu.gameObject.activeSelf && !m.IsTransitioning ();
 
-	// Quick play from the title, the user name given if asked, on to the lobby with the set's
-	// tracks made.
+	// Quick play from the title, the user name given if asked, on to the lobby, with every level's
+	// track made.
 	static void Lobby (MenuManager m) {
 		World.Click ("Multiplayer");
 		World.Click ("QuickPlay");
@@ -19,23 +18,35 @@ public class MultiplayerTests {
 			Assert.Equal ("Set Username", AVTextInputBox.Open [0].title);
 			AVTextInputBox.Answer (AVTextInputBoxResponse.OK, "Rider");
 		}
-		World.Until (() => Showing (m, m.lobbyScreen) && LevelInfo.Instance != null);
-		foreach (LevelDetails level in LevelInfo.Instance.levels) {
+		World.Until (() => Showing (m, m.lobbyScreen));
+		foreach (LevelDetails level in GameLevelData.packs.SelectMany (p => p.levels)) {
 			World.MakeTrack (level.levelPrefabs [0]);
 		}
 	}
 
-	// Another player joins and sends its LobbyInfo: this player's cosmetics in the other outfit.
+	// Another player joins and sends its LobbyInfo, not ready yet.
 	static LobbyInfo Join (string name) {
 		PhotonPlayer p = PhotonNetwork.AddRemotePlayer (name);
 		LobbyInfo info = PhotonNetwork.InstantiateFor (p, "LobbyInfo", Vector3.zero, Quaternion.identity).GetComponent<LobbyInfo> ();
-		foreach (FieldInfo f in typeof(LobbyInfo).GetFields ()) {
-			f.SetValue (info, f.GetValue (NetworkManager.Instance.lobbyInfo));
-		}
-		info.userName = name;
-		info.outfit = "Outfit2";
+		Send (info, false);
 		return info;
 	}
+
+	// What another player's game sends for its LobbyInfo: its name, the ready flag, loaded, this
+	// player's cosmetics in the other outfit and no points.
+	static void Send (LobbyInfo info, bool ready) {
+		PhotonNetwork.SendFor (info.photonView, info.photonView.owner.name, ready, true, "Frame1", "Wheel1", "Head1", "Helmet1", "Outfit2", "Armour1", 0);
+	}
+
+	// What another player's game sends for its bike: the bodies at x in its lane, the finish time
+	// (-1 while riding), the faults and whether it finished.
+	static void Send (BikeSync b, float x, float time = -1, int faults = 0) {
+		object[] body = { new Vector3 (x, 0.4f, b.transform.position.z), Quaternion.identity };
+		PhotonNetwork.SendFor (b.photonView, body.Concat (body).Concat (body).Concat (new object[] { time, faults, time >= 0 }).ToArray ());
+	}
+
+	// The i-th value this player's game sent for that object's view.
+	static object Sent (Component c, int i) => PhotonNetwork.Sent (c.GetComponent<PhotonView> ()) [i];
 
 	// A level's start: the others' games swap their bikes for new ones, in the lanes behind, and
 	// ride them out: Ann to 20, Bob to 30, Cid to 0.5.
@@ -47,7 +58,7 @@ public class MultiplayerTests {
 		World.Until (() => Showing (m, m.gameScreen));
 		return others.Select ((o, i) => {
 			BikeSync b = PhotonNetwork.InstantiateFor (o.photonView.owner, "Bike", new Vector3 (0, 0, i + 1), Quaternion.identity).GetComponent<BikeSync> ();
-			b.frontWheel.position = new Vector3 (new[] { 20, 30, 0.5f } [i], 0.4f, i + 1);
+			Send (b, new[] { 20, 30, 0.5f } [i]);
 			return b;
 		}).ToArray ();
 	}
@@ -55,9 +66,7 @@ public class MultiplayerTests {
 	// What another player's game sends as its bike crosses the line a moment later.
 	static void Finish (BikeSync b, int faults) {
 		World.Run (0.2f);
-		b.bike.finishTime = LevelInfo.Instance.GetTimeUsed ();
-		b.bike.faults = faults;
-		b.finished = true;
+		Send (b, 50.5f, LevelInfo.Instance.GetTimeUsed (), faults);
 		World.Run (0.2f);
 	}
 
@@ -81,8 +90,10 @@ public class MultiplayerTests {
 		Assert.Equal (new[] { "Rider", "Ann", "Bob", "Cid" }, pans.Select (p => p.nameText.text));
 		Assert.Equal (new[] { Color.green, Color.red, Color.red, Color.red }, pans.Select (p => p.nameText.color));
 		Assert.Equal ("game starts in 10 seconds", lobby.timeRemaining.text);
+		// This player sent its ready flag, the second value, and later its front wheel at the line.
+		Assert.Equal (true, Sent (NetworkManager.Instance.lobbyInfo, 1));
 		foreach (LobbyInfo o in others) {
-			o.isReady = true;
+			Send (o, true);
 		}
 		World.Run (1.5f);
 		Assert.Equal ("game starts in 8 seconds", lobby.timeRemaining.text);
@@ -99,6 +110,7 @@ public class MultiplayerTests {
 		World.Run (1f);
 		Assert.Equal ("8s left", m.gameScreen.timeWarningText.text);
 		CompleteLevelBoard board = World.Cross (m, 2f);
+		Assert.Equal (50.5f, ((Vector3)Sent (m.gameController.bike, 2)).x);
 		Assert.True (Showing (m, m.tempEndLevelScreen));
 		Assert.Equal ("Level 1 / 3", board.multiFinished.title.text);
 		Assert.Equal (new[] { "Ann", "Rider", "Bob", "Cid" }, Rows (board, r => r.playerName));
@@ -181,17 +193,62 @@ public class MultiplayerTests {
 		World.Until (() => Showing (m, m.titleScreen));
 		Assert.Null (PhotonNetwork.room);
 
-		// Quick play joins a public room another player opened; ready alone, the race starts.
-		PhotonNetwork.AddRemotePlayer ("Zoe", "PUBLICzoe");
+		// Quick play joins a public room another player opened, whose game made the room's levels
+		// (packs and levels) and sends them with its wait. That player leaves: this one is the master client now and
+		// runs them; ready alone, the race starts on the first.
+		PhotonPlayer zoe = PhotonNetwork.AddRemotePlayer ("Zoe", "PUBLICzoe");
+		PhotonNetwork.InstantiateFor (zoe, "LevelInfo", Vector3.zero, Quaternion.identity, true);
 		Lobby (m);
 		Assert.Equal (new object[] { "PUBLICzoe", 2 }, new object[] { PhotonNetwork.room.name, PhotonNetwork.room.playerCount });
+		PhotonNetwork.SendFor (LevelInfo.Instance.photonView, new[] { 1, 0, 2 }, new[] { 3, 1, 0 }, 1, (int)LevelInfo.GameState.COUNTDOWN, 7.5f, 0f);
+		World.Run (0.1f);
+		Assert.Equal ("game starts in 7 seconds", m.lobbyScreen.timeRemaining.text);
+		PhotonNetwork.RemoveRemotePlayer (zoe);
 		World.Click ("Ready");
 		World.Until (() => Showing (m, m.gameScreen));
+		Assert.Same (GameLevelData.packs [1].levels [3], GameValues.levelDetails);
 		World.Run (0.3f);
 		Assert.Equal ("1/1", m.gameScreen.multiPositionText.text);
 		Engine.Pause (true);
 		World.Until (() => Showing (m, m.titleScreen));
 		Assert.Equal ("Room left", AVMsgBox.Open.Single ().title);
 		Assert.Null (PhotonNetwork.room);
+	}
+
+	[Fact]
+	public void APlayerLeavingMidLevelTakesTheirBikeAndTheRaceGoesOn () {
+		MenuManager m = World.Title ();
+		Lobby (m);
+		LobbyInfo[] others = { Join ("Ann"), Join ("Bob") };
+		World.Click ("Ready");
+		foreach (LobbyInfo o in others) {
+			Send (o, true);
+		}
+		BikeSync[] bikes = Level (m, others);
+		World.Run (0.3f);
+		Assert.Equal ("3/3", m.gameScreen.multiPositionText.text);
+		PhotonNetwork.RemoveRemotePlayer (others [0].photonView.owner);
+		World.Run (0.3f);
+		Assert.True (others [0] == null && bikes [0] == null);
+		Assert.Equal ("2/2", m.gameScreen.multiPositionText.text);
+		Finish (bikes [1], 0);
+		CompleteLevelBoard board = World.Cross (m, 2f);
+		World.Until (() => Showing (m, m.endLevelScreen));
+		Assert.Equal (new[] { "Bob", "Rider", "", "" }, Rows (board, r => r.playerName));
+	}
+
+	[Fact]
+	public void AMultiplayerBailAfterADailyIsAFault () {
+		MenuManager m = World.Title ();
+		// What a daily run leaves behind.
+		GameValues.inDailyChallenge = true;
+		Lobby (m);
+		World.Click ("Ready");
+		World.Until (() => Showing (m, m.gameScreen) && LevelInfo.Instance.GetTimeUsed () > 0.5f);
+		World.Click ("Bail");
+		World.Run (0.5f);
+		Assert.Equal (1, m.gameController.bike.faults);
+		Assert.False (m.gameController.bike.IsFinished ());
+		Assert.True (Showing (m, m.gameScreen));
 	}
 }

@@ -49,6 +49,7 @@ public static class GameSceneLayout {
 		m.bodyCollider = rider;
 
 		BikeSync sync = g.AddComponent<BikeSync> ();
+		g.GetComponent<PhotonView> ().observed = sync;
 		sync.bike = m;
 		sync.frontWheel = parts.frontWheel.transform;
 		sync.bodiesToSync = new Rigidbody[] { parts.body, parts.frontWheel, parts.rearWheel };

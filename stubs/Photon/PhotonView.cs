@@ -3,6 +3,14 @@ using UnityEngine;
 
 public class PhotonView : MonoBehaviour {
 	public int ownerId;
+	/// <summary>
+	/// The component whose OnPhotonSerializeView sends and receives the object's state.
+	/// </summary>
+	public Component observed;
+
+	// What this view wrote at the last send tick, and what its owner sent that it reads at the next.
+	internal object[] sent;
+	internal object[] received;
 
 	/// <summary>
 	/// Null for a view no player owns, or when the owner is not in the local player's room.
