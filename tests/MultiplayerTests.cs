@@ -217,7 +217,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void APlayerLeavingMidLevelTakesTheirBikeAndTheRaceGoesOn () {
-		MenuManager m = World.Title ();
+		MenuManager m = World.Title (true);
 		Lobby (m);
 		LobbyInfo[] others = { Join ("Ann"), Join ("Bob") };
 		World.Click ("Ready");
@@ -239,7 +239,7 @@ public class MultiplayerTests {
 
 	[Fact]
 	public void AMultiplayerBailAfterADailyIsAFault () {
-		MenuManager m = World.Title ();
+		MenuManager m = World.Title (true);
 		// What a daily run leaves behind.
 		GameValues.inDailyChallenge = true;
 		Lobby (m);
