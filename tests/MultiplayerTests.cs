@@ -194,8 +194,8 @@ public class MultiplayerTests {
 		Assert.Null (PhotonNetwork.room);
 
 		// Quick play joins a public room another player opened, whose game made the room's levels
-		// (packs and levels) and sends them with its wait. That player leaves: this one is the master client now and
-		// runs them; ready alone, the race starts on the first.
+		// (packs and levels) and sends them with its wait. That player leaves: this one is the
+		// master client now and runs them; ready alone, the race starts on the first.
 		PhotonPlayer zoe = PhotonNetwork.AddRemotePlayer ("Zoe", "PUBLICzoe");
 		PhotonNetwork.InstantiateFor (zoe, "LevelInfo", Vector3.zero, Quaternion.identity, true);
 		Lobby (m);
