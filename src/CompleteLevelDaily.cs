@@ -92,9 +92,9 @@ public class CompleteLevelDaily : MonoBehaviour
   private void Update()
   {
     var n = DateTime.Now;
-    // The next reset is 08:00 tomorrow, local time. The timer shows while the last daily is under
+    // The next reset is the next 08:00, local time. The timer shows while the last daily is under
     // 24 h before that reset.
-    var next = n.AddDays(1).Date.AddHours(8);
+    var next = n.AddHours(-8).Date.AddDays(1).AddHours(8);
 
     if ((next - SaveData.LastDaily).TotalSeconds < 24 * 60 * 60)
     {

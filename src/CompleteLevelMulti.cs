@@ -186,7 +186,8 @@ public class CompleteLevelMulti : MonoBehaviour
     }
 
     /// <summary>
-    /// Standings order: points descending, with equal points broken by the smaller finishTime.
+    /// Standings order: points descending, with equal points broken by the smaller finishTime and
+    /// unfinished bikes (negative finishTime) after finished ones.
     /// </summary>
     private List<BikeSync> GetOrderedPointsPlayers()
     {
@@ -201,6 +202,8 @@ public class CompleteLevelMulti : MonoBehaviour
         {
             int pointComp = -c1.lobbyInfo.points.CompareTo(c2.lobbyInfo.points);
 
+            if (pointComp == 0 && (c1.bike.finishTime < 0) != (c2.bike.finishTime < 0))
+                return c1.bike.finishTime < 0 ? 1 : -1;
             if (pointComp == 0)
                 return c1.bike.finishTime.CompareTo(c2.bike.finishTime);
             return pointComp;

@@ -253,6 +253,7 @@ public class CompleteLevelSingle : MonoBehaviour
 
         //update level info
         levelDetails.SetCompletedTrophy1();
+        CheckAchievements(levelDetails);
 
         // Relies on SetDetails having set trophy 2 to alpha 0 before starting this.
         Color locked = trophy2.color;

@@ -189,7 +189,7 @@ public class GhostPlayer : MonoBehaviour
 						{
 							string name = components[i].name;
 							FrameComponent frameComponent = f.components[ name ];
-							components[i].component.position = components[i].component.position;
+							components[i].component.position = new Vector3(frameComponent.position.x, frameComponent.position.y, components[i].component.position.z);
 						}
 						bikeRespawner.Respawn (true, false);
                     }

@@ -44,6 +44,7 @@ public class LobbyScreen : Menu {
 			
 			if (!preloaded){
 				this.gameScreen.PreLoadLevel();
+				this.preloaded = true;
 			}
 
 

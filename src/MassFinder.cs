@@ -12,6 +12,7 @@ public class MassFinder : MonoBehaviour {
 	void Start () {
 
 		Rigidbody[] bodies = GetComponentsInChildren<Rigidbody>();
+		totalMass = 0f;
 
 		for (int i = 0; i < bodies.Length; i++)
 		{

@@ -287,7 +287,7 @@ public class MenuManager : MonoBehaviour {
 				// only after pack 0, level index 4.
 				SaveData.Rated = true;
 				AVMsgBox.Show ("Are You Enjoying the game?", "Are You Enjoying the game?", AVMsgBoxType.YES_NO, (response) =>{
-					if (response != AVMsgBoxResponse.YES){
+					if (response == AVMsgBoxResponse.YES){
 						AVMsgBox.Show("","Would you like to leave a review?", AVMsgBoxType.YES_NO, (response2) => {
 							if (response2 == AVMsgBoxResponse.YES){
 								PluginInterface.NativeInstance.OpenStoreToRate();

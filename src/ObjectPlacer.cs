@@ -44,7 +44,7 @@ void Update()
             int a = 0, am = baseFilter.sharedMesh.subMeshCount;
             for(; a < am; a++)
             {
-                Graphics.DrawMesh (baseFilter.sharedMesh, matrix, baseRenderer.sharedMaterial, 0, GetComponent<Camera>(), a);
+                Graphics.DrawMesh (baseFilter.sharedMesh, matrix, baseRenderer.sharedMaterials[a], 0, GetComponent<Camera>(), a);
             }
         }
         MeshFilter[] childFilters = go.GetComponentsInChildren<MeshFilter>();

@@ -10,6 +10,10 @@ public class PausePanel : MonoBehaviour {
 		this.gameObject.SetActive (false);
 	}
 
+	void OnDestroy(){
+		GameScreen.OnPause -= Show;
+	}
+
 	void Show(){
 		this.gameObject.SetActive (true);
 	}

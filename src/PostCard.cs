@@ -41,6 +41,7 @@ public class PostCard : MonoBehaviour
 		startRotation = transform.localRotation;
 		startParent = transform.parent;
 		// These events are static, so every card hears every other card being shown or removed.
+		// OnDestroy removes these handlers again.
 		cardShown += CardShown;
 		cardRemoved += CardRemoved;
 		canvasGroup = GetComponentInChildren<CanvasGroup>();
@@ -72,6 +73,12 @@ public class PostCard : MonoBehaviour
 		lockedPostcardTop.transform.SetAsLastSibling();
 
 		unlockedPostcard.SetCardInactive();
+	}
+
+	private void OnDestroy()
+	{
+		cardShown -= CardShown;
+		cardRemoved -= CardRemoved;
 	}
 
 	private bool moving = false;

@@ -100,7 +100,7 @@ public class RampPlacer : MonoBehaviour {
 
         // Both maxima start at 0, so the preview box always includes the origin and ignores
         // negative heights.
-        for (int i = 1; i < points.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             if (points[i].x > width)
             {
@@ -197,7 +197,7 @@ public class RampPlacer : MonoBehaviour {
 
         float height = 0;
 
-        for (int i = 1; i < points.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             if (points[i].y > height)
             {
@@ -325,7 +325,7 @@ public class RampPlacer : MonoBehaviour {
 
         float height = 0;
 
-        for (int i = 1; i < points.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             if (points[i].y > height)
             {
@@ -426,7 +426,7 @@ public class RampPlacer : MonoBehaviour {
 
         float height = 0;
 
-        for (int i = 1; i < points.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             if (points[i].y > height)
             {
@@ -546,7 +546,7 @@ public class RampPlacer : MonoBehaviour {
 
         float height = 0;
 
-        for (int i = 1; i < points.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             if (points[i].y > height)
             {
@@ -656,7 +656,7 @@ public class RampPlacer : MonoBehaviour {
         //generate side face vertices
         vertices[divider + cliffPoints.Length] = new Vector3(points[0].x, 0, 0);
         uv[divider + cliffPoints.Length] = new Vector2(0, 0.5f);
-        vertices[divider + cliffPoints.Length + 1] = new Vector3(points[0].x, 0, -depth + 2);
+        vertices[divider + cliffPoints.Length + 1] = new Vector3(points[0].x, 0, -depth);
         uv[divider + cliffPoints.Length + 1] = new Vector2(0.8f, 0.5f);
 
         vertices[divider2 + cliffPoints.Length] = new Vector3(points[points.Count - 1].x, 0, 0);

@@ -34,9 +34,9 @@ public class DailyTests {
 		return UnityEngine.Object.FindObjectOfType<CompleteLevelBoard> ().dailyFinished;
 	}
 
-	// The time left to 08:00 tomorrow as the screens write it.
+	// The time left to the next 08:00 as the screens write it.
 	static string Left (string gap) {
-		TimeSpan left = DateTime.Now.AddDays (1).Date.AddHours (8) - DateTime.Now;
+		TimeSpan left = DateTime.Now.AddHours (-8).Date.AddDays (1).AddHours (8) - DateTime.Now;
 		return "TRY AGAIN IN " + gap + ((int)left.TotalHours).ToString ("00") + ":" + left.Minutes.ToString ("00");
 	}
 
@@ -77,20 +77,24 @@ public class DailyTests {
 	}
 
 	[Fact]
-	public void LockedUntilEightTomorrowAndTheBestKept () {
+	public void LockedUntilTheNextEightAndTheBestKept () {
 		MenuManager m = Open ();
 		DailyTask screen = (DailyTask)m.dailyTaskScreen;
-		DateTime eight = DateTime.Now.Date.AddHours (8);
-		foreach ((DateTime last, bool locked) in new[] { (eight.AddMinutes (1), true), (eight.AddMinutes (-1), false), (DateTime.MinValue, false) }) {
-			SaveData.LastDaily = last;
+		// A play after the last 08:00 locks: at 10:00 that is today's, at 04:00 yesterday's.
+		foreach ((int hour, int days, int minutes, bool locked) in new[] { (10, 0, 1, true), (10, 0, -1, false), (4, -1, 1, true), (4, -1, -1, false) }) {
+			World.Clock (hour);
+			SaveData.LastDaily = DateTime.Now.Date.AddHours (8).AddDays (days).AddMinutes (minutes);
 			World.Run (0.1f);
 			Assert.Equal (new[] { locked, !locked, !locked }, new[] { screen.tryAgainTxt.gameObject.activeSelf, screen.challengeText.gameObject.activeSelf, screen.playDailyButton.enabled });
 		}
 
-		// A shorter ride than the best pays its metres and keeps the best.
+		// Never played: open. A shorter ride than the best pays its metres and keeps the best, and
+		// at 04:00 the next try is at 08:00 today.
+		SaveData.LastDaily = DateTime.MinValue;
 		SaveData.BestDaily = 45;
 		CompleteLevelDaily d = Ride (m, 30);
 		World.Run (3.5f);
-		Assert.Equal (new object[] { 45f, "45m", 900f, 30 }, new object[] { SaveData.BestDaily, d.bestTxt.text, d.bestMarker.anchoredPosition.x, SaveData.Money });
+		Assert.Equal (new object[] { 45f, "45m", 900f, 30, Left ("") }, new object[] { SaveData.BestDaily, d.bestTxt.text, d.bestMarker.anchoredPosition.x, SaveData.Money, d.tryAgainTxt.gameObject.activeSelf ? d.tryAgainTxt.text : null });
+		Assert.StartsWith ("TRY AGAIN IN 0", d.tryAgainTxt.text);
 	}
 }

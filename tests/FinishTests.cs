@@ -40,6 +40,7 @@ public class FinishTests {
 		Assert.Equal (Color.green, s.levelTime.color);
 		Assert.True (level.CompletedTrophy1 ());
 		Assert.Equal (1, SaveData.Medals);
+		Assert.Equal (1f, AVAchievementManager.Instance.progress [AVAchievementID.AchievementType.CompleteLevel1]);
 		World.Run (1f);
 		int total = TimeReward (m) + 50 + 10 + 50;
 		Assert.Equal (total, SaveData.Money);

@@ -256,6 +256,19 @@ public class LevelToolsTests {
 	}
 
 	[Fact]
+	public void MassFinderCountsEachBodyOnceInACopyToo () {
+		World.Reset ();
+		GameObject bike = new GameObject ("Bike", typeof(Rigidbody));
+		bike.GetComponent<Rigidbody> ().mass = 2;
+		Part ("Wheel", bike.transform, 1).AddComponent<Rigidbody> ().mass = 3;
+		MassFinder finder = bike.AddComponent<MassFinder> ();
+		Engine.Frame ();
+		MassFinder copy = UnityEngine.Object.Instantiate (bike).GetComponent<MassFinder> ();
+		Engine.Frame ();
+		Assert.Equal (new[] { 5f, 5f }, new[] { finder.totalMass, copy.totalMass });
+	}
+
+	[Fact]
 	public void PoolsHandBackRecycledInstancesOldestFirst () {
 		World.Reset ();
 		var pools = new (Func<string, string, GameObject> get, Action<GameObject, string, string> recycle, Transform at, string category, string type)[] {

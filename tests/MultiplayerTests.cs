@@ -118,11 +118,11 @@ public class MultiplayerTests {
 		World.Run (1f);
 		Assert.Equal ("DNF", Rows (board, r => r.playerTime) [3]);
 		// Places score 10/8/6/4 less the faults, at most the place's points; the rows take the
-		// standings, a tie shown as "-".
+		// standings, a finisher before those on equal points who did not, a tie shown as "-".
 		World.Until (() => LevelInfo.Instance.GetTimeLeft () < 0.5f);
 		Assert.Equal (new[] { "1", "2", "-", "-" }, Rows (board, r => r.position));
 		Assert.Equal (new[] { "1", "Rider", "+8", "-0", "8" }, Row (board.multiFinished.resultSlots [0]));
-		Assert.Equal (new[] { "-", "Ann", "+10", "-10", "0" }, Row (board.multiFinished.resultSlots [3]));
+		Assert.Equal (new[] { "2", "Ann", "+10", "-10", "0" }, Row (board.multiFinished.resultSlots [1]));
 
 		// Level 2: this player does not finish and sees the board when the time is up.
 		bikes = Level (m, others);

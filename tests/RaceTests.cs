@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -124,6 +125,20 @@ public class RaceTests {
 		World.Press ("Throttle", true);
 		World.Run (4f);
 		return boost;
+	}
+
+	[Fact]
+	public void TheGhostRespawnsWhereItsRecordingSays () {
+		// Ten frames a second: the bodies at x 1, a crash, then up again at x 7 as the recording ends.
+		string frames = string.Join (",", new[] { (1000, false), (1000, false), (1000, true), (7000, false) }.Select (f => {
+			string at = "{\"x\":" + f.Item1 + ",\"y\":1000}";
+			return "{\"l\":0,\"b\":false,\"c\":" + (f.Item2 ? "true" : "false") + ",\"body\":" + at + ",\"front\":" + at + ",\"rear\":" + at + "}";
+		}));
+		MenuManager m = World.Begin (level, false, track => Resources.Register ("Ghosts/" + level.ghostPrefabs [0], new TextAsset ("{\"ghost\":{\"frameRate\":10,\"f\":[" + frames + "]}}")));
+		World.Until (() => LevelInfo.Instance.CanRace ());
+		BikeRespawner ghost = UnityEngine.Object.FindObjectsOfType<GhostPlayer> ().Single (g => g.enabled).bikeRespawner;
+		World.Until (() => GameValues.ghostFinished);
+		Assert.Equal (new[] { 7f, 7f, 7f }, new[] { ghost.body, ghost.frontWheel, ghost.rearWheel }.Select (r => (float)Math.Round (r.position.x, 3)));
 	}
 
 	[Fact]

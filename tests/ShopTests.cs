@@ -53,7 +53,7 @@ public class ShopTests {
 		World.Run (3f);
 		Assert.DoesNotContain ("Interstitial requested", PluginInterface.Asked);
 		Assert.Equal ("Are You Enjoying the game?", Assert.Single (AVMsgBox.Open).message);
-		AVMsgBox.Answer (AVMsgBoxResponse.NO);
+		AVMsgBox.Answer (AVMsgBoxResponse.YES);
 		Assert.Equal ("Would you like to leave a review?", Assert.Single (AVMsgBox.Open).message);
 		AVMsgBox.Answer (AVMsgBoxResponse.YES);
 		Assert.Contains ("Android rate requested: com.torriro.smashycars", PluginInterface.Asked);

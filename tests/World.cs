@@ -13,7 +13,10 @@ public class GameCollection { }
 /// new game's.
 /// </summary>
 public static class World {
+	static readonly string Zone = Environment.GetEnvironmentVariable ("TZ");
+
 	public static void Reset () {
+		Clock (null);
 		Engine.Reset ();
 		PhotonNetwork.Reset ();
 		PluginInterface.Reset ();
@@ -78,6 +81,16 @@ public static class World {
 		}
 		Assert.True (done ());
 		Assert.Empty (Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// Sets the phone's time zone so that its clock now reads that hour; none gives the machine's.
+	/// </summary>
+	public static void Clock (int? hour) {
+		int offset = ((hour ?? 0) - DateTime.UtcNow.Hour + 36) % 24 - 12;
+		Environment.SetEnvironmentVariable ("TZ", hour == null ? Zone : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs (offset));
+		TimeZoneInfo.ClearCachedData ();
+		Assert.True (hour == null || DateTime.Now.Hour == hour);
 	}
 
 	/// <summary>

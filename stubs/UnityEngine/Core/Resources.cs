@@ -77,7 +77,7 @@ public static class Resources {
 }
 
 public class TextAsset : Object {
-	internal TextAsset(string text) {
+	public TextAsset(string text) {
 		this.text = text;
 	}
 
