@@ -139,7 +139,8 @@ public class CompleteLevelMulti : MonoBehaviour
         List<BikeSync> lobbiers = GetOrderedPointsPlayers();
         for (int i = lobbiers.Count - 1; i >= 0; i--)
         {
-            resultSlots[i].SetReward(lobbiers[i], reward, i);
+            // The rows still stand in race order here, so the prize goes on the bike's own row.
+            resultSlots.Find(r => r.lastBikeSync == lobbiers[i]).SetReward(lobbiers[i], reward, i);
             reward += 100;
 
             yield return new WaitForSeconds(0.2f);

@@ -44,6 +44,7 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public void SpawnAIBike () {
 		DespawnAIBike ();
+		GameValues.ghostFinished = false;
 		if (GameValues.levelDetails.ghostPrefabs.Length > 0) {
 			this.aiBike = Spawn (1);
 			this.aiBike.EnableForAI ();
@@ -146,6 +147,8 @@ public class GameController : MonoBehaviour {
 		UpdateCamera ();
 		if (GameValues.singlePlayer && GameValues.inDailyChallenge) {
 			GameScreen gameScreen = MenuManager.Instance.gameScreen;
+			// Time runs again: a bail while a hint shows would leave it at 0 under the results.
+			Time.timeScale = 1;
 			MenuManager.Instance.ShowDailyCompleteScreen ();
 			this.board.SetFinished (this.bike, gameScreen.GetDailyDistance (), gameScreen.GetLevelDistance ());
 		} else {

@@ -58,14 +58,14 @@ public class MenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pausing schedules the reminder for 08:00 on the next calendar day; resuming cancels all
-	/// notifications. For example, a pause at 23:50 fires at 08:10 minutes later, while a pause at
-	/// 00:10 fires about 32 hours later.
+	/// Pausing schedules the reminder for the next 08:00, when the daily opens again; resuming
+	/// cancels all notifications. For example, a pause at 23:50 fires 8 h 10 min later, and a pause
+	/// at 00:10 fires 7 h 50 min later.
 	/// </summary>
 	void OnApplicationPause(bool pause) {
 		if(pause){
 			Debug.Log("Start Notification in menumanager");
-			DateTime d = System.DateTime.Now.Date;
+			DateTime d = System.DateTime.Now.AddHours(-8).Date;
 			d = d.AddDays(1);
 			d = d.AddHours(8);
 			PluginInterface.NativeInstance.SetNotification(d, "Trials Bike Go!", "Daily Challenge available! Play Now!");

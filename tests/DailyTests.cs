@@ -88,9 +88,10 @@ public class DailyTests {
 			Assert.Equal (new[] { locked, !locked, !locked }, new[] { screen.tryAgainTxt.gameObject.activeSelf, screen.challengeText.gameObject.activeSelf, screen.playDailyButton.enabled });
 		}
 
-		// Never played: open. A shorter ride than the best pays its metres and keeps the best, and
-		// at 04:00 the next try is at 08:00 today.
+		// Never played: open. A shorter ride than the best, bailed under the first hint, pays its
+		// metres and keeps the best, and at 04:00 the next try is at 08:00 today.
 		SaveData.LastDaily = DateTime.MinValue;
+		SaveData.ThrottleTutorial = false;
 		SaveData.BestDaily = 45;
 		CompleteLevelDaily d = Ride (m, 30);
 		World.Run (3.5f);

@@ -89,12 +89,16 @@ public class MenusTests {
 	[Fact]
 	public void PauseSchedulesTheDailyReminderAndResumeCancelsIt () {
 		World.Boot ();
-		Engine.Pause (true);
-		var reminder = PluginInterface.NativeInstance.notification.Value;
-		Assert.Equal (DateTime.Now.Date.AddDays (1).AddHours (8), reminder.time);
-		Assert.Equal ("Daily Challenge available! Play Now!", reminder.message);
-		Engine.Pause (false);
-		Assert.Null (PluginInterface.NativeInstance.notification);
+		// For the next 08:00: tomorrow's at 10:00, today's at 04:00.
+		foreach ((int hour, int days) in new[] { (10, 1), (4, 0) }) {
+			World.Clock (hour);
+			Engine.Pause (true);
+			var reminder = PluginInterface.NativeInstance.notification.Value;
+			Assert.Equal (DateTime.Now.Date.AddDays (days).AddHours (8), reminder.time);
+			Assert.Equal ("Daily Challenge available! Play Now!", reminder.message);
+			Engine.Pause (false);
+			Assert.Null (PluginInterface.NativeInstance.notification);
+		}
 	}
 
 	[Fact]

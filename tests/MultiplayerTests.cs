@@ -130,14 +130,17 @@ public class MultiplayerTests {
 		World.Until (() => Showing (m, m.endLevelScreen));
 		Assert.True (Object.FindObjectOfType<CompleteLevelBoard> ().multiFinished.gameObject.activeSelf);
 
-		// Level 3, the last: this player, Ann and Bob finish in that order; then the game ends.
+		// Level 3, the last: Ann, this player and Bob finish in that order; then the game ends, and
+		// the prizes go by points, this player first.
 		bikes = Level (m, others);
-		board = World.Cross (m, 1f);
 		Finish (bikes [0], 0);
+		board = World.Cross (m, 1f);
 		Finish (bikes [1], 0);
 		World.Until (() => board.multiFinished.continueBtn.activeSelf);
 		Assert.Equal (LevelInfo.GameState.END_GAME, LevelInfo.Instance.gameState);
-		Assert.Equal (new[] { 18, 13, 6, 0 }, others.Prepend (NetworkManager.Instance.lobbyInfo).Select (o => o.points));
+		Assert.Equal (new[] { 16, 15, 6, 0 }, others.Prepend (NetworkManager.Instance.lobbyInfo).Select (o => o.points));
+		World.Run (2f);
+		Assert.Equal (new[] { "Rider", "Ann", "Bob", "Cid" }, Rows (board, r => r.playerName));
 		Assert.Equal (new[] { "500", "400", "300", "200" }, Rows (board, r => r.prizeMoney));
 		Assert.Equal (new[] { 500, 500, 0 }, new[] { SaveData.Money, GameValues.MyPrize, GameValues.MyFinishPosition });
 		World.Click ("Continue");
