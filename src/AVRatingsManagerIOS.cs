@@ -24,9 +24,9 @@ public class AVRatingsManagerIOS : AVRatingsManager
         Application.OpenURL("mailto:" + sendTo + "?subject=" + MyEscapeURL(subject) + "&body=" + MyEscapeURL(contents));
     }
 
-    string MyEscapeURL(string url)
+    string MyEscapeURL(string text)
     {
-        return WWW.EscapeURL(url).Replace("+", "%20");
+        return WWW.EscapeURL(text).Replace("+", "%20");
     }
 
     public override String GetVersion()

@@ -133,25 +133,24 @@ public class BikeLevelEditor : MonoBehaviour
 
     public void FlipLevel()
     {
-        float minDistance = startPoint.transform.localPosition.x;
-        float maxDistance = startPoint.transform.localPosition.x;
+        float firstX = startPoint.transform.localPosition.x;
+        float lastX = startPoint.transform.localPosition.x;
 
         BikeLevelEditorPoint ci = startPoint;
         while (ci != null)
         {
-            // After this loop maxDistance holds the last point's x, not the largest x.
-            maxDistance = ci.transform.localPosition.x;
+            lastX = ci.transform.localPosition.x;
             ci = ci.childPoint;
         }
 
         ci = startPoint;
         while (ci != null)
         {
-            float offset = ci.transform.localPosition.x - minDistance;
+            float offset = ci.transform.localPosition.x - firstX;
 
             // Mirrors x between the first and last point: first at 0, last at 30, a point at 10
             // moves to 20.
-            ci.transform.localPosition = new Vector3(maxDistance - offset, ci.transform.localPosition.y, ci.transform.localPosition.z);
+            ci.transform.localPosition = new Vector3(lastX - offset, ci.transform.localPosition.y, ci.transform.localPosition.z);
    
 
             ci = ci.childPoint;

@@ -177,22 +177,22 @@ public class BikeLevelEditorPoint : MonoBehaviour
                 p1c.x = (2 * pos2.x) - (pos1.x / 2) - (cp2.x / 2);
                 p1c.y = (2 * pos2.y) - (pos1.y / 2) - (cp2.y / 2);
 
-                Vector2 temp1 = new Vector2();
-                Vector2 temp2 = new Vector2();
+                Vector2 parentCurvePoint = new Vector2();
+                Vector2 childCurvePoint = new Vector2();
 
                 // p2 runs from 0 to 50 as p goes from 0 to 1.
                 float p2 = p / 2 * 100;
 
-                // temp1 is the second half of the curve through the parent, temp2 is the first
-                // half of the curve through the grandchild.
-                temp1 = AVMathFunctions.bezierCurvePoint(cp1, p2c, pos2, p2 + 50);
-                temp2 = AVMathFunctions.bezierCurvePoint(pos1, p1c, cp2, p2);
+                // parentCurvePoint is on the second half of the curve through the parent,
+                // childCurvePoint on the first half of the curve through the grandchild.
+                parentCurvePoint = AVMathFunctions.bezierCurvePoint(cp1, p2c, pos2, p2 + 50);
+                childCurvePoint = AVMathFunctions.bezierCurvePoint(pos1, p1c, cp2, p2);
 
                 // Linear blend: weights are 1-p and p, so at p=0.5 both curves count half.
-                temp1 *= (100 - (p2 * 2)) / 100;
-                temp2 *= (p2 * 2) / 100;
+                parentCurvePoint *= (100 - (p2 * 2)) / 100;
+                childCurvePoint *= (p2 * 2) / 100;
 
-                Vector2 pos = temp2 + temp1;
+                Vector2 pos = childCurvePoint + parentCurvePoint;
 
                 return new Vector3(pos.x, pos.y, this.transform.position.z);
             }

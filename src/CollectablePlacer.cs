@@ -15,7 +15,7 @@ public class CollectablePlacer : ItemPlacer {
 
 	public bool collected;
 
-	GameObject hazardObject;
+	GameObject collectableObject;
 	
 	void OnDrawGizmos()
 	{
@@ -79,22 +79,22 @@ public class CollectablePlacer : ItemPlacer {
 	{
 		if(!Application.isPlaying)
 		{
-			GameObject hazardPrefab = CollectableManager.Instance.GetPrefab(objectCategory, objectType);
+			GameObject collectablePrefab = CollectableManager.Instance.GetPrefab(objectCategory, objectType);
 			
 			// The prefab's own transform is moved onto this placer so child filters report world
 			// poses here. It is restored at the end, so keep that restore last.
-			Vector3 originalPos = hazardPrefab.transform.position;
-			Quaternion originalRot = hazardPrefab.transform.rotation;
-			Vector3 originalScale = hazardPrefab.transform.localScale;		
+			Vector3 originalPos = collectablePrefab.transform.position;
+			Quaternion originalRot = collectablePrefab.transform.rotation;
+			Vector3 originalScale = collectablePrefab.transform.localScale;		
 			
-			hazardPrefab.transform.position = transform.position;
-			hazardPrefab.transform.rotation = transform.rotation;
-			hazardPrefab.transform.localScale = transform.localScale;
+			collectablePrefab.transform.position = transform.position;
+			collectablePrefab.transform.rotation = transform.rotation;
+			collectablePrefab.transform.localScale = transform.localScale;
 			
 			Matrix4x4 matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
 			
-			MeshFilter meshFilter = hazardPrefab.GetComponent<MeshFilter>();
-			MeshRenderer mr = hazardPrefab.GetComponent<MeshRenderer>();
+			MeshFilter meshFilter = collectablePrefab.GetComponent<MeshFilter>();
+			MeshRenderer mr = collectablePrefab.GetComponent<MeshRenderer>();
 			
 			if(meshFilter != null)
 			{
@@ -110,7 +110,7 @@ public class CollectablePlacer : ItemPlacer {
 				}
 			}
 			
-			MeshFilter[] childFilters = hazardPrefab.GetComponentsInChildren<MeshFilter>();
+			MeshFilter[] childFilters = collectablePrefab.GetComponentsInChildren<MeshFilter>();
 			
 			for(int i = 0; i < childFilters.Length; i++)
 			{
@@ -131,18 +131,18 @@ public class CollectablePlacer : ItemPlacer {
 				}
 			}
 			
-			hazardPrefab.transform.position = originalPos;
-			hazardPrefab.transform.rotation = originalRot;
-			hazardPrefab.transform.localScale = originalScale;		
+			collectablePrefab.transform.position = originalPos;
+			collectablePrefab.transform.rotation = originalRot;
+			collectablePrefab.transform.localScale = originalScale;		
 		}
 		
 	}
 
 	public void CleanUp()
 	{
-		if(hazardObject != null)
+		if(collectableObject != null)
 		{
-			CollectableManager.Instance.RecycleInstance(hazardObject, objectCategory, objectType);
+			CollectableManager.Instance.RecycleInstance(collectableObject, objectCategory, objectType);
 		}
 	}
 
@@ -157,11 +157,11 @@ public class CollectablePlacer : ItemPlacer {
 				GameValues.TotalCollectables++;
 				gameObject.layer = 20;
 				//Create the Jelly
-				hazardObject = CollectableManager.Instance.GetInstance(objectCategory, objectType);
-				hazardObject.transform.parent = transform; //Parent without keeping world space
-				hazardObject.transform.localPosition = Vector3.zero;
-				hazardObject.transform.localRotation = Quaternion.Euler (0, 0, 0);
-				hazardObject.transform.localScale = Vector3.one;
+				collectableObject = CollectableManager.Instance.GetInstance(objectCategory, objectType);
+				collectableObject.transform.parent = transform; //Parent without keeping world space
+				collectableObject.transform.localPosition = Vector3.zero;
+				collectableObject.transform.localRotation = Quaternion.Euler (0, 0, 0);
+				collectableObject.transform.localScale = Vector3.one;
 				
 				
 				//Add a Sphere Collider

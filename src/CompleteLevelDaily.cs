@@ -91,14 +91,14 @@ public class CompleteLevelDaily : MonoBehaviour
 
   private void Update()
   {
-    var n = DateTime.Now;
+    var now = DateTime.Now;
     // The next reset is the next 08:00, local time. The timer shows while the last daily is under
     // 24 h before that reset.
-    var next = n.AddHours(-8).Date.AddDays(1).AddHours(8);
+    var next = now.AddHours(-8).Date.AddDays(1).AddHours(8);
 
     if ((next - SaveData.LastDaily).TotalSeconds < 24 * 60 * 60)
     {
-      double time = (next - n).TotalSeconds;
+      double time = (next - now).TotalSeconds;
       // Example: 5000 s left gives hr 1 and min 83 - 60 = 23, so the text is "01:23".
       int min = (int)time / 60;
       int hr = (int)time / 3600;

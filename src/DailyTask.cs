@@ -13,13 +13,13 @@ public class DailyTask : Menu
 	{
 		DateTime now = DateTime.Now;
 		// The next try opens at the next 08:00 local time: today's before 08:00, else tomorrow's.
-		DateTime tomorrow = now.AddHours(-8).Date.AddDays(1).AddHours(8);
+		DateTime nextReset = now.AddHours(-8).Date.AddDays(1).AddHours(8);
 		
 		// Locked when the last play falls within 24 h before that. For example, a play at 09:00
 		// today gives 23 h, so it is locked.
-		if ((tomorrow - SaveData.LastDaily).TotalSeconds < 60 * 60 * 24)
+		if ((nextReset - SaveData.LastDaily).TotalSeconds < 60 * 60 * 24)
 		{
-			double timeleft = (tomorrow - now).TotalSeconds;
+			double timeleft = (nextReset - now).TotalSeconds;
 			// For example, 5000 s gives 83 minutes and 1 hour, which shows as "01:23".
 			int minutesleft = (int)timeleft / 60;
 			int hoursleft = (int)timeleft / (60 * 60);

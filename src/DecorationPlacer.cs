@@ -11,7 +11,7 @@ public class DecorationPlacer : ItemPlacer {
 	public string objectCategory = string.Empty;
 	public string objectType = string.Empty;
 	
-	GameObject hazardObject;
+	GameObject decorationObject;
 	
 	void OnDrawGizmos()
 	{
@@ -31,22 +31,22 @@ public class DecorationPlacer : ItemPlacer {
 	{
 		if(!Application.isPlaying)
 		{
-			GameObject hazardPrefab = DecorationManager.Instance.GetPrefab(objectCategory, objectType);
+			GameObject decorationPrefab = DecorationManager.Instance.GetPrefab(objectCategory, objectType);
 			
 			// The prefab's own transform is moved here so child filters report world poses at this
 			// placer. It is restored at the end, so keep that restore last.
-			Vector3 originalPos = hazardPrefab.transform.position;
-			Quaternion originalRot = hazardPrefab.transform.rotation;
-			Vector3 originalScale = hazardPrefab.transform.localScale;		
+			Vector3 originalPos = decorationPrefab.transform.position;
+			Quaternion originalRot = decorationPrefab.transform.rotation;
+			Vector3 originalScale = decorationPrefab.transform.localScale;		
 			
-			hazardPrefab.transform.position = transform.position;
-			hazardPrefab.transform.rotation = transform.rotation;
-			hazardPrefab.transform.localScale = transform.localScale;
+			decorationPrefab.transform.position = transform.position;
+			decorationPrefab.transform.rotation = transform.rotation;
+			decorationPrefab.transform.localScale = transform.localScale;
 			
 			Matrix4x4 matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
 			
-			MeshFilter meshFilter = hazardPrefab.GetComponent<MeshFilter>();
-			MeshRenderer mr = hazardPrefab.GetComponent<MeshRenderer>();
+			MeshFilter meshFilter = decorationPrefab.GetComponent<MeshFilter>();
+			MeshRenderer mr = decorationPrefab.GetComponent<MeshRenderer>();
 			
 			if(meshFilter != null)
 			{
@@ -61,7 +61,7 @@ public class DecorationPlacer : ItemPlacer {
 				}
 			}
 			
-			MeshFilter[] childFilters = hazardPrefab.GetComponentsInChildren<MeshFilter>();
+			MeshFilter[] childFilters = decorationPrefab.GetComponentsInChildren<MeshFilter>();
 			
 			for(int i = 0; i < childFilters.Length; i++)
 			{
@@ -82,9 +82,9 @@ public class DecorationPlacer : ItemPlacer {
 				}
 			}
 			
-			hazardPrefab.transform.position = originalPos;
-			hazardPrefab.transform.rotation = originalRot;
-			hazardPrefab.transform.localScale = originalScale;		
+			decorationPrefab.transform.position = originalPos;
+			decorationPrefab.transform.rotation = originalRot;
+			decorationPrefab.transform.localScale = originalScale;		
 		}
 		
 	}
@@ -94,7 +94,7 @@ public class DecorationPlacer : ItemPlacer {
 	/// </summary>
 	public void CleanUp()
 	{
-		DecorationManager.Instance.RecycleInstance(hazardObject, objectCategory, objectType);
+		DecorationManager.Instance.RecycleInstance(decorationObject, objectCategory, objectType);
 	}
 	
 	void Start()
@@ -102,11 +102,11 @@ public class DecorationPlacer : ItemPlacer {
 		if(Application.isPlaying)
 		{
 			// Every decoration spawns in play mode, with no mode or trophy condition.
-			hazardObject = DecorationManager.Instance.GetInstance(objectCategory, objectType);
-			hazardObject.transform.parent = transform; //Parent without keeping world space
-			hazardObject.transform.localPosition = Vector3.zero;
-			hazardObject.transform.localRotation = Quaternion.Euler (0, 0, 0);
-			hazardObject.transform.localScale = Vector3.one;
+			decorationObject = DecorationManager.Instance.GetInstance(objectCategory, objectType);
+			decorationObject.transform.parent = transform; //Parent without keeping world space
+			decorationObject.transform.localPosition = Vector3.zero;
+			decorationObject.transform.localRotation = Quaternion.Euler (0, 0, 0);
+			decorationObject.transform.localScale = Vector3.one;
 		}
 	}
 }

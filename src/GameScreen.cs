@@ -95,7 +95,7 @@ public class GameScreen : Menu
   /// Unity calls this with true on gaining focus and false on losing it. Single-player pauses in
   /// both cases.
   /// </summary>
-  private void OnApplicationFocus(bool pause)
+  private void OnApplicationFocus(bool hasFocus)
   {
     if (GameValues.singlePlayer)
     {

@@ -83,9 +83,8 @@ public class GhostPlayer : MonoBehaviour
         frames = new List<Frame>();
         // Only the first ghost listed for the level is loaded, and it must be a TextAsset under a
         // Resources/Ghosts folder.
-        var jsonString = (TextAsset)Resources.Load("Ghosts/" + GameValues.levelDetails.ghostPrefabs[0], typeof(TextAsset));
-        string textString = jsonString.text;
-        LoadData(textString);
+        var ghostAsset = (TextAsset)Resources.Load("Ghosts/" + GameValues.levelDetails.ghostPrefabs[0], typeof(TextAsset));
+        LoadData(ghostAsset.text);
 		Destroy (this.bodyTrigger);
 		ragDollParts = this.gameObject.GetComponentsInChildren<Rigidbody>();
 		for (int i=0; i<ragDollParts.Length; i++)
@@ -134,13 +133,13 @@ public class GhostPlayer : MonoBehaviour
         if (LevelInfo.Instance.CanRace())
         {
             // Seconds per recorded frame, e.g. 0.1 s at 10 fps.
-            float targetLerp = 1f / frameRate;
+            float frameDuration = 1f / frameRate;
             time += Time.fixedDeltaTime;
-            if (time >= targetLerp)
+            if (time >= frameDuration)
             {
                 // Subtracting keeps the leftover fraction, so interpolation stays in step instead
                 // of snapping to frame starts.
-                time -= targetLerp;
+                time -= frameDuration;
                 frame += 1;
                 // Past the last frame the ghost flags itself finished and disables, and the block
                 // below is skipped for this step.
@@ -154,7 +153,7 @@ public class GhostPlayer : MonoBehaviour
             if (frame < frames.Count)
             {
                 // Fraction of the way to the next frame, e.g. time 0.04 at 10 fps gives 0.4.
-                float mixAmount = time / targetLerp;
+                float mixAmount = time / frameDuration;
 
                 Frame f = frames[frame];
                 Frame f2 = f;

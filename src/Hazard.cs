@@ -11,11 +11,11 @@ public class Hazard : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision collisionInfo)
 	{
-		Motorcycle_Controller athleteInteract = collisionInfo.gameObject.GetComponentInParent<Motorcycle_Controller>();
+		Motorcycle_Controller bike = collisionInfo.gameObject.GetComponentInParent<Motorcycle_Controller>();
 		
-		if(athleteInteract != null)
+		if(bike != null)
 		{
-			athleteInteract.crash = true;
+			bike.crash = true;
 
 			if(!string.IsNullOrEmpty(destructionParticle))
 			{

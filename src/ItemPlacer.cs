@@ -18,11 +18,11 @@ public class ItemPlacer : MonoBehaviour
         Gizmos.color = col;
         // The prefab's own offset is zeroed so its root box is centred on this placer.
         prefab.transform.localPosition = Vector3.zero;
-        var transform = Matrix4x4.TRS(this.transform.position, this.transform.rotation, this.transform.lossyScale); // give us the current Matrix
+        var placerMatrix = Matrix4x4.TRS(this.transform.position, this.transform.rotation, this.transform.lossyScale); // give us the current Matrix
         var prevM = Gizmos.matrix;
         // Gizmos.matrix is shared state; it is saved here and restored at the end so later gizmos
         // are not drawn with this transform.
-        Gizmos.matrix *= transform; // combine us with the New Matrix
+        Gizmos.matrix *= placerMatrix; // combine us with the New Matrix
 
         MeshFilter mf = prefab.GetComponent<MeshFilter>();
         MeshRenderer mr = prefab.GetComponent<MeshRenderer>();

@@ -123,9 +123,9 @@ public class LevelDisplay : MonoBehaviour
         }
     }
 
-    private Sprite GetTrophy2Sprite(LevelDetails deats)
+    private Sprite GetTrophy2Sprite(LevelDetails details)
     {
-        switch (deats.GetTrophy2Type())
+        switch (details.GetTrophy2Type())
         {
             case LevelDetails.BonusObjective.AIR_TIME: return trophy2AirSprite;
             case LevelDetails.BonusObjective.BACK_FLIP: return trophy2BackFlipSprite;

@@ -68,11 +68,11 @@ public class LevelProgressBar : MonoBehaviour
 	{
 		for (int i = 0; i < checkpoints.Count; i++) {
 			if (checkpoints [i].GetTrackedTransform () == obj) {
-				LevelProgressBarCheckpoint editme = checkpoints [i];
+				LevelProgressBarCheckpoint marker = checkpoints [i];
 				// Returning right after Remove keeps the loop from running over the shortened
 				// list.
-				checkpoints.Remove (editme);
-				Destroy (editme.gameObject);
+				checkpoints.Remove (marker);
+				Destroy (marker.gameObject);
 				return;
 			}
 		}

@@ -66,11 +66,11 @@ public class LobbyScreen : Menu {
 
 		// Other players are found by a scene search every frame. Only the first three fill slots 2
 		// to 4, and the rest are not shown. Unfilled slots show as empty.
-		LobbyInfo[] bi = FindObjectsOfType<LobbyInfo> ();
+		LobbyInfo[] lobbyInfos = FindObjectsOfType<LobbyInfo> ();
 		List<LobbyInfo> otherPlayers = new List<LobbyInfo> ();
-		for (int i = 0; i < bi.Length; i++) {
-			if (!bi [i].photonView.isMine) {
-				otherPlayers.Add (bi [i]);
+		for (int i = 0; i < lobbyInfos.Length; i++) {
+			if (!lobbyInfos [i].photonView.isMine) {
+				otherPlayers.Add (lobbyInfos [i]);
 			}
 		}
 		if (otherPlayers.Count > 0) {

@@ -9,7 +9,7 @@ public class ObjectPlacer : ItemPlacer {
     public string objectCategory;
     public string objectType;
 
-    private GameObject hazardObject;
+    private GameObject placedObject;
 
     void OnDrawGizmos()
         {
@@ -70,7 +70,7 @@ void Update()
 
 public void CleanUp()
 {
-    ObjectManager.Instance.RecycleInstance(hazardObject, objectCategory, objectType);
+    ObjectManager.Instance.RecycleInstance(placedObject, objectCategory, objectType);
 }
 
 void Start()
@@ -78,11 +78,11 @@ void Start()
     if(Application.isPlaying)
     {
         gameObject.layer = 10;
-        hazardObject = ObjectManager.Instance.GetInstance(objectCategory, objectType);
-        hazardObject.transform.parent = transform;
-        hazardObject.transform.localPosition = Vector3.zero;
-        hazardObject.transform.localRotation = Quaternion.Euler(0,0,0);
-        hazardObject.transform.localScale = Vector3.one;
+        placedObject = ObjectManager.Instance.GetInstance(objectCategory, objectType);
+        placedObject.transform.parent = transform;
+        placedObject.transform.localPosition = Vector3.zero;
+        placedObject.transform.localRotation = Quaternion.Euler(0,0,0);
+        placedObject.transform.localScale = Vector3.one;
     }
 }
 }

@@ -160,12 +160,12 @@ public class PlayerResult : MonoBehaviour
 
                 int seconds = (int)(time - (minutes * 60));
 
-                // This is hundredths, not milliseconds. 75.5 s gives "01:15:50".
-                int millis = (int)((time - ((seconds + (minutes * 60)))) * 100);
+                // For example, 75.5 s gives "01:15:50".
+                int hundredths = (int)((time - ((seconds + (minutes * 60)))) * 100);
 
                 string output = (minutes < 10 ? "0" : string.Empty) + minutes + ":"
                                 + (seconds < 10 ? "0" : string.Empty) + seconds + ":"
-                                + (millis < 10 ? "0" : string.Empty) + millis;
+                                + (hundredths < 10 ? "0" : string.Empty) + hundredths;
 
                 playerTime.text = output;
             }
@@ -180,11 +180,11 @@ public class PlayerResult : MonoBehaviour
 
             int seconds = (int)(time - (minutes * 60));
 
-            int millis = (int)((time - ((seconds + (minutes * 60)))) * 100);
+            int hundredths = (int)((time - ((seconds + (minutes * 60)))) * 100);
 
             playerTime.text = (minutes < 10 ? "0" : string.Empty) + minutes + ":"
                             + (seconds < 10 ? "0" : string.Empty) + seconds + ":"
-                            + (millis < 10 ? "0" : string.Empty) + millis;
+                            + (hundredths < 10 ? "0" : string.Empty) + hundredths;
         }
 
         playerFaults.text = bikeSync.bike.faults.ToString("N0");

@@ -268,13 +268,13 @@ public class PostCard : MonoBehaviour
 
 	/// <summary>
 	/// Time runs at 2 per second, so a move takes 0.5 s, matching TRANSITION_TIME. moveCurve shapes
-	/// the motion, while the cover alpha follows time linearly. fadeOut brings the cover back in.
+	/// the motion, while the cover alpha follows time linearly.
 	/// </summary>
-	private IEnumerator MoveToPosition(Vector3 position, Quaternion rotation, bool fadeOut)
+	private IEnumerator MoveToPosition(Vector3 position, Quaternion rotation, bool fadeCoverIn)
 	{
 		moving = true;
 
-		if (fadeOut)
+		if (fadeCoverIn)
 		{
 			coverGroup.alpha = 1f;
 			cover.gameObject.SetActive(true);
@@ -295,7 +295,7 @@ public class PostCard : MonoBehaviour
 			float t = moveCurve.Evaluate(time);
 			transform.localPosition = Vector3.Lerp(startPos, position, t);
 			transform.localRotation = Quaternion.Lerp(startRot, rotation, t);
-			if (fadeOut)
+			if (fadeCoverIn)
 			{
 				coverGroup.alpha = time;
 			}
@@ -306,7 +306,7 @@ public class PostCard : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 
-		if(fadeOut)
+		if(fadeCoverIn)
 		{
 			coverGroup.alpha = 1f;
 		} else

@@ -67,19 +67,19 @@ public class SnapScrollToNearest : MonoBehaviour
 			positions[i] = ((float)i) / ((float)(elements-1));
 		}
 		// The best distance starts at the distance to stop 0. Ties keep the lower index.
-		int target = 0;
-		float x = current;
+		int nearest = 0;
+		float bestDistance = current;
 		for (int i = 0; i < positions.Length; ++i)
 		{
 			float dif = Mathf.Abs(current - positions[i]);
-			if (dif < x)
+			if (dif < bestDistance)
 			{
-				target = i;
-				x = dif;
+				nearest = i;
+				bestDistance = dif;
 			}
 		}
 
-		return target;
+		return nearest;
 	}
 
 	public void ScrollTo(int i)
@@ -105,14 +105,14 @@ public class SnapScrollToNearest : MonoBehaviour
 			positions[i] = ((float)i)/((float)(elements-1));
 		}
 		int target = 0;
-		float x = current;
+		float bestDistance = current;
 		for (int i = 0; i < positions.Length; ++i)
 		{
 			float dif = Mathf.Abs(current - positions[i]);
-			if (dif < x)
+			if (dif < bestDistance)
 			{
 				target = i;
-				x = dif;
+				bestDistance = dif;
 			}
 		}
 

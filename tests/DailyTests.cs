@@ -35,9 +35,9 @@ public class DailyTests {
 	}
 
 	// The time left to the next 08:00 as the screens write it.
-	static string Left (string gap) {
+	static string Left (string separator) {
 		TimeSpan left = DateTime.Now.AddHours (-8).Date.AddDays (1).AddHours (8) - DateTime.Now;
-		return "TRY AGAIN IN " + gap + ((int)left.TotalHours).ToString ("00") + ":" + left.Minutes.ToString ("00");
+		return "TRY AGAIN IN " + separator + ((int)left.TotalHours).ToString ("00") + ":" + left.Minutes.ToString ("00");
 	}
 
 	[Fact]

@@ -50,10 +50,10 @@ public static class InterfaceScene {
 
 		IAPScreen shop = m.purchaseScreen = Page<IAPScreen> (ui, "PurchaseScreen", Vector3.zero, 0, false, false, false);
 		UnityAction[] buy = { shop.RequestPurchase1, shop.RequestPurchase2, shop.RequestPurchase3, shop.RequestPurchase4, shop.RequestPurchase5 };
-		string[] what = { "5,000 COINS", "15,000 COINS", "75,000 COINS", "250,000 COINS", "NO ADS" };
+		string[] costLabels = { "5,000 COINS", "15,000 COINS", "75,000 COINS", "250,000 COINS", "NO ADS" };
 		shop.costs = new Text[buy.Length];
 		for (int i = 0; i < buy.Length; i++) {
-			shop.costs [i] = Text (shop.transform, "Cost" + (i + 1), what [i]);
+			shop.costs [i] = Text (shop.transform, "Cost" + (i + 1), costLabels [i]);
 			Button (shop.transform, "Buy" + (i + 1), buy [i]);
 		}
 		Button (shop.transform, "WatchVideo", shop.WatchVideo);
