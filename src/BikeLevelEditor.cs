@@ -98,9 +98,7 @@ public class BikeLevelEditor : MonoBehaviour
             point.transform.parent = this.transform;
             point.transform.localPosition = position;
 
-            BikeLevelEditorPoint blep = point.AddComponent<BikeLevelEditorPoint>();
-
-            startPoint = blep;
+            startPoint = point.AddComponent<BikeLevelEditorPoint>();
         }
         else
         {

@@ -229,8 +229,8 @@ public class BikeLevelEditorPoint : MonoBehaviour
                 {
                     ForceReloadMesh();
 
-                    myLastPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, this.transform.localPosition.z);
-                    childLastPosition = new Vector3(childPoint.transform.localPosition.x, childPoint.transform.localPosition.y, childPoint.transform.localPosition.z);
+                    myLastPosition = this.transform.localPosition;
+                    childLastPosition = childPoint.transform.localPosition;
                 }
             }
             else
@@ -361,7 +361,7 @@ public class BikeLevelEditorPoint : MonoBehaviour
                 vertices[i * points.Count + x] = new Vector3(lastPoint.x - startPoint.x, (lastPoint.y * points[x].y) - startPoint.y, depth * points[x].x);
                 // u is the distance travelled so far in depth units, so the texture runs on across
                 // segments.
-                uv[i * points.Count + x] = new Vector3(startDistance + distance, points[x].x);
+                uv[i * points.Count + x] = new Vector2(startDistance + distance, points[x].x);
                 
                 if (i < steps && x < points.Count - 1)
                 {
@@ -434,7 +434,7 @@ public class BikeLevelEditorPoint : MonoBehaviour
             // profile scaling as the curved mesh.
             vertices[i * 2] = new Vector3(0, (pos1.y * points[i].y) - pos1.y, depth * points[i].x);
             vertices[i * 2 + 1] = new Vector3(pos2.x - pos1.x, (pos2.y * points[i].y) - pos1.y, depth * points[i].x);
-            uv[i * 2 + 0] = new Vector3(startDistance, points[i].x);
+            uv[i * 2 + 0] = new Vector2(startDistance, points[i].x);
             if (i != points.Count - 1)
             {
                 triangles[i * 6 + 0] = i * 2 + 0;
@@ -445,7 +445,7 @@ public class BikeLevelEditorPoint : MonoBehaviour
                 triangles[i * 6 + 4] = i * 2 + 2;
                 triangles[i * 6 + 5] = i * 2 + 3;
             }
-            uv[i * 2 + 1] = new Vector3(startDistance + distance, points[i].x);
+            uv[i * 2 + 1] = new Vector2(startDistance + distance, points[i].x);
         }
 
         // A curved mesh built here before has triangles that index past these vertices.

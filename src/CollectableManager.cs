@@ -121,9 +121,7 @@ public class CollectableManager : MonoBehaviour {
 		// A fresh instance is left unparented; the caller sets its parent and pose.
 		GameObject prefab = GetPrefab(objectCategory, objectType);
 		
-		GameObject newObj = (GameObject)Instantiate(prefab);
-		
-		return newObj;
+		return Instantiate(prefab);
 	}
 	
 }

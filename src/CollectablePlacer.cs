@@ -42,8 +42,6 @@ public class CollectablePlacer : ItemPlacer {
 		// hits something, and then at full alpha.
 		pos.y --;
 		
-		Vector3 selfPos = transform.position;
-		
 		RaycastHit hitInfo;
 		if(Physics.Raycast(transform.position, Vector3.down, out hitInfo))
 		{

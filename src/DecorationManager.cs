@@ -127,9 +127,7 @@ public class DecorationManager : MonoBehaviour {
 		// A fresh instance is left unparented; the caller sets its parent and pose.
 		GameObject prefab = GetPrefab(objectCategory, objectType);
 		
-		GameObject newObj = (GameObject)Instantiate(prefab);
-		
-		return newObj;
+		return Instantiate(prefab);
 	}
 	
 }

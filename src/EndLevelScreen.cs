@@ -118,6 +118,6 @@ public class EndLevelScreen : Menu
     public void ShowMultiComplete(int position, int reward)
 	{
 		completeMultiPanel.gameObject.SetActive(true);
-		completeMultiPanel.SetValues(position, reward);;
+		completeMultiPanel.SetValues(position, reward);
 	}
 }

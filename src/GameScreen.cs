@@ -85,10 +85,10 @@ public class GameScreen : Menu
   {
     levelProgressBar.MyAwake();
 
-    Motorcycle_Controller.BoostValueChanged += new Action<float>(BoostChanged);
-    Motorcycle_Controller.TrickPerformed += new Action<Motorcycle_Controller.BikeTrick>(DisplayTrick);
-    Checkpoint.DisplayTimeDifference += new Action<float>(DisplayTimeDifference);
-    Checkpoint.FirstCheckPointPassed += new Action<Checkpoint>(FirstCheckPointPassed);
+    Motorcycle_Controller.BoostValueChanged += BoostChanged;
+    Motorcycle_Controller.TrickPerformed += DisplayTrick;
+    Checkpoint.DisplayTimeDifference += DisplayTimeDifference;
+    Checkpoint.FirstCheckPointPassed += FirstCheckPointPassed;
   }
 
   /// <summary>
@@ -409,8 +409,7 @@ public class GameScreen : Menu
         // and ours second furthest, the text is "2/3".
         Array.Sort(players, delegate(BikeSync user1, BikeSync user2)
         {
-          var dif = user1.frontWheel.position;
-          return -dif.x.CompareTo(user2.frontWheel.position.x);
+          return -user1.frontWheel.position.x.CompareTo(user2.frontWheel.position.x);
         });
 
         int place = 0;

@@ -63,7 +63,6 @@ public class GameValues {
     {
         AirTime = CheckpointAirTime;
         MaxAirTime = CheckpointMaxAirTime;
-        MaxAirTime = CheckpointMaxAirTime;
         WheelieTime = CheckpointWheelieTime;
         BackFlips = CheckpointBackFlips;
         FrontFlips = CheckpointFrontFlips;

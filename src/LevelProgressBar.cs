@@ -57,8 +57,7 @@ public class LevelProgressBar : MonoBehaviour
 		// handled.
 		for (int i = 0; i < checkpoints.Count; i++) {
 			if (checkpoints [i].GetTrackedTransform () == obj) {
-				LevelProgressBarCheckpoint editme = checkpoints [i];
-				editme.SetPassed ();
+				checkpoints [i].SetPassed ();
 				return;
 			}
 		}
@@ -108,8 +107,7 @@ public class LevelProgressBar : MonoBehaviour
 	{
 		for (int i = 0; i < pointers.Count; i++) {
 			if (pointers [i].GetTrackedTransform () == t) {
-				LevelProgressBarTracker pt = pointers [i];
-				pt.SetToPlayer ();
+				pointers [i].SetToPlayer ();
 				return;
 			}
 		}

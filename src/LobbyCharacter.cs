@@ -102,7 +102,7 @@ public class LobbyCharacter : MonoBehaviour
                 //spawn preview tool prefab of bike
                 Frame frame = ShopData.Instance.GetFrame(lobbyInfo.frame);
                 Wheel wheel = ShopData.Instance.GetWheel(lobbyInfo.wheel);
-                GameObject g = Instantiate(frame.shopPrefab) as GameObject;
+                GameObject g = Instantiate(frame.shopPrefab);
                 // Setting parent directly keeps world position, so the local transform is reset
                 // right after.
                 g.transform.parent = bikeHolder;

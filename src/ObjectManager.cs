@@ -91,8 +91,7 @@ public class ObjectManager : MonoBehaviour {
         else
         {
             GameObject prefab = GetPrefab(objectCategory, objectType);
-            GameObject instance = Instantiate(prefab) as GameObject;
-            return instance;
+            return Instantiate(prefab);
         }
     }
 }

@@ -153,7 +153,7 @@ public class Platform : MonoBehaviour {
                 }
                 else
                 {
-                    newBar = Instantiate(bars[0].gameObject);
+                    newBar = Instantiate(bars[0]);
                     bars.Add(newBar);
                 }
 

@@ -163,11 +163,9 @@ public class PlayerResult : MonoBehaviour
                 // For example, 75.5 s gives "01:15:50".
                 int hundredths = (int)((time - ((seconds + (minutes * 60)))) * 100);
 
-                string output = (minutes < 10 ? "0" : string.Empty) + minutes + ":"
+                playerTime.text = (minutes < 10 ? "0" : string.Empty) + minutes + ":"
                                 + (seconds < 10 ? "0" : string.Empty) + seconds + ":"
                                 + (hundredths < 10 ? "0" : string.Empty) + hundredths;
-
-                playerTime.text = output;
             }
             else
             {

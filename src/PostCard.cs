@@ -284,7 +284,6 @@ public class PostCard : MonoBehaviour
 		Vector3 startPos = transform.localPosition;
 		Quaternion startRot = transform.localRotation;
 
-		Color c = cover.color;
 		while (time < 1f)
 		{
 			time += Time.deltaTime * 2f;

@@ -295,8 +295,7 @@ public class RampPlacer : MonoBehaviour {
 
                 float gradientX = points[i + 1].x - points[i].x;
 
-                float length = gradientX;
-                offset += length / (depth);
+                offset += gradientX / (depth);
             }
 
 
@@ -493,8 +492,7 @@ public class RampPlacer : MonoBehaviour {
             {
                 float gradientX = points[vertNum + 1].x - points[vertNum].x;
 
-                float length = gradientX;
-                offset += length / 10f;
+                offset += gradientX / 10f;
             }
 
             vertNum++;

@@ -22,14 +22,13 @@ public class UnlockedPostcard : MonoBehaviour
 
 	public void SetUp(int pack)
 	{
-		GameLevelData.Pack p = GameLevelData.packs[pack];
-		LevelDetails[] levels = p.levels;
+		LevelDetails[] levels = GameLevelData.packs[pack].levels;
 		// Each call adds another snap component and another set of buttons. It runs once per card,
 		// from Awake or from Unlock.
 		snap = scrollRect.gameObject.AddComponent<SnapScrollToNearest>();
 		for (int i = 0; i < levels.Length; ++i)
 		{
-			GameObject g = (GameObject)Instantiate(buttonPrefab);
+			GameObject g = Instantiate(buttonPrefab);
 			g.transform.SetParent(scrollHolder.transform, true);
 			RectTransform rt = g.GetComponent<RectTransform>();
 			// Buttons sit 300 apart from x=600, so i=2 is at 1200.
@@ -41,9 +40,8 @@ public class UnlockedPostcard : MonoBehaviour
 			button.SetDetails(levels[i], snap, i);
 			levelButtons.Add(button);
 		}
-		RectTransform scrollsize = scrollHolder.GetComponent<RectTransform>();
 		// Width is 600 + (n+1)×300. For example, 15 levels give 5400.
-		scrollsize.sizeDelta = new Vector2(600 + (levels.Length+1)*300, scrollsize.sizeDelta.y);
+		scrollHolder.sizeDelta = new Vector2(600 + (levels.Length+1)*300, scrollHolder.sizeDelta.y);
 		snap.elements = levels.Length;
 
 		snap.InstantMoveTo(GameLevelData.GetPlayerProgressThroughPack(pack));
