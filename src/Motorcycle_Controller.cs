@@ -88,13 +88,13 @@ public class Motorcycle_Controller : MonoBehaviour
 			{
 				this.m_Boost = 0;
 			}
-			else if (this.m_Boost > 100)
+			else if (this.m_Boost > GameValues.MAX_BOOST)
 			{
-				this.m_Boost = 100;
+				this.m_Boost = GameValues.MAX_BOOST;
 			}
 			if (BoostValueChanged != null)
 			{
-				BoostValueChanged(this.m_Boost / 100);
+				BoostValueChanged(this.m_Boost / GameValues.MAX_BOOST);
 			}
 		}
 	}
@@ -267,7 +267,7 @@ public class Motorcycle_Controller : MonoBehaviour
 			{
 				if( this.startBoost > 10 && this.startBoost < 90f)
 				{
-					this.boost = 100;
+					this.boost = GameValues.MAX_BOOST;
 				}
 				// Cleared every racing frame, so the launch window applies only once.
 				this.startBoost = 0;
@@ -288,7 +288,7 @@ public class Motorcycle_Controller : MonoBehaviour
 						if (this.bikeRespawner.body.rotation.eulerAngles.z > 270 && flip) {
 								flip = false;
 								GameValues.BackFlips++;
-				this.boost = this.boost;
+								this.boost += GameValues.BACK_FLIP_BOOST;
 								if (TrickPerformed != null) {
 										TrickPerformed (BikeTrick.BACK_FLIP);
 								}
@@ -296,7 +296,7 @@ public class Motorcycle_Controller : MonoBehaviour
 						if (this.bikeRespawner.body.rotation.eulerAngles.z < 90 && flip) {
 								flip = false;
 								GameValues.FrontFlips++;
-				boost = boost;
+								boost += GameValues.FRONT_FLIP_BOOST;
 								if (TrickPerformed != null) {
 										TrickPerformed (BikeTrick.FRONT_FLIP);
 								}
@@ -317,7 +317,7 @@ public class Motorcycle_Controller : MonoBehaviour
 					this.boostParticle.Play();
 					// The boost sound plays only when more than 30 boost is left as the particles
 					// start.
-					if( this.boost > 30 )
+					if( this.boost > GameValues.MinBoostSound )
 					{
 						AudioManager.Instance.PlaySoundUsingSource(this.boostSource, AudioManager.Instance.boostUse, false);
 					}
@@ -362,11 +362,11 @@ public class Motorcycle_Controller : MonoBehaviour
 								}
 								if (boostDraining) {
 										if (this.frontWheelOnGround || !this.backWheelOnGround) {
-												boost -= Time.deltaTime * (100f / 1.5f);
+												boost -= Time.deltaTime * (GameValues.MAX_BOOST / GameValues.BOOST_DURATION);
 										}
 								}
 								if (this.backWheelOnGround && this.frontWheelOnGround) {
-										power = 1.3f;
+										power = GameValues.BOOST_POWER;
 								}
 						} else {
 								boostDraining = false;
@@ -475,7 +475,7 @@ public class Motorcycle_Controller : MonoBehaviour
 								this.wheelieTime += Time.fixedDeltaTime;
 								GameValues.WheelieTime += Time.fixedDeltaTime;
 								if (wheelieTime > 0.2) {
-										this.boost += 0 * Time.deltaTime;
+										this.boost += GameValues.WHEELIE_BOOST_PER_SECOND * Time.deltaTime;
 								}
 						} else {
 								this.wheelieTime = 0;

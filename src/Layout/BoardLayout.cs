@@ -101,8 +101,8 @@ public static class BoardLayout {
 		prizeTitle.SetActive (false);
 		m.titlesToEnableOnComplete = new GameObject[] { prizeTitle };
 		m.resultSlots = new List<PlayerResult> ();
-		GameObject[] pos = new GameObject[4];
-		for (int i = 0; i < 4; i++) {
+		GameObject[] pos = new GameObject[NetworkManager.MAX_PLAYERS];
+		for (int i = 0; i < NetworkManager.MAX_PLAYERS; i++) {
 			pos [i] = Image (t, "Pos" + (i + 1)).gameObject;
 			PlayerResult r = Rect (t, "Result" + (i + 1), 700, 50, -60 * i).gameObject.AddComponent<PlayerResult> ();
 			r.position = Text (r.transform, "Position");
