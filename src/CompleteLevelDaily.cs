@@ -92,9 +92,8 @@ public class CompleteLevelDaily : MonoBehaviour
   private void Update()
   {
     var now = DateTime.Now;
-    // The next reset is the next 08:00, local time. The timer shows while the last daily is under
-    // 24 h before that reset.
-    var next = now.AddHours(-8).Date.AddDays(1).AddHours(8);
+    // The timer shows while the last daily is under 24 h before the next reset.
+    var next = GameValues.NextDailyReset(now);
 
     if ((next - SaveData.LastDaily).TotalSeconds < 24 * 60 * 60)
     {

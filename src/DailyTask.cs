@@ -12,8 +12,7 @@ public class DailyTask : Menu
 	public override void MyUpdate()
 	{
 		DateTime now = DateTime.Now;
-		// The next try opens at the next 08:00 local time: today's before 08:00, else tomorrow's.
-		DateTime nextReset = now.AddHours(-8).Date.AddDays(1).AddHours(8);
+		DateTime nextReset = GameValues.NextDailyReset(now);
 		
 		// Locked when the last play falls within 24 h before that. For example, a play at 09:00
 		// today gives 23 h, so it is locked.

@@ -55,6 +55,15 @@ public class GameValues {
     public static LevelDetails levelDetails;
 
     /// <summary>
+    /// The daily challenge opens again at the next 08:00 local time: today's before 08:00, else
+    /// tomorrow's.
+    /// </summary>
+    public static System.DateTime NextDailyReset(System.DateTime now)
+    {
+        return now.AddHours(-8).Date.AddDays(1).AddHours(8);
+    }
+
+    /// <summary>
     /// Restores the snapshot and reactivates collectables picked up since it was taken. The list is
     /// cleared so a second reset does not reactivate them again. CurrentAirTime and
     /// TotalCollectables are left unchanged.

@@ -65,9 +65,7 @@ public class MenuManager : MonoBehaviour {
 	void OnApplicationPause(bool pause) {
 		if(pause){
 			Debug.Log("Start Notification in menumanager");
-			DateTime d = System.DateTime.Now.AddHours(-8).Date;
-			d = d.AddDays(1);
-			d = d.AddHours(8);
+			DateTime d = GameValues.NextDailyReset(System.DateTime.Now);
 			PluginInterface.NativeInstance.SetNotification(d, "Trials Bike Go!", "Daily Challenge available! Play Now!");
 		}else{
 			Debug.Log("Clear Notification in menumanager");
